@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Folder prefixes for asset loading paths. All except Images are relative and end in a slash.
+/// </summary>
+public class AssetPaths : MonoBehaviour 
+{
+    public const string NotFound        = "items/item_undefined";
+    public const string Images          = "Assets/images/";
+	public const string Stats			= "stats/";
+	public const string Items			= "items/";
+	public const string ShipIconsSmall  = "ship-icons/";
+    public const string ShipIconsLarge  = "ship-icons-large/";
+	public const string Hub				= "hub/";
+	public const string Combat			= "combat/";
+	public const string Shared			= "shared/";
+	public const string Flags			= "flags/";
+	public const string Prefabs			= "prefabs/";
+	public const string Ships			= "ships/";
+}

@@ -1,0 +1,179 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Drop target for one perk slot of an item; it shows the fitted perk and highlights while a
+/// fitting item is dragged.
+/// </summary>
+public class PerkSlot : MonoBehaviour, IDropHandler
+{
+	public InventoryItem m_item;
+
+	public int Index
+	{
+		get;
+		set;
+	}
+
+	public GameObject m_highlight;
+
+	/// <summary>
+	/// Flags field, so a slot may accept several categories.
+	/// </summary>
+	[EnumFlags]
+	public Ocean.Data.ItemSlotCategory.Ctg m_slotCategory = Ocean.Data.ItemSlotCategory.Ctg.perk;
+
+	/// <summary>
+	/// Set after a drop so Prepare keeps the dropped preview icon instead of rebuilding from item
+	/// data.
+	/// </summary>
+	public bool AutoRefreshDisabled
+	{
+		get;
+		set;
+	}
+
+	private List<Draggable> m_dragged = new List<Draggable>();
+
+	private void OnEnable()
+	{
+		Draggable.OnDragBegin.AddListener(OnDragBegin);
+		Draggable.OnDragEnd.AddListener(OnDragEnd);
+		SingletonBehaviour<InventoryController>.Instance.OnRemove.AddListener(OnRemove);
+		Prepare();
+	}
+
+	private void OnDisable()
+	{
+		Draggable.OnDragBegin.RemoveListener(OnDragBegin);
+		Draggable.OnDragEnd.RemoveListener(OnDragEnd);
+		if (SingletonBehaviour<InventoryController>.Instance != null)
+		{
+			SingletonBehaviour<InventoryController>.Instance.OnRemove.RemoveListener(OnRemove);
+		}
+	}
+
+	private void OnRemove(InventoryItemBase item)
+	{
+		if (item == m_item)
+		{
+			m_item = null;
+			Prepare();
+		}
+	}
+
+	public void Prepare()
+	{
+		if (AutoRefreshDisabled)
+		{
+			return;
+		}
+		// Every child except the highlight is a perk icon from an earlier Prepare or drop, so all
+		// of them are cleared.
+		for (int num = base.transform.childCount - 1; num >= 0; num--)
+		{
+			if (base.transform.GetChild(num).gameObject != m_highlight)
+			{
+				Object.Destroy(base.transform.GetChild(num).gameObject);
+			}
+		}
+		// Slots with an index past the item's perk list stay empty.
+		if (m_item != null && m_item.Perks != null && Index < m_item.Perks.Count)
+		{
+			PerkIcon perkIcon = PerkIcon.Create(m_item.Perks[Index]);
+			perkIcon.EnableDragging(leave_ancestor: false, 0f, 1f);
+			RectTransform component = perkIcon.GetComponent<RectTransform>();
+			component.anchorMin = Vector2.zero;
+			component.anchorMax = Vector2.one;
+			component.sizeDelta = Vector2.zero;
+			component.anchoredPosition = Vector2.zero;
+			perkIcon.OpenInfoFromClick(m_item, (uint)Index);
+			perkIcon.transform.SetParent(base.transform, worldPositionStays: false);
+		}
+	}
+
+	private void OnDragBegin(Draggable draggable)
+	{
+		// Slots without a highlight object never react to drag starts.
+		if (!(m_highlight != null) || !draggable.GetComponent<BaseItemIcon>().Item.CanBeFittedTo(m_slotCategory))
+		{
+			return;
+		}
+		// A slot counts as free when its only child is the highlight, or it has no children at all
+		// when there is no highlight.
+		bool flag = m_highlight == null && base.transform.childCount == 0;
+		if (!flag)
+		{
+			bool num = m_highlight != null;
+			int childCount = base.transform.childCount;
+			flag = (num ? true : false) && childCount == 1;
+		}
+		if (flag)
+		{
+			m_dragged.Add(draggable);
+			// Several drags may overlap; the highlight turns on with the first and turns off only
+			// once the list is empty again.
+			if (m_dragged.Count == 1)
+			{
+				m_highlight.SetActive(value: true);
+			}
+		}
+	}
+
+	private void OnDragEnd(Draggable draggable)
+	{
+		if (m_highlight != null && m_dragged.Remove(draggable) && m_dragged.Count == 0)
+		{
+			m_highlight.SetActive(value: false);
+		}
+	}
+
+	public void OnDrop(PointerEventData data)
+	{
+		BaseItemIcon baseItemIcon = Draggable.GetDragged<BaseItemIcon>(data);
+		if (!(baseItemIcon != null) || !baseItemIcon.Item.CanBeFittedTo(m_slotCategory))
+		{
+			return;
+		}
+		bool flag = m_highlight == null && base.transform.childCount == 0;
+		if (!flag)
+		{
+			bool num = m_highlight != null;
+			int childCount = base.transform.childCount;
+			flag = (num ? true : false) && childCount == 1;
+		}
+		if (flag)
+		{
+			// The source icon stays faded after the drag, because a copy now stands in the slot.
+			Draggable.GetDragged<Draggable>(data).KeepAlphaAfterDrag = true;
+			BaseItemIcon baseItemIcon2 = baseItemIcon.Item.CreateIcon();
+			baseItemIcon2.EnableDragging(leave_ancestor: true, 0f, 1f);
+			// The copy refers back to the original icon, so dragging it out again can be linked to
+			// the source.
+			baseItemIcon2.GetComponent<Draggable>().Ancestor = baseItemIcon.gameObject;
+			RectTransform component = baseItemIcon2.GetComponent<RectTransform>();
+			component.anchorMin = Vector2.zero;
+			component.anchorMax = Vector2.one;
+			component.sizeDelta = Vector2.zero;
+			component.anchoredPosition = Vector2.zero;
+			baseItemIcon2.transform.SetParent(base.transform, worldPositionStays: false);
+			AutoRefreshDisabled = true;
+			// The sound plays only when Fabric and the audio settings exist and an event name is
+			// set.
+			if (Fabric.EventManager.Instance != null && SingletonPersistentBehaviour<AudioSettings>.Instance != null && !string.IsNullOrEmpty(SingletonPersistentBehaviour<AudioSettings>.Instance.AddPerkEvent))
+			{
+				Fabric.EventManager.Instance.PostEvent(SingletonPersistentBehaviour<AudioSettings>.Instance.AddPerkEvent);
+			}
+		}
+	}
+
+	public void SetClickable(bool clickable)
+	{
+		UnityEngine.UI.Button component = GetComponent<UnityEngine.UI.Button>();
+		if (component != null)
+		{
+			component.enabled = clickable;
+		}
+	}
+}
