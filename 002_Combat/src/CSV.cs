@@ -66,8 +66,8 @@ public class CSV {
                                 }
                                 buffer.Length = 0;
                                 currentline = new List<string>();
-                                // jump over the \n
-                                i++;
+                                // jump over the \n of a \r\n
+                                if (text[i] == '\r') i++;
                             }
                         }
                         break;
