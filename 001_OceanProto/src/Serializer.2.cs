@@ -66,10 +66,10 @@ namespace Ocean.Proto
         {
             // An opcode goes out as field 1 carrying a fixed number; the number, not the enum's
             // own value, is what the peer sees, so both sides must keep the same mapping.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case Claim.Opcode.SERVER_TRIGGER_OFFER:
+                case Claim.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(111, source);
                     break;
                 default:
@@ -86,7 +86,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 111: value = Claim.Opcode.SERVER_TRIGGER_OFFER; break;
+                case 111: value = Claim.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(Claim.Opcode), val); break;
             }
             return value;
@@ -97,10 +97,10 @@ namespace Ocean.Proto
             // silently lost, so it throws instead.
             if ((((object)value).GetType() != typeof(ClaimAchievementReward))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ClaimAchievementReward), ((object)value).GetType());
             uint vid = value.id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vid, source);
             uint vtier = value.tier;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vtier, source);
             // Unknown fields kept from an earlier read go out after the known fields, which makes
             // a read-then-write round trip preserve them.
@@ -148,10 +148,10 @@ namespace Ocean.Proto
         }
         private static void Write(ClaimAchievementReward.Opcode value, ProtoBuf.ProtoWriter source)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case ClaimAchievementReward.Opcode.SERVER_ACHIEVEMENT_REWARD:
+                case ClaimAchievementReward.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(90, source);
                     break;
                 default:
@@ -164,7 +164,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 90: value = ClaimAchievementReward.Opcode.SERVER_ACHIEVEMENT_REWARD; break;
+                case 90: value = ClaimAchievementReward.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(ClaimAchievementReward.Opcode), val); break;
             }
             return value;
@@ -178,7 +178,7 @@ namespace Ocean.Proto
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Fixed64, source);
             ProtoBuf.ProtoWriter.WriteUInt64(vGroup, source);
             uint vmessagesequence = value.messagesequence;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vmessagesequence, source);
             ProtoBuf.ProtoWriter.AppendExtensionData(value, source);
         }
@@ -226,10 +226,10 @@ namespace Ocean.Proto
         }
         private static void Write(ClaimOfferFailed.Opcode value, ProtoBuf.ProtoWriter source)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case ClaimOfferFailed.Opcode.SERVER_OFFER_FAILED:
+                case ClaimOfferFailed.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(178, source);
                     break;
                 default:
@@ -242,7 +242,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 178: value = ClaimOfferFailed.Opcode.SERVER_OFFER_FAILED; break;
+                case 178: value = ClaimOfferFailed.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(ClaimOfferFailed.Opcode), val); break;
             }
             return value;
@@ -279,10 +279,10 @@ namespace Ocean.Proto
         }
         private static void Write(ClearSkills.Opcode value, ProtoBuf.ProtoWriter source)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case ClearSkills.Opcode.SERVER_CLEAR_SKILLS:
+                case ClearSkills.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(84, source);
                     break;
                 default:
@@ -295,7 +295,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 84: value = ClearSkills.Opcode.SERVER_CLEAR_SKILLS; break;
+                case 84: value = ClearSkills.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(ClearSkills.Opcode), val); break;
             }
             return value;
@@ -304,10 +304,10 @@ namespace Ocean.Proto
         {
             if ((((object)value).GetType() != typeof(CombatState))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(CombatState), ((object)value).GetType());
             uint vframe_id = value.frame_id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vframe_id, source);
             bool vstate = value.state;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, source);
             // The bool goes out as a varint of 0 or 1.
             ProtoBuf.ProtoWriter.WriteBoolean(vstate, source);
             ProtoBuf.ProtoWriter.AppendExtensionData(value, source);
@@ -356,10 +356,10 @@ namespace Ocean.Proto
         }
         private static void Write(CombatState.Opcode value, ProtoBuf.ProtoWriter source)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case CombatState.Opcode.COMBAT_STATE:
+                case CombatState.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(44, source);
                     break;
                 default:
@@ -372,7 +372,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 44: value = CombatState.Opcode.COMBAT_STATE; break;
+                case 44: value = CombatState.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(CombatState.Opcode), val); break;
             }
             return value;
@@ -381,7 +381,7 @@ namespace Ocean.Proto
         {
             // Each constant is written as its listed number under field 1; the numbers are part of
             // the wire contract and must match the Read mapping below.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
                 case Constants.MAX_FRAME_SIZE:
@@ -541,10 +541,10 @@ namespace Ocean.Proto
         }
         private static void Write(Crew.Opcode value, ProtoBuf.ProtoWriter source)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             switch (value)
             {
-                case Crew.Opcode.SERVER_CREW_UPDATE:
+                case Crew.Opcode.OPCODE:
                     ProtoBuf.ProtoWriter.WriteInt32(146, source);
                     break;
                 default:
@@ -557,7 +557,7 @@ namespace Ocean.Proto
             var val = source.ReadInt32();
             switch (val)
             {
-                case 146: value = Crew.Opcode.SERVER_CREW_UPDATE; break;
+                case 146: value = Crew.Opcode.OPCODE; break;
                 default: source.ThrowEnumException(typeof(Crew.Opcode), val); break;
             }
             return value;
@@ -566,17 +566,17 @@ namespace Ocean.Proto
         {
             if ((((object)value).GetType() != typeof(CrewMember))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(CrewMember), ((object)value).GetType());
             uint vid = value.id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vid, source);
             uint vlevel = value.level;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vlevel, source);
             // Optional field: it is written only when the Specified flag is set, so an unset value
             // and an explicit zero can be told apart on the wire.
             if(value.training_finishes_atSpecified)
             {
                 uint vtraining_finishes_at = value.training_finishes_at;
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, source);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, source);
                 ProtoBuf.ProtoWriter.WriteUInt32(vtraining_finishes_at, source);
             }
             var list = value.talents;
@@ -586,14 +586,14 @@ namespace Ocean.Proto
                 // along with the packed form.
                 foreach(uint vtalents in (System.Collections.Generic.List<uint>)list)
                 {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, source);
+                    ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, source);
                     ProtoBuf.ProtoWriter.WriteUInt32(vtalents, source);
                 }
             }
             if(value.respec_finishes_atSpecified)
             {
                 uint vrespec_finishes_at = value.respec_finishes_at;
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, source);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, source);
                 ProtoBuf.ProtoWriter.WriteUInt32(vrespec_finishes_at, source);
             }
             var list0 = value.respec_talents;
@@ -601,7 +601,7 @@ namespace Ocean.Proto
             {
                 foreach(uint vrespec_talents in (System.Collections.Generic.List<uint>)list0)
                 {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, source);
+                    ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, source);
                     ProtoBuf.ProtoWriter.WriteUInt32(vrespec_talents, source);
                 }
             }
@@ -675,7 +675,7 @@ namespace Ocean.Proto
                                 // Inside a packed block there are no per-value headers, so values
                                 // are read until the block's length is used up. An empty block
                                 // adds nothing.
-                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, source)) { uint u = source.ReadUInt32(); list.Add(u); }
+                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) { uint u = source.ReadUInt32(); list.Add(u); }
                                 ProtoBuf.ProtoReader.EndSubItem(token, source);
                             }
                             break;
@@ -714,7 +714,7 @@ namespace Ocean.Proto
                             else
                             {
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, source)) { uint u = source.ReadUInt32(); list.Add(u); }
+                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) { uint u = source.ReadUInt32(); list.Add(u); }
                                 ProtoBuf.ProtoReader.EndSubItem(token, source);
                             }
                             break;
@@ -740,10 +740,10 @@ namespace Ocean.Proto
             // Specified flag.
             if ((((object)value).GetType() != typeof(CrewTraining))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(CrewTraining), ((object)value).GetType());
             uint vcrew_member_id = value.crew_member_id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vcrew_member_id, source);
             uint vfinishes_at = value.finishes_at;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, source);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, source);
             ProtoBuf.ProtoWriter.WriteUInt32(vfinishes_at, source);
             ProtoBuf.ProtoWriter.AppendExtensionData(value, source);
         }

@@ -178,7 +178,7 @@ public class AppController : SingletonPersistentBehaviour<AppController>
   void OnSessionEnded(SessionEnded msg)
   {
     // Kicked sessions do not go to the Disconnected scene from here.
-    if (msg.reason == SessionEnded.Reason.Kicked)
+    if (msg.reason == SessionEnded.Reason.KICKED)
     {
       return;
     }

@@ -1,0 +1,23 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"Chat")]
+    public partial class Chat : global::ProtoBuf.IExtensible
+    {
+        [global::ProtoBuf.ProtoMember(1, Name = @"Group", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        public ulong Group { get; set; }
+
+        [global::ProtoBuf.ProtoMember(2, Name = @"message")]
+        public string message { get; set; }
+
+        public enum Opcode
+        {
+            OPCODE = 226,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}

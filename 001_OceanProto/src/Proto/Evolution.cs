@@ -1,0 +1,26 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"Evolution")]
+    public partial class Evolution : global::ProtoBuf.IExtensible
+    {
+        [global::ProtoBuf.ProtoMember(1, Name = @"item_id")]
+        public uint item_id { get; set; }
+
+        [global::ProtoBuf.ProtoMember(2, Name = @"evolution_id")]
+        public uint evolution_id { get; set; }
+
+        [global::ProtoBuf.ProtoMember(3, Name = @"feed")]
+        public global::System.Collections.Generic.List<uint> feed { get; set; } = new global::System.Collections.Generic.List<uint>();
+
+        public enum Opcode
+        {
+            OPCODE = 448,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"GetDatabaseInfo")]
+    public partial class GetDatabaseInfo : global::ProtoBuf.IExtensible
+    {
+        public enum Opcode
+        {
+            OPCODE = 456,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"Join")]
+    public partial class Join : global::ProtoBuf.IExtensible
+    {
+        [global::ProtoBuf.ProtoMember(1, Name = @"client_id")]
+        public uint client_id { get; set; }
+
+        [global::ProtoBuf.ProtoMember(2, Name = @"username")]
+        public string username { get; set; } = "";
+
+        [global::ProtoBuf.ProtoMember(3, Name = @"team")]
+        public uint team { get; set; }
+
+        public enum Opcode
+        {
+            OPCODE = 600,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"RefuseInviteOrRetractJoinRequest")]
+    public partial class RefuseInviteOrRetractJoinRequest : global::ProtoBuf.IExtensible
+    {
+        [global::ProtoBuf.ProtoMember(1, Name = @"Group", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        public ulong Group { get; set; }
+
+        public enum Opcode
+        {
+            OPCODE = 633,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Ocean.Proto
+{
+    [global::ProtoBuf.ProtoContract(Name = @"UpdateInventory")]
+    public partial class UpdateInventory : global::ProtoBuf.IExtensible
+    {
+        [global::ProtoBuf.ProtoMember(1, Name = @"items")]
+        public global::System.Collections.Generic.List<Item> items { get; set; } = new global::System.Collections.Generic.List<Item>();
+
+        public enum Opcode
+        {
+            OPCODE = 672,
+        }
+
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+        }
+    }
+}
