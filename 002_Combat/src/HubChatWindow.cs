@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ocean.Proto;
-using Ocean.Proto.Channel;
+using static Ocean.Proto.Channel;
 
 /// <summary>
 /// Chat window bound to one group address; while Group is null the input area is disabled and
@@ -81,7 +81,7 @@ public class HubChatWindow : DialogTab<HubChatWindow>, IDropHandler, IPointerEnt
 			else
 				msg.Group = Group.Value.Repr;
 
-			RealtimeConnection.Send(msg, Semantic.Reliable);
+			RealtimeConnection.Send(msg, Semantic.RELIABLE);
             m_editMessage.text = string.Empty;
         }
     }

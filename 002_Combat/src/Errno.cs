@@ -1,0 +1,5 @@
+/// <summary>POSIX error numbers that the socket code handles.</summary>
+public enum Errno
+{
+    ENOTCONN = 107,
+}

@@ -1,0 +1,11 @@
+/// <summary>What happened to a packet; PacketCounters counts each.</summary>
+public enum PacketEvent
+{
+    Send,
+    Recv,
+    Resend,
+    SendAck,
+    RecvAck,
+    Drop,
+    Duplicate,
+}
