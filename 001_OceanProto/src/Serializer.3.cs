@@ -2483,6 +2483,8 @@ namespace Ocean.Proto
         private static void Write(FuseItems value, ProtoWriter source)
         {
             if (value.GetType() != typeof(FuseItems)) ThrowUnexpectedSubtype(typeof(FuseItems), value.GetType());
+            Put(1, value.item_id, source);
+            if (value.feed != null) foreach (var v in value.feed) { Put(2, v, source); }
             ProtoWriter.AppendExtensionData(value, source);
         }
         private static FuseItems Read(FuseItems instance, ProtoReader source)
@@ -2493,6 +2495,8 @@ namespace Ocean.Proto
             {
                 switch (num)
                 {
+                    case 1: instance.item_id = source.ReadUInt32(); break;
+                    case 2: ReadRepeated(source, instance.feed, r => r.ReadUInt32(), WireType.Variant); break;
                     default: source.AppendExtensionData(instance); break;
                 }
             }

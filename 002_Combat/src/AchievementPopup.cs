@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Ocean.Data.Achievement;
+using static Ocean.Data.Achievement;
 
 /// <summary>
 /// Popups wait in a static queue. Only the head of the queue is active, and the rest stay

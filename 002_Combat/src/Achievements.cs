@@ -75,7 +75,7 @@ public class AchievementsController : MonoBehaviour
       {
         // First throws if no static row matches this id and tier.
         var row = StaticData.Achievements.Data.First(r => r.ID == item.Key && r.Tier == item.Value.Tier);
-        if (row.Status == AchievementRow.EStatus.Enabled)
+        if (row.Status == AchievementRow.AchievementStatus.ENABLED)
         {
           return true;
         }
@@ -92,7 +92,7 @@ public class AchievementsController : MonoBehaviour
       if (item.Value.Claimed < item.Value.Tier)
       {
         var row = StaticData.Achievements.Data.First(r => r.ID == item.Key && r.Tier == item.Value.Tier);
-        if (row.Group == group && row.Status == AchievementRow.EStatus.Enabled)
+        if (row.Group == group && row.Status == AchievementRow.AchievementStatus.ENABLED)
         {
           return true;
         }

@@ -1,4 +1,4 @@
-using Ocean.Data.Achievement;
+using static Ocean.Data.Achievement;
 
 /// <summary>
 /// Has no members of its own, so all behaviour comes from Dialog.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Ocean.Data.Achievement;
+using static Ocean.Data.Achievement;
 using System.Collections;
 using System.Linq;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Ocean.Data.Achievement;
+using static Ocean.Data.Achievement;
 
 public class AchievementsNotification : MonoBehaviour
 {
@@ -27,11 +27,11 @@ public class AchievementsNotification : MonoBehaviour
 	{
 		if (m_group == Ocean.Data.Achievement.Group.NONE)
 		{
-			m_notification.SetActive(HubTutorialFlow.CurrentState == TutorialStates.NONE  && AchievementsController.HasUnclaimedAchievements());
+			m_notification.SetActive(HubTutorialFlow.CurrentState == HubTutorialFlow.State.NONE  && AchievementsController.HasUnclaimedAchievements());
 		}
 		else
 		{
-			m_notification.SetActive(HubTutorialFlow.CurrentState == TutorialStates.NONE  && AchievementsController.HasUnclaimedAchievements(m_group));
+			m_notification.SetActive(HubTutorialFlow.CurrentState == HubTutorialFlow.State.NONE  && AchievementsController.HasUnclaimedAchievements(m_group));
 		}
 	}
 }

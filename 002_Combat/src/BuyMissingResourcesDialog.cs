@@ -36,7 +36,7 @@ public class BuyMissingResourcesDialog : Dialog
 		for (int i = 0; i < missing.Length; i++)
 		{
 			GameObject go = (GameObject)GameObject.Instantiate(m_priceLabelPrefab);
-			go.GetComponent<PriceLabel>().Prepare(missing[i].Value, missing[i].Type, true, adjustColor: false, withPlus: false);
+			go.GetComponent<PriceLabel>().Prepare(missing[i].Value, missing[i].Type, overrideColor: true, largeIcon: true);
 			go.GetComponent<PriceLabel>().FontSize = 77;
 			go.transform.SetParent(m_priceGroup, false);
 
@@ -45,7 +45,7 @@ public class BuyMissingResourcesDialog : Dialog
 			m_neededHC += OceanResources.ConvertToHC(missing[i]);
 		}
 		
-		m_cost.Prepare(m_neededHC, ResourceType.Type.PEARLS, false, adjustColor: false, withPlus: false);
+		m_cost.Prepare(m_neededHC, ResourceType.Type.PEARLS, false, overrideColor: true);
 	}
 	
 	public void OkClicked()

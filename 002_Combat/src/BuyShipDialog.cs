@@ -27,7 +27,7 @@ public class BuyShipDialog : Dialog
 	/// <summary>
 	/// Shows the ship's slots, stats, price and the captain level it requires.
 	/// </summary>
-	public static BuyShipDialog Create(ShipRow ship, FittingShip fitting)
+	public static BuyShipDialog Create(ShipRow ship, FittingShip fitting = null)
 	{
 		BuyShipDialog instance = Dialog.GetInstance<BuyShipDialog>(SingletonBehaviour<DialogAssets>.Instance.BuyShipDialog);
 		instance.Prepare(ship, fitting);

@@ -6,6 +6,7 @@ using Ocean.Data;
 using Ocean.Proto;
 using UnityEngine;
 using UnityEngine.UI;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// Slide-in chat panel with global, guild, friend and inbox tabs, plus the unread count bubble.

@@ -38,7 +38,7 @@ public class CreateGuildDialog : Dialog
 		// The tag pattern comes from config and is tested against one typed character at a time.
 		m_tagValidator = new System.Text.RegularExpressions.Regex(StaticData.GetConfigString("GUILD_TAG_VALIDATOR"));
 		
-		m_createPrice.Prepare(StaticData.GetConfigInt("GUILD_FOUNDING_FEE"), ResourceType.Type.COINS, false, adjustColor: false, withPlus: false);
+		m_createPrice.Prepare(StaticData.GetConfigInt("GUILD_FOUNDING_FEE"), ResourceType.Type.COINS, false, overrideColor: true);
 		
 		m_name.characterLimit = StaticData.GetConfigInt("GUILD_NAME_MAXLEN");
 		// Only the tag filters characters. The name and description clear any validator set

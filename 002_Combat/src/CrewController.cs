@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ocean;
 using Ocean.Data;
 using Ocean.Proto;
-using RTC = Realtime.Channel;
 using UnityEngine;
 using System.Linq;
 public class CrewController : MonoBehaviour 
@@ -232,8 +231,8 @@ public class CrewController : MonoBehaviour
             }
             // Talent lists are padded with 0 (unpicked), or cut, to exactly one slot per level, so
             // slot level-1 always exists.
-            Crew[crew.members[i].id].talents.Resize((int)crew.members[i].level, 0);
-            Crew[crew.members[i].id].respec_talents.Resize((int)crew.members[i].level, 0);
+            Crew[crew.members[i].id].talents.Resize((int)crew.members[i].level, 0u);
+            Crew[crew.members[i].id].respec_talents.Resize((int)crew.members[i].level, 0u);
         }
 
         GatherTalents();
@@ -274,8 +273,8 @@ public class CrewController : MonoBehaviour
         sm_currentlyTraining.training_finishes_atSpecified = false;
         sm_currentlyTraining.level++;
         // The new level gets an empty slot (0) in both lists, ready for a pick.
-        sm_currentlyTraining.talents.Resize((int)sm_currentlyTraining.level, 0);
-        sm_currentlyTraining.respec_talents.Resize((int)sm_currentlyTraining.level, 0);
+        sm_currentlyTraining.talents.Resize((int)sm_currentlyTraining.level, 0u);
+        sm_currentlyTraining.respec_talents.Resize((int)sm_currentlyTraining.level, 0u);
         sm_currentlyTraining = null;
 
         NotifyAll();
@@ -491,7 +490,7 @@ public class CrewController : MonoBehaviour
             var msg = new Ocean.Proto.DebugSetTalents();
             msg.crew_member_id = cm.Key;
             // Sets every slot to 0 (unpicked) while keeping one slot per level.
-            msg.talent_indexes.Resize((int)cm.Value.level, 0);
+            msg.talent_indexes.Resize((int)cm.Value.level, 0u);
             cm.Value.talents.Clear();
             cm.Value.talents.AddRange(msg.talent_indexes);
             RealtimeConnection.Send(msg);
@@ -507,7 +506,7 @@ public class CrewController : MonoBehaviour
             var msg = new Ocean.Proto.DebugSetTalents();
             msg.crew_member_id = cm.Key;
             // Every level gets talent index 1, the first option of each level row.
-            msg.talent_indexes.Resize((int)cm.Value.level, 1);
+            msg.talent_indexes.Resize((int)cm.Value.level, 1u);
             cm.Value.talents.Clear();
             cm.Value.talents.AddRange(msg.talent_indexes);
             RealtimeConnection.Send(msg);
@@ -527,7 +526,7 @@ public class CrewController : MonoBehaviour
             CrewRow cmrow = StaticData.Crew.Data.Single(r => r.ID == cm.Key);
             msg.crew_member_id = cm.Key;
             CrewLevelRow[] cmLevels = StaticData.CrewLevels.Data.Where(r => r.IDText == cmrow.IDText && r.Level <= cm.Value.level).ToArray();
-            msg.talent_indexes.Resize(cmLevels.Length, 0);
+            msg.talent_indexes.Resize(cmLevels.Length, 0u);
             for (int i = 0; i < cmLevels.Length; i++)
             {
                 msg.talent_indexes[i] = cm.Value.talents[i];

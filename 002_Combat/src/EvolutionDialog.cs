@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Parse = StaticData.Parser.SimpleHelper;
 using System.Collections.Generic;
 using Ocean;
 using Ocean.Data;
 using Ocean.Proto;
+using Vector3 = UnityEngine.Vector3;
 
 public class EvolutionDialog : Dialog
 {

@@ -4,6 +4,7 @@ using Ocean.Proto;
 using Ocean.Data;
 using System.Text.RegularExpressions;
 using System;
+using Group = Ocean.Data.Group;
 
 public class GuildOptionsDialog : Dialog
 {

@@ -16,6 +16,7 @@ public class InventoryController : SingletonBehaviour<InventoryController>
 	public OceanEvent<int> OnActiveShipChange = new OceanEvent<int>();
 	public OceanEvent<int> OnSizeChange = new OceanEvent<int>();
 	public Dictionary<uint, InventoryItemBase> Items = new Dictionary<uint, InventoryItemBase>();
+	public enum Index { LOBBY = -2 } // item index of the ships in the shipyard
 
 	public uint Size
 	{

@@ -86,7 +86,7 @@ public abstract class BaseItemIcon : MonoBehaviour
 		}
 	}
 
-    public virtual void OpenInfoFromClick(ItemInfoDialog.Mode mode, ShopItemIcon shopicon) { }
+    public virtual void OpenInfoFromClick(ItemInfoDialog.Mode mode, ShopItemIcon shopicon = null) { }
 
 	public virtual void Refresh(){}
 
@@ -231,7 +231,7 @@ public class ItemIcon : BaseItemIcon
 		}
 	}
 
-    public override void OpenInfoFromClick(ItemInfoDialog.Mode mode, ShopItemIcon shopicon)
+    public override void OpenInfoFromClick(ItemInfoDialog.Mode mode, ShopItemIcon shopicon = null)
     {
         SetClickAction(() => ItemInfoDialog.Create(this, mode, shopicon).Show());
     }

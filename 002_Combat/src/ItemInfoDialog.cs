@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Ocean.Data;
 using Ocean.Proto;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// Info dialog for one item; Mode picks which action group is shown (Buy, Sell or View) and whether

@@ -4,6 +4,8 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using Ocean.Data;
 using Ocean.Proto;
+using Vector2 = UnityEngine.Vector2;
+using Resources = UnityEngine.Resources;
 
 
 /// <summary>
@@ -389,7 +391,7 @@ public class ItemSlot : MonoBehaviour, IDropHandler
         if (!item.Item.CanBeFittedTo(slot.m_slotCategory)) //	Item can't fit in the selected slot
 			return AllowDropStatus.NoIncompatibleSlot;
 
-        if (!slot.m_disableSlotCountAndTalentRequirement && BaseItemRow.GetType(item.TypeID) == ItemType.Type.Equipment)
+        if (!slot.m_disableSlotCountAndTalentRequirement && BaseItemRow.GetType(item.TypeID) == BaseItemRow.ItemCategory.Item)
         {
             if(!((ItemIcon)item).IsTalentRequirementsMet()) //	Missing talent requirements to fit
                 return AllowDropStatus.NoMissingTalent;

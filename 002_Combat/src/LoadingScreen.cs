@@ -5,6 +5,7 @@ using Ocean.Proto;
 using System.Collections;
 using System.IO;
 using System;
+using Resources = UnityEngine.Resources;
 
 /// <summary>
 /// Shows the loading screen for a map and, for arena maps, fills in both team rosters. Only one

@@ -20,7 +20,7 @@ public class PerkFitDialog : Dialog
 	public CanvasGroup m_fitPerksButton;
 	public GameObject m_dimming;
 
-	Ocean.InventoryItem m_item;
+	InventoryItem m_item;
 
 	public static PerkFitDialog Create(ItemIcon icon)
 	{
@@ -60,18 +60,18 @@ public class PerkFitDialog : Dialog
 			m_levelBar.SetValues(1, 0, 1, Localization.Instance.Get("MI_ITEMINFO_XP_MAXED"));
 		}
 		
-		var defense = ItemSystem.ComputeStat(StatsRow.Def.DEFENSE, m_item).Value;
+		var defense = ItemSystem.ComputeStat(PerksAttribute.Attribute.MainFunction, m_item).Value;
 		// int.MaxValue as the level argument gives the stat at its highest level for the bar's
 		// second value.
-		var defenseMax = ItemSystem.ComputeStat(StatsRow.Def.DEFENSE, m_item, null, int.MaxValue).Value;
+		var defenseMax = ItemSystem.ComputeStat(PerksAttribute.Attribute.MainFunction, m_item, null, int.MaxValue).Value;
 		if(row.TruncateToInteger) {
 			defense = (int)defense;
 			defenseMax = (int)defenseMax;
 		}
 		m_attributeBar.SetValues(defense, defenseMax, row.ValueGroupMax, Localization.Instance.Get(row.ValueName));
-		m_attributeBarImage.sprite = StatsRow.GetDefenseIcon(row.ValueIcon, true);
+		m_attributeBarImage.sprite = SceneAssets.GetOrDefault<Sprite>(row.ValueIcon);
 		
-		m_dps.gameObject.SetActive(row.Type == ItemType.Type.SKILL && row.SlotCategory == ItemRow.Ctg.MAIN);
+		m_dps.gameObject.SetActive(row.Type == ItemType.Type.SKILL && row.SlotCategory == ItemSlotCategory.Ctg.MAIN);
 		string[] group = null;
 		if (row.Type == ItemType.Type.SKILL)
 		{
@@ -99,7 +99,7 @@ public class PerkFitDialog : Dialog
 		}
 
 		// Incompatible perks are dimmed while open; Popped re-enables them with the same group.
-		InventoryArea.Instance.DisableUncompatibleItemsAndPerks(Ocean.Data.BaseItemRow.ItemCategory.Perk, group);
+		InventoryArea.Instance.DisableUncompatibleItemsAndPerks(BaseItemRow.ItemCategory.Perk, group);
 	}
 	
 	void OnEnable() {
@@ -166,6 +166,6 @@ public class PerkFitDialog : Dialog
 			var stats = StatsRow.Get(row.TypeID);
 			group = stats.Group;
 		}
-		InventoryArea.Instance.EnableUncompatibleItemsAndPerks(Ocean.Data.BaseItemRow.ItemCategory.Perk, group);
+		InventoryArea.Instance.EnableUncompatibleItemsAndPerks(BaseItemRow.ItemCategory.Perk, group);
 	}
 }

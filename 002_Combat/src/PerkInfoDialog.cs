@@ -152,7 +152,7 @@ public class PerkInfoDialog : Dialog
 			else
 			{
 				m_sellGroup.SetActive(value: true);
-				m_sellPriceLabel.Prepare((int)SourceItem.PerkData.SellPrice, SourceItem.PerkData.BuyCurrency, alwaysShow: true);
+				m_sellPriceLabel.Prepare((int)SourceItem.PerkData.SellPrice, SourceItem.PerkData.BuyCurrency, gain: true);
 			}
 			break;
 		}

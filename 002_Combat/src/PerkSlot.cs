@@ -82,7 +82,7 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 		if (m_item != null && m_item.Perks != null && Index < m_item.Perks.Count)
 		{
 			PerkIcon perkIcon = PerkIcon.Create(m_item.Perks[Index]);
-			perkIcon.EnableDragging(leave_ancestor: false, 0f, 1f);
+			perkIcon.EnableDragging(isDraggable: false, 0f, 1f);
 			RectTransform component = perkIcon.GetComponent<RectTransform>();
 			component.anchorMin = Vector2.zero;
 			component.anchorMax = Vector2.one;
@@ -148,7 +148,7 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 			// The source icon stays faded after the drag, because a copy now stands in the slot.
 			Draggable.GetDragged<Draggable>(data).KeepAlphaAfterDrag = true;
 			BaseItemIcon baseItemIcon2 = baseItemIcon.Item.CreateIcon();
-			baseItemIcon2.EnableDragging(leave_ancestor: true, 0f, 1f);
+			baseItemIcon2.EnableDragging(isDraggable: true, 0f, 1f);
 			// The copy refers back to the original icon, so dragging it out again can be linked to
 			// the source.
 			baseItemIcon2.GetComponent<Draggable>().Ancestor = baseItemIcon.gameObject;

@@ -67,7 +67,7 @@ public class Resourcebar : MonoBehaviour
 		// The child keeps the full background width, so the shrinking parent crops it instead of
 		// stretching it.
 		firstChild.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0f, rect.width);
-		m_text.text = PriceLabel.FormatCurrency(num2, forceMinifying: false);
+		m_text.text = PriceLabel.FormatCurrency(num2);
 		m_text.color = (cap.HasValue && num2 >= cap.Value) ? Color.red : Color.white;
 		if (cap != null)
 		{

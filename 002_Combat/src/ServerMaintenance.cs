@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Ocean.Proto;
+using Resources = UnityEngine.Resources;
 public class ServerMaintenance : MonoBehaviour
 {
 	public TextLocalizer m_description;

@@ -66,7 +66,7 @@ public class ShopController : SingletonBehaviour<ShopController>
 		RealtimeConnection.Send<ShopSeen>(null);
 	}
 
-	public void Hurry(Price price, Dialog.EventHandler success, Dialog.EventHandler failure)
+	public void Hurry(Price price, Dialog.EventHandler success, Dialog.EventHandler failure = null)
 	{
 		OceanResources.Spend(delegate()
 		{

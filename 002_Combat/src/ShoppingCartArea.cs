@@ -234,9 +234,9 @@ public class ShoppingCartArea : SingletonBehaviour<ShoppingCartArea>, IDropHandl
         {
             // During the hub tutorial only a single RESOURCE_CHIT_ORE item may be bought; anything
             // else shows a warning and stops.
-            if(HubTutorialFlow.CurrentState != HubState.None)
+            if(HubTutorialFlow.CurrentState != HubTutorialFlow.State.None)
             {
-                if(Count() != 1 || m_root.GetChild(0).GetComponent<ShopItemIcon>().m_itemIcon.TypeID != (uint)ItemRow.Type.RESOURCE_CHIT_ORE)
+                if(Count() != 1 || m_root.GetChild(0).GetComponent<ShopItemIcon>().m_itemIcon.TypeID != 1u)
                 {
                     ConfirmationDialog confirmation = ConfirmationDialog.Create();
                     confirmation.SetText("TUTORIAL_HUB_SAVE_MONEY");

@@ -94,7 +94,7 @@ public class ViewGuildDialog : Dialog
 		// Join is visible only while the player has no guild, and clickable only when the guild
 		// needs no invitation.
 		m_join.gameObject.SetActive(SingletonPersistentBehaviour<GroupController>.Instance.GuildInfo == null);
-		UIUtils.SetInteractable(m_join, (guild.properties.flags & PropertiesFlags.RequiresInvitation) == 0);
+		UIUtils.SetInteractable(m_join, (guild.properties.flags & Group.GroupFlags.RequiresInvitation) == 0);
 
 		m_name.text = guild.properties.name;
 		m_tag.text = guild.properties.tag;
@@ -185,7 +185,7 @@ public class ViewGuildDialog : Dialog
 				PopAll();
 				// With approval required the player only sees a confirmation. Otherwise the
 				// player's guild dialog opens once it is known.
-				if ((m_guild.properties.flags & PropertiesFlags.RequiresApproval) != 0)
+				if ((m_guild.properties.flags & Group.GroupFlags.RequiresApproval) != 0)
 				{
 					var confirm = ConfirmationDialog.Create();
 					confirm.SetText("GUILD_INVITATION_SENT");

@@ -1,18 +1,13 @@
 // Stand-in for the engine (UnityEngine): the asset classes (text, sprite, texture, material, shader, audio clip, font, mesh) as plain placeholders.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-        internal TextAsset(byte[] bytes) { data = bytes; }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
+        internal TextAsset(string text) { this.text = text; }
+        public string text { get; }
         public override string ToString() { return text; }
     }
 
@@ -30,13 +25,11 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active { get; set; }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; } = new Texture2D(2, 2);
         public Rect rect { get; } = new Rect(0, 0, 2, 2);
         public Vector2 pivot { get; } = new Vector2(1, 1);
     }
@@ -51,14 +44,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<int, object> properties = new Dictionary<int, object>();
-        public Material(Shader shader) { this.shader = shader; name = shader?.name; }
-        public Shader shader { get; set; }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public void SetColor(string name, Color value) { properties[Shader.PropertyToID(name)] = value; }
-        public Color GetColor(string name) { return properties.TryGetValue(Shader.PropertyToID(name), out var v) ? (Color)v : Color.white; }
-        public void SetFloat(string name, float value) { properties[Shader.PropertyToID(name)] = value; }
-        public void SetVector(int nameID, Vector4 value) { properties[nameID] = value; }
+        public Material(Shader shader) { name = shader?.name; }
+        public void SetColor(string name, Color value) { }
+        public void SetFloat(string name, float value) { }
+        public void SetVector(int nameID, Vector4 value) { }
     }
 
     public class AudioClip : Object
@@ -84,7 +73,6 @@ namespace UnityEngine
         public void SetVertices(List<Vector3> inVertices) { vertices = inVertices.ToArray(); }
         public void SetTriangles(List<int> triangles, int submesh) { this.triangles = triangles.ToArray(); }
         public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); }
-        public void SetColors(List<Color> inColors) { colors = inColors.ToArray(); }
         public void SetColors(List<Color32> inColors) { colors = inColors.ConvertAll(c => (Color)c).ToArray(); }
         public void RecalculateNormals()
         {

@@ -11,18 +11,12 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly engine = typeof(Object).Assembly;
+        static readonly object Skip = new object();
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            var sourceGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (sourceGo == null)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var sourceGo = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var root = CreateCopies(sourceGo, map);
             foreach (var pair in map.ToList())
@@ -38,7 +32,7 @@ namespace UnityEngine
 
         static GameObject CreateCopies(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = source.transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
+            var go = source.transform is RectTransform ? new GameObject(source.name, true) : new GameObject(source.name);
             go.SetActiveRaw(false);
             go.tag = source.tag;
             go.layer = source.layer;
@@ -71,36 +65,37 @@ namespace UnityEngine
                 {
                     if (t == typeof(Transform) && f.FieldType != typeof(Vector3) && f.FieldType != typeof(Quaternion)) continue;
                     if (!IsSerialized(f, engineType)) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, engineType, depth));
+                    var value = CopyValue(f.GetValue(from), map, engineType, depth);
+                    if (value != Skip) f.SetValue(to, value);
                 }
             }
         }
 
-        static object CopyValue(object value, Type type, Dictionary<Object, Object> map, bool engineType, int depth)
+        static object CopyValue(object value, Dictionary<Object, Object> map, bool engineType, int depth)
         {
-            if (value == null || value is string || type.IsPrimitive || type.IsEnum || value.GetType().IsValueType) return value;
+            if (value == null || value is string || value.GetType().IsValueType) return value;
             if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : value;
-            if (depth > 8) return value;
+            if (depth > 8) return engineType ? value : Skip;
             if (value is Array array)
             {
                 var copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
-                for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), copy.GetType().GetElementType(), map, engineType, depth + 1), i);
+                for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map, true, depth + 1), i);
                 return copy;
             }
             var vt = value.GetType();
             if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(vt);
-                foreach (var item in (IList)value) list.Add(CopyValue(item, vt.GetGenericArguments()[0], map, engineType, depth + 1));
+                foreach (var item in (IList)value) list.Add(CopyValue(item, map, true, depth + 1));
                 return list;
             }
-            if (vt.IsDefined(typeof(SerializableAttribute), false) && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (vt.IsDefined(typeof(SerializableAttribute), false) && vt.Namespace?.StartsWith("System") != true && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
                 var copy = Activator.CreateInstance(vt, true);
                 CopyFields(value, copy, map, depth + 1);
                 return copy;
             }
-            return value;
+            return engineType ? value : Skip;
         }
     }
 }

@@ -1,48 +1,16 @@
-// Stand-in for the engine (UnityEngine): Debug, logging to the console.
+// Stand-in for the engine (UnityEngine): Debug, logging to the console (errors to stderr).
 using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-        public static bool developerConsoleVisible { get; set; }
-
-        internal static void Write(LogType type, string message, string stackTrace)
-        {
-            var line = (type == LogType.Log ? "" : "[" + type + "] ") + message;
-            if (type == LogType.Log || type == LogType.Warning) Console.Out.WriteLine(line);
-            else Console.Error.WriteLine(line + (string.IsNullOrEmpty(stackTrace) ? "" : "\n" + stackTrace));
-            Application.RaiseLog(message, stackTrace ?? "", type);
-        }
-
-        public static void Log(object message) { Write(LogType.Log, message?.ToString() ?? "Null", null); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogFormat(Object context, string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message?.ToString() ?? "Null", null); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void Log(object message) { Console.Out.WriteLine(message?.ToString() ?? "Null"); }
+        public static void LogWarning(object message) { Console.Out.WriteLine("[Warning] " + message); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null", null); }
-        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogError(object message) { Console.Error.WriteLine("[Error] " + message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void LogAssertion(object message) { Write(LogType.Assert, message?.ToString(), null); }
-        public static void Assert(bool condition) { if (!condition) LogAssertion("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
-        public static void Assert(bool condition, string message) { if (!condition) LogAssertion(message); }
-        public static void Assert(bool condition, object message, Object context) { if (!condition) LogAssertion(message); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) LogAssertion(string.Format(format, args)); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void Break() { }
+        public static void LogException(Exception exception) { Console.Error.WriteLine("[Exception] " + exception); }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
     }
 }

@@ -15,18 +15,14 @@ namespace UnityEngine
         Transform transformValue;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name) : this(name, false) { }
+        internal GameObject(string name, bool rect)
         {
             this.name = name;
             isTemplate = buildingTemplate;
-            bool rect = components != null && components.Contains(typeof(RectTransform));
             transformValue = (Transform)Create(rect ? typeof(RectTransform) : typeof(Transform));
-            this.components.Add(transformValue);
+            components.Add(transformValue);
             lock (registry) registry.Add(this);
-            if (components != null)
-                foreach (var t in components)
-                    if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
         internal static List<GameObject> All() { lock (registry) return registry.Where(g => !g.destroyed && !g.isTemplate).ToList(); }
@@ -36,11 +32,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy { get { return activeSelfValue && !isTemplate && !destroyed && (transformValue.parent == null || transformValue.parent.gameObject.activeInHierarchy); } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.SceneOf(this); } }
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
@@ -50,6 +43,8 @@ namespace UnityEngine
             activeSelfValue = value;
             if (activeInHierarchy != was) Propagate(this, !was);
         }
+
+        internal void SetActiveRaw(bool value) { activeSelfValue = value; }
 
         internal static void Propagate(GameObject go, bool nowActive)
         {
@@ -70,11 +65,10 @@ namespace UnityEngine
             finally { Component.pendingOwner = previous; }
         }
 
-        internal void SetActiveRaw(bool value) { activeSelfValue = value; }
         internal Component AddRaw(Type type) { var c = Create(type); components.Add(c); return c; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             if (componentType == typeof(RectTransform) && !(transformValue is RectTransform))
             {
@@ -85,10 +79,8 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-            var comp = Create(componentType);
-            components.Add(comp);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
+            var comp = AddRaw(componentType);
             if (comp is MonoBehaviour mb && activeInHierarchy) mb.Activate();
             return comp;
         }
@@ -98,64 +90,31 @@ namespace UnityEngine
             foreach (var c in components) if (c is T t && !c.destroyed) return t;
             return default(T);
         }
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(components.OfType<T>()); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
 
-        IEnumerable<GameObject> Subtree(bool includeInactive)
+        IEnumerable<GameObject> Subtree()
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
+            if (!activeInHierarchy) yield break;
             yield return this;
             foreach (var child in transformValue.children.ToArray())
-                foreach (var g in child.gameObject.Subtree(includeInactive)) yield return g;
+                foreach (var g in child.gameObject.Subtree()) yield return g;
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return Subtree(includeInactive).SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return Subtree(includeInactive).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType); }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Subtree(includeInactive).SelectMany(g => g.components.ToArray()).OfType<T>().ToArray(); }
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Subtree(includeInactive).SelectMany(g => g.components.ToArray()).Where(type.IsInstanceOfType).ToArray(); }
-
-        IEnumerable<GameObject> Ancestry(bool includeInactive)
+        public T GetComponentInChildren<T>() { return Subtree().SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return Subtree().SelectMany(g => g.components.ToArray()).OfType<T>().ToArray(); }
+        public T GetComponentInParent<T>()
         {
             for (var t = transformValue; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) yield return t.gameObject;
-        }
-        public T GetComponentInParent<T>() { return Ancestry(false).SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
-        public Component GetComponentInParent(Type type) { return Ancestry(false).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Ancestry(includeInactive).SelectMany(g => g.components.ToArray()).OfType<T>().ToArray(); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (var c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) received |= mb.SendEngineMessage(methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = transformValue; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Subtree(false).ToList()) g.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+            {
+                var found = t.gameObject.GetComponent<T>();
+                if (found != null && t.gameObject.activeInHierarchy) return found;
+            }
+            return default(T);
         }
 
         public static GameObject Find(string name)
@@ -172,15 +131,12 @@ namespace UnityEngine
             }
             return All().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return All().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return All().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
         internal override void DestroyNow()
         {
             if (destroyed) return;
             foreach (var child in transformValue.children.ToArray()) child.gameObject.DestroyNow();
-            bool wasActive = activeInHierarchy;
             foreach (var c in components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) mb.OnRemoved();
             destroyed = true;

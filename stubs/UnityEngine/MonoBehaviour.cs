@@ -38,7 +38,7 @@ namespace UnityEngine
                 var result = m.Invoke(this, ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
                 if (result is IEnumerator routine && !destroyed) StartCoroutine(routine);
             }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, this); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             return true;
         }
 

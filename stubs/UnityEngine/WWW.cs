@@ -16,10 +16,8 @@ namespace UnityEngine
         Texture2D textureValue;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             Task.Run(() => Fetch(url, postData, headers));
         }
 
@@ -42,10 +40,6 @@ namespace UnityEngine
                 using (var response = await client.SendAsync(request))
                 {
                     body = await response.Content.ReadAsByteArrayAsync();
-                    var rh = new Dictionary<string, string> { ["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase };
-                    foreach (var h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (var h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    responseHeaders = rh;
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -56,14 +50,11 @@ namespace UnityEngine
             done = true;
         }
 
-        public string url { get; }
         public bool isDone { get { return done; } }
         public string error { get; private set; }
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         public byte[] bytes { get { return done ? body : new byte[0]; } }
         public string text { get { return done ? Encoding.UTF8.GetString(body) : ""; } }
-        public Texture2D texture { get { if (textureValue == null) { textureValue = new Texture2D(2, 2); textureValue.LoadImage(bytes); } return textureValue; } }
-        public Texture2D textureNonReadable { get { return texture; } }
+        public Texture2D textureNonReadable { get { if (textureValue == null) { textureValue = new Texture2D(2, 2); textureValue.LoadImage(bytes); } return textureValue; } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
         public override bool keepWaiting { get { return !done; } }
 

@@ -41,9 +41,11 @@ namespace Ocean.Data
             FLAG_REQUIRES_APPROVAL = 1,
             GROUPFLAGS_BYAPPLICATION = FLAG_REQUIRES_APPROVAL,
             GROUP_JOIN_BY_REQUEST = FLAG_REQUIRES_APPROVAL,
+            RequiresApproval = FLAG_REQUIRES_APPROVAL,
             FLAG_CLOSED_GROUP = 2,
             GROUPFLAGS_BYINVITATION = FLAG_CLOSED_GROUP,
             GROUP_JOIN_BY_INVITE = FLAG_CLOSED_GROUP,
+            RequiresInvitation = FLAG_CLOSED_GROUP,
         }
 
         public enum MatchStatus

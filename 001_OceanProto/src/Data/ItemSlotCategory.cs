@@ -26,6 +26,7 @@ namespace Ocean.Data
             SLOT_PASSIVE = Passive,
             Perk = 16,
             perk = Perk,
+            MAIN = Attack,
         }
 
         private global::ProtoBuf.IExtension __pbn__extensionData;

@@ -3,6 +3,12 @@ namespace Ocean.Proto
     [global::ProtoBuf.ProtoContract(Name = @"FuseItems")]
     public partial class FuseItems : global::ProtoBuf.IExtensible
     {
+        [global::ProtoBuf.ProtoMember(1, Name = @"item_id")]
+        public uint item_id { get; set; }
+
+        [global::ProtoBuf.ProtoMember(2, Name = @"feed")]
+        public global::System.Collections.Generic.List<uint> feed { get; set; } = new global::System.Collections.Generic.List<uint>();
+
         public enum Opcode
         {
             OPCODE = 454,
