@@ -99,7 +99,8 @@ public abstract class Aiming : MonoBehaviour
     public enum AimingType
     {
         AIMING_RAY,
-        AIMING_OFFSET
+        AIMING_OFFSET,
+        None
     }
 
     public abstract void Update();

@@ -15,7 +15,7 @@ public class ArenaClock : MonoBehaviour
         {
             // Updated only up to and including the Arena state; later states leave the last text
             // shown.
-            if ( SingletonBehaviour< ArenaController >.Instance != null && SingletonBehaviour< ArenaController >.Instance.ArenaState <= ArenaController.State.Arena )
+            if ( SingletonBehaviour< ArenaController >.Instance != null && SingletonBehaviour< ArenaController >.Instance.ArenaState <= Ocean.Proto.ArenaState.State.BATTLE )
             {
                 int timeRemaining = (int)SingletonBehaviour< ArenaController >.Instance.TimeRemaining;
                 // Abs keeps seconds positive when time goes negative, e.g. -75 shows "-1:15".

@@ -3,6 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using System;
 using Ocean.Proto;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// Turns the camera by dragging on the backplane; a quick second press resets the view.

@@ -6,6 +6,9 @@ using Ocean;
 using Ocean.Data;
 using Ocean.Proto;
 using Vector3 = UnityEngine.Vector3;
+using Vector2 = UnityEngine.Vector2;
+using Quaternion = UnityEngine.Quaternion;
+using Resources = UnityEngine.Resources;
 
 public class InstanceController : SingletonBehaviour<InstanceController>
 {

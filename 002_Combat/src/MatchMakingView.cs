@@ -54,7 +54,7 @@ public class MatchMakingView : MonoBehaviour {
 		// player is sent to the shipyard instead of the queue.
 		int n = SingletonBehaviour<InventoryController>.Instance.Items
 			.Where(r => r.Value.Context == SingletonBehaviour<InventoryController>.Instance.ActiveShip && r.Value.Index != -2)
-			.Where(e => ((ItemRow)e.Value.BaseData).SlotCategory == ItemRow.Ctg.MAIN)
+			.Where(e => ((ItemRow)e.Value.BaseData).SlotCategory == ItemSlotCategory.Ctg.MAIN)
 			.Count();
 		
 		if (n <= 0) {

@@ -6,6 +6,7 @@ using UnityEngine;
 public static class Maths
 {
     public const float TAU = (float)(Math.PI*2.0);
+    public const float HALF_PI = (float)(Math.PI*0.5);
 
     /// <summary>
     /// Inputs already within [-π, π] come back unchanged, and all others land in [-π, π). For
@@ -263,7 +264,7 @@ public static class Maths
     /// <summary>
     /// Rotates 90° clockwise, so (1, 0) becomes (0, -1).
     /// </summary>
-    public static Vector2 Normal(Vector2 vec) {
+    public static Vector2 Normal(this Vector2 vec) {
         return new Vector2(vec.y, -vec.x);
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-public class NavMeshData {
+public partial class NavMeshData {
 	const float cellSize = 0.03f;
 
 	/// <summary>

@@ -1,6 +1,9 @@
 using Ocean.Data;
 using Ocean.Proto;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
+using Quaternion = UnityEngine.Quaternion;
+using Ray = UnityEngine.Ray;
 
 /// <summary>
 /// Turret aiming that adds a player-controlled yaw and distance offset to the target point, plus a

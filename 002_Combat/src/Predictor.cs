@@ -1,5 +1,6 @@
 using UnityEngine;
 using Ocean.Proto;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Holds the newest server physics state for this object and moves the transform to the smoothed

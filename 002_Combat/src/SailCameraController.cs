@@ -285,7 +285,7 @@ public class SailCameraController : CameraController
         float targetHMM = m_targetHorizontalMovementMultiplier;
 
         Aiming aiming = SingletonBehaviour<AimingSelector>.Instance.SelectedAiming;
-        if (aiming.GetAimingType() == Ocean.Data.SkillAiming.Type.None)
+        if (aiming.GetAimingType() == Aiming.AimingType.None)
         {
             targetHMM = 0;
         }

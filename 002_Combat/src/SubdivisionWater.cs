@@ -3,6 +3,9 @@ using System.Threading;
 using Unity.IL2CPP.CompilerServices;
 using Ocean.Proto;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
+using Quaternion = UnityEngine.Quaternion;
 
 /// <summary>
 /// Runs in edit mode so OnValidate and OnEnable rebuild and animate the plane while editing;

@@ -1,6 +1,7 @@
 using Ocean.Proto;
 using UnityEngine;
 using Ocean.Combat.Skills;
+using Vector3 = UnityEngine.Vector3;
 
 public class Turret : MonoBehaviour {
     public Transform Barrel;

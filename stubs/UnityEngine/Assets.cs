@@ -25,6 +25,8 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
+        public RenderTexture() { }
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active { get; set; }
     }
 

@@ -7,6 +7,7 @@ namespace UnityEngine
     public struct Rect
     {
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 
         public float x { get; set; }
         public float y { get; set; }

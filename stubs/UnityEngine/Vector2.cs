@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        internal float this[int i]
+        public float this[int i]
         {
             get { return i == 0 ? x : y; }
             set { if (i == 0) x = value; else y = value; }

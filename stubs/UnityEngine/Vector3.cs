@@ -11,7 +11,7 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
-        internal float this[int i]
+        public float this[int i]
         {
             get { return i == 0 ? x : i == 1 ? y : z; }
         }

@@ -15,6 +15,7 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool blocksRaycasts { get; set; } = true;
+        public bool interactable { get; set; } = true;
     }
 
     public sealed class CanvasRenderer : Component
