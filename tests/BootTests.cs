@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BootTests
+{
+    static string Sha1(string path)
+    {
+        return string.Concat(SHA1.HashData(File.ReadAllBytes(path)).Select(b => b.ToString("x2")));
+    }
+
+    [Fact]
+    public void BootsFromSplashesToTheHubThroughEveryStep()
+    {
+        using (var game = new GameHarness())
+        {
+            var seen = new List<Bootstrap.State>();
+            Program.Start(game.Server.URL);
+            Assert.True(game.RunUntil(() =>
+            {
+                if (Bootstrap.Instance != null && (seen.Count == 0 || seen[seen.Count - 1] != Bootstrap.Instance.Status))
+                    seen.Add(Bootstrap.Instance.Status);
+                return SceneManager.GetActiveScene().name == StaticData.Maps.Data.First(m => m.Type == Ocean.Data.MapType.Type.Hub).FileName
+                    && AppController.Instance.SceneLoadProgress() >= 1f;
+            }, 60), "stopped at " + string.Join(",", seen));
+            Assert.Equal(new[] { Bootstrap.State.LOGGING_GAME, Bootstrap.State.DOWNLOADING_ASSETS, Bootstrap.State.LOADING_ASSETS,
+                Bootstrap.State.CONNECTING_REALTIME, Bootstrap.State.DONE }, seen.SkipWhile(s => s != Bootstrap.State.LOGGING_GAME));
+            Assert.True(RealtimeConnection.Instance.IsConnected);
+            // every table is cached under its hash, and the texts are loaded
+            foreach (var file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Data")))
+                Assert.True(File.Exists(Path.Combine(game.DataPath, Sha1(file))), file);
+            Assert.NotEqual("SPLASH_STATUS_DONE", Localization.Instance.Get("SPLASH_STATUS_DONE"));
+        }
+    }
+
+    [Fact]
+    public void ClientWithTheAssetsAlreadyCachedLogsInWithoutDownloading()
+    {
+        var path = Path.Combine(Path.GetTempPath(), "ocean-test-" + System.Guid.NewGuid().ToString("N"));
+        using (var game = new GameHarness(path))
+            game.Boot();
+        using (var game = new GameHarness(path))
+        {
+            bool downloaded = false;
+            Program.Start(game.Server.URL);
+            Assert.True(game.RunUntil(() =>
+            {
+                downloaded |= Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.DOWNLOADING_ASSETS;
+                return Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.DONE;
+            }, 60));
+            Assert.False(downloaded);
+        }
+        Directory.Delete(path, true);
+    }
+
+    // A login server that answers each request with the next of the given bodies.
+    static HttpListener FakeLogin(string url, params string[] bodies)
+    {
+        var http = new HttpListener();
+        http.Prefixes.Add(url + "/");
+        http.Start();
+        new Thread(() =>
+        {
+            foreach (var body in bodies)
+            {
+                HttpListenerContext ctx;
+                try { ctx = http.GetContext(); } catch (HttpListenerException) { return; }
+                var bytes = Encoding.UTF8.GetBytes(body);
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        return http;
+    }
+
+    [Fact]
+    public void LoginFailuresTakeBootstrapsPaths()
+    {
+        using (var game = new GameHarness())
+        {
+            // The stand-in is stopped: no answer is a maintenance error, retried.
+            var url = game.Server.URL;
+            game.Server.Dispose();
+            Program.Start(url);
+            Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR_MAINTENANCE));
+
+            // A body that isn't JSON is a maintenance error too, and an unknown status ends the boot in ERROR.
+            using (var fake = FakeLogin(url, "not json", "{\"Status\": 99}"))
+            {
+                ServerEnvironment.ServerURL = url;
+                Assert.True(game.RunUntil(() => Bootstrap.Instance.Status == Bootstrap.State.ERROR, 90));
+            }
+        }
+    }
+}
