@@ -129,14 +129,6 @@ namespace GameServer
 
         public int BagCount { get { return Items.Values.Count(i => i.context == BAG); } }
 
-        // The first free bag slot, or -1 when the bag is full.
-        public int FreeBagIndex()
-        {
-            for (int i = 0; i < Slots; ++i)
-                if (!Items.Values.Any(it => it.context == BAG && it.index == i)) return i;
-            return -1;
-        }
-
         public Item Ship(int context) { return Items.Values.FirstOrDefault(i => i.context == context && i.index == LOBBY); }
 
         public Resources ResourcesMessage()

@@ -114,11 +114,7 @@ namespace GameServer
                 Account.Slots += (uint)bundle.InventorySlots.Value;
                 Reply(new InventorySizeChanged { new_size = Account.Slots });
             }
-            foreach (var idText in bundle.Items ?? new string[0])
-            {
-                var item = Account.AddToBag(Account.RowByText(idText).ID);
-                if (item != null) added.Add(item);
-            }
+            foreach (var idText in bundle.Items ?? new string[0]) added.Add(Account.AddToBag(Account.RowByText(idText).ID));
             if (added.Count > 0) SendItems(new AddInventory(), added);
             return added;
         }

@@ -16,10 +16,7 @@ namespace GameServer
             bool ok = row != null && row.InShipyard && row.UpgradeFromResolved == null && Account.CaptainLevel >= row.CaptainRequirement
                 && !Account.Items.Values.Any(i => i.index == Account.LOBBY && LineOf(BaseItemRow.GetRow<ShipRow>(i.type)) == row)
                 && Account.TryPay(new Price(row.BuyCurrency, row.BuyPrice));
-            if (ok)
-            {
-                GiveShip(row);
-            }
+            if (ok) GiveShip(row);
             Reply(Account.ResourcesMessage());
         }
 
