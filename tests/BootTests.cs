@@ -22,13 +22,13 @@ public class BootTests
         using (var game = new GameHarness())
         {
             var seen = new List<Bootstrap.State>();
+            var hub = StaticData.Maps.Data.First(m => m.Type == Ocean.Data.MapType.Type.Hub).FileName;
             Program.Start(game.Server.URL);
             Assert.True(game.RunUntil(() =>
             {
                 if (Bootstrap.Instance != null && (seen.Count == 0 || seen[seen.Count - 1] != Bootstrap.Instance.Status))
                     seen.Add(Bootstrap.Instance.Status);
-                return SceneManager.GetActiveScene().name == StaticData.Maps.Data.First(m => m.Type == Ocean.Data.MapType.Type.Hub).FileName
-                    && AppController.Instance.SceneLoadProgress() >= 1f;
+                return SceneManager.GetActiveScene().name == hub && AppController.Instance.SceneLoadProgress() >= 1f;
             }, 60), "stopped at " + string.Join(",", seen));
             Assert.Equal(new[] { Bootstrap.State.LOGGING_GAME, Bootstrap.State.DOWNLOADING_ASSETS, Bootstrap.State.LOADING_ASSETS,
                 Bootstrap.State.CONNECTING_REALTIME, Bootstrap.State.DONE }, seen.SkipWhile(s => s != Bootstrap.State.LOGGING_GAME));
