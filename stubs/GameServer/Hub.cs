@@ -76,6 +76,8 @@ namespace GameServer
             Reply(SelfMessage());
             SendAccount();
             SendSocialState();
+            // The client takes its loading screen away on ShowMap.
+            Reply(new ShowMap());
         }
 
         partial void MapReadyMatch();

@@ -72,13 +72,12 @@ namespace GameServer
             if (Match != null) Match.SelectWeapon(this, msg.index);
         }
 
-        // Back to the hub; a player who leaves before the result gets no reward.
+        // Back to the hub (from a match, or any other map); a player who leaves before the result gets no reward.
         void Handle(LeaveMatch msg)
         {
-            if (Match == null) return;
-            Match.Leave(this);
+            if (Match != null) Match.Leave(this);
             Match = null;
-            LoadMap(StaticData.Maps.Data.First(r => r.Type == MapType.Type.Hub).ID);
+            if (Map != null && Map.Type != MapType.Type.Hub) LoadMap(StaticData.Maps.Data.First(r => r.Type == MapType.Type.Hub).ID);
         }
 
         partial void UpdateMatch()

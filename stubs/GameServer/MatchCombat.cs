@@ -300,7 +300,6 @@ namespace GameServer
             foreach (var s in Ships)
             {
                 if (s == shot.Owner || s.Dead || !Hits(s, shot.Last, position, shot.Row.Radius.GetValueOrDefault(), shot.Frame)) continue;
-                Console.WriteLine("DBG hit " + s.PlayerId + " by " + shot.Owner.PlayerId);
                 Hit(shot, s);
                 shot.Done = true;
                 return;
@@ -308,7 +307,6 @@ namespace GameServer
             shot.Done = (!line && position.y < WaterHeight(position.x, position.z, FrameTime(shot.Frame))) || shot.Frame >= shot.End
                 || Mathf.Abs(position.x) > WORLD_EDGE || Mathf.Abs(position.z) > WORLD_EDGE || Mathf.Abs(position.y) > 100f;
             shot.Last = position;
-            if (shot.Done) Console.WriteLine("DBG shot " + shot.Id + " by " + shot.Owner.PlayerId + " ended at " + position + " frame " + (shot.Frame - shot.Start) + " origin " + shot.Origin + " v " + shot.Velocity + " g " + shot.Gravity + " nearest " + Ships.Where(x => x.Team != shot.Owner.Team).Min(x => (x.State.Position - position).magnitude));
         }
 
         // The segment against the ship's hit box (in the ship's frame, the ship on the water), widened by the radius.

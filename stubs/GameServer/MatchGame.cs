@@ -142,7 +142,7 @@ namespace GameServer
         void All<T>(T msg, Channel.Semantic channel = Channel.Semantic.RELIABLE)
         {
             foreach (var s in Ships)
-                if (s.Session != null && s.Ready) s.Session.Send(msg, channel);
+                if (s.Session != null && s.Ready && !s.Session.Ended) s.Session.Send(msg, channel);
         }
 
         // The client's instance controller exists: it is told the whole match.
@@ -173,10 +173,14 @@ namespace GameServer
             if (m_loading && Ships.All(s => s.Session == null || s.Ready)) BeginPreBattle();
         }
 
+        // A ship whose player has gone stops where it is.
         public void Leave(Session session)
         {
             var ship = ShipOf(session);
-            if (ship != null) ship.Session = null;
+            if (ship == null) return;
+            ship.Session = null;
+            ship.Latest = new PlayerInput();
+            ship.LatestFrame = Frame;
         }
 
         void BeginPreBattle()
@@ -195,6 +199,7 @@ namespace GameServer
         // Steps the match up to the given frame and sends what changed.
         public void Update(uint now)
         {
+            foreach (var s in Ships.Where(s => s.Session != null && s.Session.Ended).ToList()) Leave(s.Session);
             while (Frame < now)
             {
                 Step();
@@ -282,9 +287,11 @@ namespace GameServer
             s.State.TurretOrientation = msg.turret_orientation;
             s.State.TurretPitch = msg.turret_pitch;
             uint first = frame;
-            for (int k = 0; k < 30 && frame - 1 - k >= s.Since && frame - 1 - k + HISTORY > Frame + 1; ++k)
+            for (int k = 0; k < 30; ++k)
             {
-                uint f = frame - 1 - (uint)k;
+                long older = (long)frame - 1 - k;
+                if (older < s.Since || older + HISTORY <= Frame + 1) break;
+                uint f = (uint)older;
                 s.Inputs[f % HISTORY] = new PlayerInput { Throttle = Window(msg.throttle, msg.throttle_offset, k), Turning = Window(msg.turning, msg.turning_offset, k) };
                 s.InputFrames[f % HISTORY] = f;
                 first = f;
@@ -305,7 +312,7 @@ namespace GameServer
 
         void Resimulate(MatchShip s, uint from)
         {
-            from = Math.Max(from, Math.Max(s.Since, Frame + 2 - HISTORY));
+            from = Math.Max(from, Math.Max(s.Since, Frame + 2 > HISTORY ? Frame + 2 - HISTORY : 0));
             if (from >= Frame) return;
             var state = s.History[from % HISTORY];
             for (uint f = from; f < Frame; ++f)
@@ -328,7 +335,7 @@ namespace GameServer
                 {
                     if (s == viewer && Frame % 6 == 0)
                     {
-                        uint back = Math.Max(s.Since, Frame - 3);
+                        uint back = Frame > s.Since + 3 ? Frame - 3 : s.Since;
                         viewer.Session.Send(PhysMessage(s, s.History[back % HISTORY], back), Channel.Semantic.Position);
                     }
                     else if (s != viewer)

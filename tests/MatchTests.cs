@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using System.Linq;
+using Ocean.Data;
+using Ocean.Proto;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
+
+// Jobs 16-19: matchmaking from the hub's view, then an arena match with bots through the client's instance, boats and
+// arena controller, to the result and back to the hub.
+public class MatchTests
+{
+    static T Labelled<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name);
+        go.AddComponent<Text>();
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    // The hub's matchmaking view as the hub scene holds it: its map labels (the reveal shows the found map), the queue figures.
+    static MatchMakingView MatchmakingView(out GameObject hubButtons, out MatchMakingStats stats)
+    {
+        var go = new GameObject("MatchMaking");
+        go.SetActive(false);
+        var view = go.AddComponent<MatchMakingView>();
+        view.m_loadingTipPrefab = new GameObject("LoadingTip");
+        view.m_hubButtons = hubButtons = new GameObject("HubButtons");
+        view.m_levels = new GameObject("Levels").transform;
+        foreach (var map in StaticData.Maps.Data) new GameObject(map.FileName).transform.SetParent(view.m_levels, false);
+        view.m_uiToDisableWhenMatchFound = new GameObject[0];
+        stats = go.AddComponent<MatchMakingStats>();
+        stats.m_queueSize = Labelled<TextLocalizer>("Queue", go.transform);
+        stats.m_timeEstimate = Labelled<TextLocalizer>("Estimate", go.transform);
+        return view;
+    }
+
+    // The arena scene's objects that the match messages reach: water, buffs, indicators, the HUD's buff lists and controls,
+    // the arena and instance controllers (which sends MapReady), the pre-battle timer and the clock.
+    static void EnterArena(GameHarness game, out Text preBattle, out Text clock)
+    {
+        var water = new GameObject("Water");
+        water.SetActive(false);
+        water.AddComponent<MeshFilter>();
+        water.AddComponent<SubdivisionWater>().m_parent = new GameObject("Camera").transform;
+        water.SetActive(true);
+        new GameObject("Indicators").AddComponent<PlayerIndicators>();
+        new GameObject("Buffs").AddComponent<BuffSystem>();
+        var hudObject = new GameObject("HUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<CombatHUD>();
+        hud.enabled = false;
+        hud.m_buffs = new GameObject("BuffList").transform;
+        hud.m_debuffs = new GameObject("DebuffList").transform;
+        hud.m_controls = new GameObject("Controls");
+        hud.m_observer = new GameObject("Observer");
+        hud.m_exitButton = new GameObject("Exit");
+        hudObject.SetActive(true);
+        new GameObject("Arena").AddComponent<ArenaController>();
+        new GameObject("Instance").AddComponent<InstanceController>();
+        preBattle = Labelled<PreBattleTimer>("PreBattle", null).GetComponent<Text>();
+        clock = Labelled<ArenaClock>("Clock", null).GetComponent<Text>();
+    }
+
+    [Fact]
+    public void AMatchFromMatchmakingToTheResultAndBackToTheHub()
+    {
+        using (var game = new GameHarness())
+        {
+            HubScene.Enter(game);
+            // A cannon on the active ship (a new captain buys one in the shop and fits it).
+            var cannon = GameServer.Account.RowByText("CANNON_LIGHT").ID;
+            HubScene.Server(game, s =>
+            {
+                var item = s.Account.AddItem(cannon, s.Account.ActiveShip, 1);
+                s.SendItems(new AddInventory(), new[] { item });
+                return 0;
+            });
+            HubScene.Until(game, () => InventoryController.Instance.Items.Values.Any(i => i.Context == InventoryController.Instance.ActiveShip && i.Index == 1), "cannon fitted");
+            int gold = OceanResources.Get(ResourceType.Type.RES_GOLD);
+
+            // Join, see the queue, cancel.
+            GameObject hubButtons;
+            MatchMakingStats stats;
+            var view = MatchmakingView(out hubButtons, out stats);
+            view.GoToMatchmaking(null);
+            HubScene.Until(game, () => stats.m_queueSize.gameObject.activeSelf, "queue figures shown");
+            Assert.False(hubButtons.activeSelf);
+            view.OnBackButton();
+            HubScene.Until(game, () => !view.gameObject.activeSelf && hubButtons.activeSelf, "matchmaking canceled");
+
+            // Join again: alone, the player is matched with bots after a short wait; the view reveals the map.
+            view.GoToMatchmaking(null);
+            var labels = StaticData.Maps.Data.Select(m => view.m_levels.Find(m.FileName).gameObject).ToList();
+            Assert.True(game.RunUntil(() => labels.Any(l => l.activeSelf), 20), "match found");
+            view.SetAnimationDone();
+            Assert.True(game.RunUntil(() => InstanceController.MapData.Type == MapType.Type.Arena && SceneManager.GetActiveScene().name == InstanceController.MapData.FileName
+                && AppController.Instance.SceneLoadProgress() >= 1f, 20), "arena loaded");
+            var info = InstanceController.ArenaInfo;
+            Assert.Equal(2, info.teams.Count);
+            Assert.All(info.teams, t => Assert.Equal(GameServer.Server.TEAM_SIZE, t.players.Count));
+
+            Text preBattle, clock;
+            EnterArena(game, out preBattle, out clock);
+            var instance = InstanceController.Instance;
+            HubScene.Until(game, () => instance.CurrentPlayerBoat != null && instance.Players.Values.All(p => p.ActiveBoat != null)
+                && instance.m_skills.ContainsKey(InstanceController.PlayerID), "boats and skills");
+            var arena = ArenaController.Instance;
+            Assert.Equal(ArenaState.State.PRE_BATTLE, arena.ArenaState);
+            game.Frames(3);
+            Assert.Contains(Mathf.CeilToInt(arena.TimeRemaining).ToString(), preBattle.text);
+            var boat = instance.CurrentPlayerBoat;
+            Assert.True(boat.InputDriven);
+            Assert.Equal((int)instance.Players[InstanceController.PlayerID].HP, boat.HP.Value);
+
+            // The battle: the player's boat sails as its input says, on the client and on the server alike.
+            Assert.True(game.RunUntil(() => arena.ArenaState == ArenaState.State.BATTLE, 20), "battle started");
+            var start = boat.Canonical.Position;
+            var heading = boat.Canonical.MovementVector;
+            boat.SetThrottle(1f);
+            game.RunUntil(() => false, 2);
+            boat.SetThrottle(0f);
+            game.RunUntil(() => false, 2.5f);
+            var onServer = HubScene.Server(game, s => s.Match.ShipOf(s).State.Position);
+            var moved = onServer - start;
+            Assert.True(Vector3.Dot(moved, heading) > 10f, "sailed " + moved);
+            Assert.True((boat.Canonical.Position - onServer).magnitude < 0.5f, "client " + boat.Canonical.Position + " server " + onServer);
+            Assert.NotEmpty(clock.text);
+
+            // Set-up: the enemies are nearly sunk (one can take a hit), the allied bots hold fire, the player's ship holds out.
+            HubScene.Server(game, s =>
+            {
+                var me = s.Match.ShipOf(s);
+                var enemies = s.Match.Ships.Where(e => e.Team != me.Team).ToList();
+                foreach (var e in enemies) e.Hp = 1;
+                enemies[0].Hp = 60;
+                foreach (var k in s.Match.Ships.Where(a => a.Team == me.Team && a.Bot).SelectMany(a => a.Skills)) k.CooldownEnd = uint.MaxValue;
+                me.Hp = 1000000;
+                return 0;
+            });
+
+            // Shots at the enemies, aimed where they will be: a hit damages, a ship at zero health dies.
+            var player = instance.Players[InstanceController.PlayerID];
+            var enemyBoats = instance.Players.Values.Where(p => p.Team == instance.EnemyTeam).Select(p => p.ActiveBoat).ToList();
+            var skill = instance.GetPlayerSkill(0);
+            var muzzle = new GameObject("Muzzle").transform;
+            var kills = new List<InstanceController.Player>();
+            InstanceController.PlayerDeathAction onDeath = (reason, killed, killer) => { if (killer == player) kills.Add(killed); };
+            InstanceController.OnPlayerDeath += onDeath;
+            bool damaged = false;
+            Assert.True(game.RunUntil(() =>
+            {
+                damaged |= enemyBoats.Any(b => b.HP < (int)b.ShipRow.HP);
+                var target = enemyBoats.Where(b => !b.Dead).OrderBy(b => (b.Predicted.Position - boat.Predicted.Position).magnitude).FirstOrDefault();
+                if (target == null || arena.ArenaState != ArenaState.State.BATTLE || skill.TotalCooldown() > 0f) return target == null;
+                muzzle.position = boat.Predicted.Position + Vector3.up * 3f;
+                var aim = target.Predicted.Position;
+                for (int i = 0; i < 2; ++i)
+                {
+                    Vector3 v;
+                    skill.CalculateProjectileFiringVector(muzzle.position, aim, out v);
+                    float flight = (new Vector2(aim.x - muzzle.position.x, aim.z - muzzle.position.z)).magnitude / Mathf.Max(new Vector2(v.x, v.z).magnitude, 1f);
+                    aim = target.Predicted.Position + target.Canonical.Velocity * flight;
+                    aim.y = 0f;
+                }
+                if ((aim - muzzle.position).magnitude < skill.MaxRange) skill.OnActivateLocal(player, boat.transform, muzzle, aim);
+                return false;
+            }, 90), "enemies sunk");
+            InstanceController.OnPlayerDeath -= onDeath;
+            Assert.True(damaged, "a hit damaged an enemy before it sank");
+            Assert.All(enemyBoats, b => Assert.True(b.Dead));
+            Assert.NotEmpty(kills);
+
+            // The enemy team is gone: the battle ends, then the result comes with the rewards, which the account has.
+            Assert.True(game.RunUntil(() => arena.ArenaResult != null, 15), "result");
+            Assert.Equal(ArenaState.State.POST_BATTLE, arena.ArenaState);
+            var result = arena.ArenaResult;
+            Assert.Equal(ArenaResult.Result.RESULT_VICTORY, result.result);
+            var self = result.teams[(int)instance.PlayerTeam].players.Single(p => p.user_id == InstanceController.PlayerID);
+            Assert.Equal((uint)kills.Count, self.kills);
+            Assert.True(self.damage_done > 0 && self.new_infamy > self.old_infamy);
+            int goldWon = result.resources.Single(r => r.id == (uint)ResourceType.Type.RES_GOLD).diff;
+            Assert.True(goldWon > 0);
+            HubScene.Until(game, () => OceanResources.Get(ResourceType.Type.RES_GOLD) == gold + goldWon && Captain.Infamy == self.new_infamy, "rewards in the account");
+            Assert.Equal(self.new_infamy, HubScene.Server(game, s => s.Account.Infamy));
+
+            // Leaving takes the player back to the hub.
+            InstanceController.Exit();
+            Assert.True(game.RunUntil(() => InstanceController.MapData.Type == MapType.Type.Hub && SceneManager.GetActiveScene().name == InstanceController.MapData.FileName, 20), "back in the hub");
+        }
+    }
+}
