@@ -34,8 +34,9 @@ public class BootTests
                 Bootstrap.State.CONNECTING_REALTIME, Bootstrap.State.DONE }, seen.SkipWhile(s => s != Bootstrap.State.LOGGING_GAME));
             Assert.True(RealtimeConnection.Instance.IsConnected);
             // every table is cached under its hash, and the texts are loaded
-            foreach (var file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Data")))
-                Assert.True(File.Exists(Path.Combine(game.DataPath, Sha1(file))), file);
+            Assert.Equal(Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Data")).Length, game.Server.AssetsIndex.Length);
+            foreach (var entry in game.Server.AssetsIndex)
+                Assert.Equal(entry.Hash, Sha1(Path.Combine(game.DataPath, entry.Hash)));
             Assert.NotEqual("SPLASH_STATUS_DONE", Localization.Instance.Get("SPLASH_STATUS_DONE"));
         }
     }
@@ -44,9 +45,13 @@ public class BootTests
     public void ClientWithTheAssetsAlreadyCachedLogsInWithoutDownloading()
     {
         var path = Path.Combine(Path.GetTempPath(), "ocean-test-" + System.Guid.NewGuid().ToString("N"));
+        int port;
         using (var game = new GameHarness(path))
+        {
             game.Boot();
-        using (var game = new GameHarness(path))
+            port = game.Server.Port;
+        }
+        using (var game = new GameHarness(path, port))
         {
             bool downloaded = false;
             Program.Start(game.Server.URL);

@@ -17,14 +17,14 @@ public sealed class GameHarness : IDisposable
     public readonly string DataPath;
     readonly bool m_ownsData;
 
-    public GameHarness(string dataPath = null)
+    public GameHarness(string dataPath = null, int port = 0)
     {
         EngineHost.Reset();
         m_ownsData = dataPath == null;
         DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "ocean-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("OCEAN_DATA_PATH", DataPath);
-        Server = new GameServer.Server("127.0.0.1", FreePort());
+        Server = new GameServer.Server("127.0.0.1", port != 0 ? port : FreePort());
         Server.Start();
     }
 

@@ -19,9 +19,11 @@ namespace GameServer
         public string URL { get { return "http://" + Host + ":" + Port; } }
         public string ServerVersion = "stand-in-1";
 
-        // Asset name (file name without extension) -> file path, and the index the client must hold.
-        readonly Dictionary<string, string> m_files = new Dictionary<string, string>();
+        // Asset name (file name without extension) -> the file as served, and the index the client must hold. The
+        // token {ServerURL} in a file (the forum link in config) becomes this server's URL.
+        readonly Dictionary<string, byte[]> m_files = new Dictionary<string, byte[]>();
         AssetEntry[] m_index;
+        public AssetEntry[] AssetsIndex { get { return m_index; } }
         // One account a sign-in token, kept across logins.
         readonly Dictionary<string, string> m_accounts = new Dictionary<string, string>();
         readonly Dictionary<uint, LoginSession> m_sessions = new Dictionary<uint, LoginSession>();
@@ -45,8 +47,8 @@ namespace GameServer
             foreach (var file in Directory.GetFiles(dataPath).OrderBy(f => f, StringComparer.Ordinal))
             {
                 var name = Path.GetFileNameWithoutExtension(file);
-                m_files[name] = file;
-                index.Add(new AssetEntry { Name = name, Hash = Sha1(File.ReadAllBytes(file)), URI = URL + "/assets/" + Path.GetFileName(file) });
+                m_files[name] = Encoding.UTF8.GetBytes(File.ReadAllText(file).Replace("{ServerURL}", URL));
+                index.Add(new AssetEntry { Name = name, Hash = Sha1(m_files[name]), URI = URL + "/assets/" + Path.GetFileName(file) });
             }
             m_index = index.ToArray();
         }
@@ -96,6 +98,11 @@ namespace GameServer
                 body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Login(request)));
                 ctx.Response.ContentType = "application/json";
             }
+            else if (ctx.Request.HttpMethod == "POST" && path == "/forum/register")
+            {
+                // The forum's registration: takes the sign-in data and answers the page to open.
+                body = Encoding.UTF8.GetBytes(URL + "/forum");
+            }
             else if (ctx.Request.HttpMethod == "GET" && path.StartsWith("/assets/"))
             {
                 body = Assets(path.Substring("/assets/".Length).Split('/'));
@@ -114,11 +121,11 @@ namespace GameServer
         {
             var files = names.Select(n => Path.GetFileNameWithoutExtension(n)).ToArray();
             if (files.Any(f => !m_files.ContainsKey(f))) return null;
-            if (files.Length == 1) return File.ReadAllBytes(m_files[files[0]]);
+            if (files.Length == 1) return m_files[files[0]];
             var output = new MemoryStream();
             foreach (var f in files)
             {
-                var data = File.ReadAllBytes(m_files[f]);
+                var data = m_files[f];
                 output.Write(BitConverter.GetBytes(data.Length), 0, 4);
                 output.Write(data, 0, data.Length);
             }

@@ -1,6 +1,9 @@
 // Stand-in for the engine (UnityEngine): the Android Java bridge. There is no Java VM here: objects are inert
-// handles, calls do nothing and return a default (an inert object where an object is asked for).
+// handles; a call reaches the public static method of that name on a loaded type named as the Java class
+// (a vendor stand-in), else does nothing and returns a default (an inert object where an object is asked for).
 using System;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,11 +16,16 @@ namespace UnityEngine
 
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        readonly string className;
 
-        public void Call(string methodName, params object[] args) { }
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+        public void Call(string methodName, params object[] args) { CallStatic(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return Inert<T>(); }
-        public void CallStatic(string methodName, params object[] args) { }
+        public void CallStatic(string methodName, params object[] args)
+        {
+            AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null)?.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static)?.Invoke(null, args);
+        }
         public T GetStatic<T>(string fieldName) { return Inert<T>(); }
         public IntPtr GetRawObject() { return IntPtr.Zero; }
         public IntPtr GetRawClass() { return IntPtr.Zero; }

@@ -10,7 +10,8 @@ namespace UnityEngine.SceneManagement
     {
         static Scene active = new Scene { name = "" };
 
-        public static Scene GetActiveScene() { return active; }
+        // Until a scene is loaded, the active scene is the one the program started in, build scene 0.
+        public static Scene GetActiveScene() { return active.name == "" && EngineHost.BuildScenes.Count > 0 ? new Scene { name = EngineHost.BuildScenes[0] } : active; }
 
         internal static void ResetState() { active = new Scene { name = "" }; Application.isLoadingLevel = false; }
 
