@@ -30,8 +30,10 @@ public class BootTests
                     seen.Add(Bootstrap.Instance.Status);
                 return SceneManager.GetActiveScene().name == hub && AppController.Instance.SceneLoadProgress() >= 1f;
             }, 60), "stopped at " + string.Join(",", seen));
-            Assert.Equal(new[] { Bootstrap.State.LOGGING_GAME, Bootstrap.State.DOWNLOADING_ASSETS, Bootstrap.State.LOADING_ASSETS,
-                Bootstrap.State.CONNECTING_REALTIME, Bootstrap.State.DONE }, seen.SkipWhile(s => s != Bootstrap.State.LOGGING_GAME));
+            // in order, each once; loading the tables may start and end within one frame
+            var steps = seen.SkipWhile(s => s != Bootstrap.State.LOGGING_GAME).Where(s => s != Bootstrap.State.LOADING_ASSETS);
+            Assert.Equal(new[] { Bootstrap.State.LOGGING_GAME, Bootstrap.State.DOWNLOADING_ASSETS,
+                Bootstrap.State.CONNECTING_REALTIME, Bootstrap.State.DONE }, steps);
             Assert.True(RealtimeConnection.Instance.IsConnected);
             // every table is cached under its hash, and the texts are loaded
             Assert.Equal(Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Data")).Length, game.Server.AssetsIndex.Length);

@@ -186,7 +186,7 @@ namespace GameServer
         static bool LoadStaticData(string dataPath)
         {
             if (StaticData.Config != null) return true;
-            var dir = Path.Combine(Path.GetTempPath(), "ocean-server-data-" + Environment.ProcessId);
+            var dir = Path.Combine(Path.GetTempPath(), "ocean-server-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             var index = new Dictionary<string, string>();
             foreach (var file in Directory.GetFiles(dataPath))
@@ -200,7 +200,7 @@ namespace GameServer
             var culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             try { StaticData.Load(new Assets(dir)); }
-            finally { CultureInfo.CurrentCulture = culture; }
+            finally { CultureInfo.CurrentCulture = culture; Directory.Delete(dir, true); }
             return true;
         }
     }
