@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Ocean.Proto.Serialize;
 using Xunit;
 
 public class BootTests
@@ -88,21 +89,34 @@ public class BootTests
     }
 
     [Fact]
-    public void LoginFailuresTakeBootstrapsPaths()
+    public void LoginFailuresRetryAndARedirectLeadsToTheServer()
     {
         using (var game = new GameHarness())
         {
-            // The stand-in is stopped: no answer is a maintenance error, retried.
-            var url = game.Server.URL;
-            game.Server.Dispose();
+            // Nothing answers at the address: a maintenance error, retried after a wait.
+            var url = "http://127.0.0.1:" + GameHarness.FreePort();
             Program.Start(url);
             Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR_MAINTENANCE));
 
-            // A body that isn't JSON is a maintenance error too, and an unknown status ends the boot in ERROR.
-            using (var fake = FakeLogin(url, "not json", "{\"Status\": 99}"))
+            // Then a body that isn't JSON, retried at once, and a redirect to the stand-in, where the boot ends.
+            using (FakeLogin(url, "not json", "{\"Status\": " + (int)LoginStatus.Redirect + ", \"RedirectedURI\": \"" + game.Server.URL + "\"}"))
+                Assert.True(game.RunUntil(() => Bootstrap.Instance.Status == Bootstrap.State.DONE, 90));
+        }
+    }
+
+    [Fact]
+    public void TooOldClientStopsAndAnUnknownStatusFailsAfterTheRebootOnFocus()
+    {
+        using (var game = new GameHarness())
+        {
+            var url = "http://127.0.0.1:" + GameHarness.FreePort();
+            using (FakeLogin(url, "{\"Status\": " + (int)LoginStatus.ClientTooOld + "}", "{\"Status\": 99}"))
             {
-                ServerEnvironment.ServerURL = url;
-                Assert.True(game.RunUntil(() => Bootstrap.Instance.Status == Bootstrap.State.ERROR, 90));
+                Program.Start(url);
+                Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR_TOO_OLD, 60));
+                // Regaining focus in an error state boots again; the next answer's status is unknown.
+                EngineHost.Focus(true);
+                Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR, 60));
             }
         }
     }

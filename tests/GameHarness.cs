@@ -28,7 +28,7 @@ public sealed class GameHarness : IDisposable
         Server.Start();
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         for (;;)
         {

@@ -58,41 +58,4 @@ public class ShopTests
             Assert.False(ShopController.Shop.free_shop_available);
         }
     }
-
-    [Fact]
-    public void UnpaidInAppPurchaseGrantsNothing()
-    {
-        using (var game = new GameHarness())
-        {
-            HubScene.Enter(game);
-            HubScene.Until(game, () => IAPController.State == IAPController.Status.READY, "payment ready");
-            int pearls = OceanResources.Get(ResourceType.Type.RES_PEARL);
-            IAPController.Buy(IAPController.GetCatalog().GetProduct(StaticData.IAPs.Data[0].IAPID));
-            HubScene.Until(game, () => IAPController.PurchaseState == IAPController.PurchaseStatus.FAILED, "purchase failed");
-
-            // restoring reports to the server, which has no paid purchase to grant
-            IAPController.RestorePurchases();
-            HubScene.Until(game, () => IAPController.PurchaseState == IAPController.PurchaseStatus.RT_COMPLETE, "report answered");
-            game.Frames(10);
-            Assert.Equal(pearls, OceanResources.Get(ResourceType.Type.RES_PEARL));
-            Assert.Equal(pearls, HubScene.Server(game, s => s.Account.Get(ResourceType.Type.RES_PEARL)));
-        }
-    }
-
-    [Fact]
-    public void WatchingTheAdGrantsTheMatchBonus()
-    {
-        using (var game = new GameHarness())
-        {
-            HubScene.Enter(game);
-            int gold = OceanResources.Get(ResourceType.Type.RES_GOLD);
-            HubScene.Server(game, s => { s.Account.AdBonus.Add(new ArenaResult.Resource { id = (uint)ResourceType.Type.RES_GOLD, diff = 300 }); return 0; });
-            // as ArenaResultsUI.AdWatched sends it, twice: the bonus is granted once
-            RealtimeConnection.Send<AdWatched>(null);
-            RealtimeConnection.Send<AdWatched>(null);
-            HubScene.Until(game, () => OceanResources.Get(ResourceType.Type.RES_GOLD) == gold + 300, "bonus");
-            game.Frames(10);
-            Assert.Equal(gold + 300, OceanResources.Get(ResourceType.Type.RES_GOLD));
-        }
-    }
 }

@@ -21,7 +21,7 @@ public static class HubTutorialFlow
         ShipyardDone,
     }
 
-    const uint TUTORIAL_ITEM = 1u;
+    public const uint TUTORIAL_ITEM = 1u;
     const uint TUTORIAL_CREW = 1u;
     const uint BATTLE_ACHIEVEMENT = 2u;
 

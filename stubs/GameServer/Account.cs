@@ -13,7 +13,7 @@ namespace GameServer
     public partial class Account
     {
         public const int BAG = -1;
-        public const int LOBBY = -2;
+        public const int LOBBY = (int)InventoryController.Index.LOBBY;
         const uint FIRST_SHIP = 100001;
 
         public readonly string AccountID;

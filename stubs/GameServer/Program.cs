@@ -12,6 +12,8 @@ public static class Program
     {
         int port = args.Length > 0 ? int.Parse(args[0]) : int.Parse(Environment.GetEnvironmentVariable("OCEAN_SERVER_PORT") ?? "5080");
         string host = Environment.GetEnvironmentVariable("OCEAN_SERVER_HOST") ?? "127.0.0.1";
+        // A stand-in stays on this machine.
+        if (!System.Net.IPAddress.IsLoopback(System.Net.IPAddress.Parse(host))) { Console.Error.WriteLine("OCEAN_SERVER_HOST must be a loopback address"); return 2; }
         using (var server = new Server(host, port))
         {
             server.Start();

@@ -18,7 +18,6 @@ namespace GameServer
     {
         const int SHOP_OFFERS = 6;
         const int SHOP_SECONDS = 4 * 3600;
-        const uint TUTORIAL_ITEM = 1;
 
         // A new set of offers drawn from the items, perks and boxes on sale; the first shop holds the tutorial's cannon.
         void NewShop(bool freeSkip)
@@ -27,7 +26,7 @@ namespace GameServer
             var random = new Random((int)(Account.ClientID * 7919 + id));
             var pool = StaticData.Items.Data.Cast<BaseItemRow>().Concat(StaticData.PerkItems.Data).Concat(StaticData.ItemBoxes.Data)
                 .Where(r => r.BuyPrice > 0).OrderBy(r => random.Next()).ToList();
-            if (id == 1) pool.Insert(0, BaseItemRow.GetRow<BaseItemRow>(TUTORIAL_ITEM));
+            if (id == 1) pool.Insert(0, BaseItemRow.GetRow<BaseItemRow>(HubTutorialFlow.TUTORIAL_ITEM));
             var shop = new Shop { id = id, expiration_time = Frame + (uint)(SHOP_SECONDS * FRAMES_PER_SECOND), free_shop_available = freeSkip, seen = false };
             foreach (var row in pool.Distinct().Take(SHOP_OFFERS))
             {

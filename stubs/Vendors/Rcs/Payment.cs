@@ -1,10 +1,12 @@
 // Stand-in for the service SDK's payment service (Rcs, Rcs.Payment): a store simulator that answers unpaid.
 // Every purchase ends PurchaseFailed. Test hook: ServicePayment.TestMarkNextPurchasePaid() lets the next
-// purchase succeed (and leave a voucher in the wallet); only tests may call it, never the product.
+// purchase succeed (and leave a voucher in the wallet); it is internal, open to the test assembly alone.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Rcs.Payment;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
 
 namespace Rcs
 {
@@ -17,7 +19,7 @@ namespace Rcs
         Action<Info> m_progress;
         bool m_initialized;
 
-        public static void TestMarkNextPurchasePaid()
+        internal static void TestMarkNextPurchasePaid()
         {
             sm_nextPurchasePaid = true;
         }
