@@ -78,22 +78,27 @@ public class FuseDialog : Dialog
         UIUtils.SetInteractable(m_fuseButton, m_feed.Count > 0);
     }
 
-    /// <summary>
-    /// The output XP of an item, plus each fusing talent's bonus for the item's fusing group: with a
-    /// +25% talent, 100 XP gives 125.
-    /// </summary>
     public static int FuseXP(InventoryItem item)
     {
+        return FuseXP(item.OutputXP, item.ItemData.FusingGroup, CrewController.Talents);
+    }
+
+    /// <summary>
+    /// The output XP of an item, plus each fusing talent's bonus for the item's fusing group: with a
+    /// +25% talent, 100 XP gives 125. The server stand-in fuses by the same rule.
+    /// </summary>
+    public static int FuseXP(int outputXP, string fusingGroup, IEnumerable<TalentRow> talents)
+    {
         float bonus = 0.0f;
-        if (CrewController.Talents != null)
+        if (talents != null)
         {
-            foreach (TalentRow talent in CrewController.Talents)
+            foreach (TalentRow talent in talents)
             {
-                if (talent.FusingGroupBonus.HasValue && talent.FusingGroups != null && System.Array.IndexOf(talent.FusingGroups, item.ItemData.FusingGroup) >= 0)
+                if (talent.FusingGroupBonus.HasValue && talent.FusingGroups != null && System.Array.IndexOf(talent.FusingGroups, fusingGroup) >= 0)
                     bonus += talent.FusingGroupBonus.Value;
             }
         }
-        return (int)(item.OutputXP * (1.0f + bonus));
+        return (int)(outputXP * (1.0f + bonus));
     }
 
     void OnEnable()

@@ -96,7 +96,7 @@ namespace GameServer
             Reply(new EvolutionResult());
         }
 
-        // Bag items fused into an item give it their output XP, raised by the crew's fusing talents (FuseDialog.FuseXP).
+        // Bag items fused into an item give it their output XP, raised by the crew's fusing talents, by the client's own rule.
         void Handle(FuseItems msg)
         {
             var item = Account.Owned(msg.item_id);
@@ -107,9 +107,8 @@ namespace GameServer
                 && Account.TryPay(new Price(row.FuseCurrency, row.FusePrice * feed.Count));
             if (ok)
             {
-                var talents = Account.Talents().Where(t => t.FusingGroupBonus.HasValue && t.FusingGroups != null).ToList();
-                uint xp = (uint)feed.Sum(f => (int)(f.output_xp * (1.0f + talents
-                    .Where(t => t.FusingGroups.Contains(BaseItemRow.GetRow<ItemRow>(f.type).FusingGroup)).Sum(t => t.FusingGroupBonus.Value))));
+                var talents = Account.Talents().ToList();
+                uint xp = (uint)feed.Sum(f => FuseDialog.FuseXP((int)f.output_xp, BaseItemRow.GetRow<ItemRow>(f.type).FusingGroup, talents));
                 foreach (var f in feed) Account.Items.Remove(f.transient_id);
                 Account.SetXP(item, item.xp + xp);
                 SendItems(new RemoveInventory(), feed);
