@@ -13,7 +13,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Vector3 = UnityEngine.Vector3;
 
-// Jobs 20, 21, 23-26: the client-side jobs through their own scripts, as the scenes and the Bootstrap prefab hold them.
+// Tutorial, options, debug features, analytics, social and maintenance through their own scripts, as the scenes and the Bootstrap prefab hold them.
 public class ClientJobsTests
 {
     // A message the engine sends a script from parts the stand-in has no scene for (physics triggers, renderers).

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The hub as the hub jobs' tests need it: the game booted into the hub map, and the hub scene's controllers (the instance,
-// which adds the achievements and sends MapReady, and the crew) created as the scene holds them.
+// which adds the achievements and sends MapReady, and the crew) created as the scene holds them; and the arena scene's.
 public static class HubScene
 {
     public static void Enter(GameHarness game)
@@ -16,6 +16,31 @@ public static class HubScene
         // Self comes again with the hub's state once MapReady has reached the server.
         Assert.True(game.RunUntil(() => PlayerName.Name != null && InventoryController.Instance.Items.Count > 0 && ShopController.Shop != null));
         game.Frames(5);
+    }
+
+    // The arena scene's objects that the match messages reach: water, buffs, indicators, the HUD's buff lists and controls,
+    // the arena and instance controllers (which sends MapReady).
+    public static InstanceController EnterArena()
+    {
+        var water = new GameObject("Water");
+        water.SetActive(false);
+        water.AddComponent<MeshFilter>();
+        water.AddComponent<SubdivisionWater>().m_parent = new GameObject("Camera").transform;
+        water.SetActive(true);
+        new GameObject("Indicators").AddComponent<PlayerIndicators>();
+        new GameObject("Buffs").AddComponent<BuffSystem>();
+        var hudObject = new GameObject("HUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<CombatHUD>();
+        hud.enabled = false;
+        hud.m_buffs = new GameObject("BuffList").transform;
+        hud.m_debuffs = new GameObject("DebuffList").transform;
+        hud.m_controls = new GameObject("Controls");
+        hud.m_observer = new GameObject("Observer");
+        hud.m_exitButton = new GameObject("Exit");
+        hudObject.SetActive(true);
+        new GameObject("Arena").AddComponent<ArenaController>();
+        return new GameObject("Instance").AddComponent<InstanceController>();
     }
 
     // The player's state on the server, read or changed on its realtime thread.

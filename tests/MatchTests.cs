@@ -9,7 +9,7 @@ using Xunit;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 
-// Jobs 16-19: matchmaking from the hub's view, then an arena match with bots through the client's instance, boats and
+// Matchmaking from the hub's view, then an arena match with bots through the client's instance, boats and
 // arena controller, to the result and back to the hub.
 public class MatchTests
 {
@@ -36,33 +36,6 @@ public class MatchTests
         stats.m_queueSize = Labelled<TextLocalizer>("Queue", go.transform);
         stats.m_timeEstimate = Labelled<TextLocalizer>("Estimate", go.transform);
         return view;
-    }
-
-    // The arena scene's objects that the match messages reach: water, buffs, indicators, the HUD's buff lists and controls,
-    // the arena and instance controllers (which sends MapReady), the pre-battle timer and the clock.
-    static void EnterArena(GameHarness game, out Text preBattle, out Text clock)
-    {
-        var water = new GameObject("Water");
-        water.SetActive(false);
-        water.AddComponent<MeshFilter>();
-        water.AddComponent<SubdivisionWater>().m_parent = new GameObject("Camera").transform;
-        water.SetActive(true);
-        new GameObject("Indicators").AddComponent<PlayerIndicators>();
-        new GameObject("Buffs").AddComponent<BuffSystem>();
-        var hudObject = new GameObject("HUD");
-        hudObject.SetActive(false);
-        var hud = hudObject.AddComponent<CombatHUD>();
-        hud.enabled = false;
-        hud.m_buffs = new GameObject("BuffList").transform;
-        hud.m_debuffs = new GameObject("DebuffList").transform;
-        hud.m_controls = new GameObject("Controls");
-        hud.m_observer = new GameObject("Observer");
-        hud.m_exitButton = new GameObject("Exit");
-        hudObject.SetActive(true);
-        new GameObject("Arena").AddComponent<ArenaController>();
-        new GameObject("Instance").AddComponent<InstanceController>();
-        preBattle = Labelled<PreBattleTimer>("PreBattle", null).GetComponent<Text>();
-        clock = Labelled<ArenaClock>("Clock", null).GetComponent<Text>();
     }
 
     [Fact]
@@ -103,9 +76,9 @@ public class MatchTests
             Assert.Equal(2, info.teams.Count);
             Assert.All(info.teams, t => Assert.Equal(GameServer.Server.TEAM_SIZE, t.players.Count));
 
-            Text preBattle, clock;
-            EnterArena(game, out preBattle, out clock);
-            var instance = InstanceController.Instance;
+            var instance = HubScene.EnterArena();
+            var preBattle = Labelled<PreBattleTimer>("PreBattle", null).GetComponent<Text>();
+            var clock = Labelled<ArenaClock>("Clock", null).GetComponent<Text>();
             HubScene.Until(game, () => instance.CurrentPlayerBoat != null && instance.Players.Values.All(p => p.ActiveBoat != null)
                 && instance.m_skills.ContainsKey(InstanceController.PlayerID), "boats and skills");
             var arena = ArenaController.Instance;

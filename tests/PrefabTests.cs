@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the prefabs the scripts load by path, as the jobs open them.
+// The prefabs the scripts load by path, as the jobs open them.
 public class PrefabTests
 {
     static string Localized(string id) { return Singleton<Localization>.Instance.Get(id); }
@@ -30,15 +30,7 @@ public class PrefabTests
 
             // the arena scene's objects: the instance spawns the player's boat from its NewBoat
             HubScene.Until(game, () => SceneManager.GetActiveScene().name == map.FileName && AppController.Instance.SceneLoadProgress() >= 1f, "arena loaded");
-            var water = new GameObject("Water");
-            water.SetActive(false);
-            water.AddComponent<MeshFilter>();
-            water.AddComponent<SubdivisionWater>().m_parent = new GameObject("Camera").transform;
-            water.SetActive(true);
-            new GameObject("Indicators").AddComponent<PlayerIndicators>();
-            new GameObject("Buffs").AddComponent<BuffSystem>();
-            new GameObject("Arena").AddComponent<ArenaController>();
-            var instance = new GameObject("Instance").AddComponent<InstanceController>();
+            var instance = HubScene.EnterArena();
             HubScene.Until(game, () => instance.CurrentPlayerBoat != null, "player's boat");
             game.Frames(1);
             var boat = instance.CurrentPlayerBoat.gameObject;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: in-app purchases through the payment stand-in (unpaid unless a test says otherwise) and rewarded ads.
+// In-app purchases through the payment stand-in (unpaid unless a test says otherwise) and rewarded ads.
 public class PurchaseAndAdsTests
 {
     // Counts the messages of type T that reach the player's session on the server.

@@ -146,7 +146,7 @@ namespace GameServer
             }
         }
 
-        // Infamy from matches (S3): kept in the account and told to the client.
+        // Infamy from matches: kept in the account and told to the client.
         public void AddInfamy(int amount)
         {
             Account.Infamy = (uint)Math.Max(0, (int)Account.Infamy + amount);
