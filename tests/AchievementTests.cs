@@ -25,6 +25,13 @@ public class AchievementTests
             Assert.False(AchievementsController.HasUnclaimedAchievements());
             HubScene.Until(game, () => OceanResources.Get(ResourceType.Type.RES_GOLD) == gold + reward, "reward");
 
+            // the list's entry shows the next tier's reward: five inventory slots
+            var entry = SocialTests.Make<AchievementEntry>();
+            entry.m_progress.m_current = entry.m_progress.m_potential = null;
+            entry.Prepare(tier1.ID, 0);
+            Assert.True(entry.m_rewardIcon.gameObject.activeSelf);
+            Assert.Equal("5", entry.m_rewardCount.text);
+
             // a second claim of the same tier is refused, and the server's data puts the client back
             AchievementsController.ClaimAchievement(tier1.ID);
             HubScene.Until(game, () => AchievementsController.GetAchievementStatus(tier1.ID).Claimed == 1, "claim undone");

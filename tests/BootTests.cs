@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -118,6 +119,28 @@ public class BootTests
                 EngineHost.Focus(true);
                 Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR, 60));
             }
+        }
+    }
+
+    [Fact]
+    public void LoginDuringAMaintenanceDowntimeWaitsUntilItIsOver()
+    {
+        Environment.SetEnvironmentVariable("OCEAN_MAINTENANCE", "0,3");
+        try
+        {
+            using (var game = new GameHarness())
+            {
+                Program.Start(game.Server.URL);
+                Assert.True(game.RunUntil(() => Bootstrap.Instance != null && Bootstrap.Instance.Status == Bootstrap.State.ERROR_MAINTENANCE));
+                Assert.True(game.RunUntil(() => Bootstrap.Instance.Status == Bootstrap.State.DONE, 60));
+                game.RunUntil(() => false, 1);
+                Assert.Null(AppController.Instance.SessionEnded);
+                Assert.True(RealtimeConnection.Instance.IsConnected);
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("OCEAN_MAINTENANCE", null);
         }
     }
 }

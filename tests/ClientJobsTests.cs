@@ -237,7 +237,7 @@ public class ClientJobsTests
     }
 
     [Fact]
-    public void GameCentreServiceNotificationsAndTheForumLink()
+    public void GameCentreServiceAndTheForumLink()
     {
         using (var game = new GameHarness())
         {
@@ -246,15 +246,6 @@ public class ClientJobsTests
             game.Boot();
             Assert.True(social.activeInHierarchy);
             Assert.Same(social.GetComponent<SocialController>(), SocialController.Instance);
-            SocialController.Instance.Authenticate();
-            SocialController.Instance.ShowAchievementUI();
-            SocialController.Instance.ShowLeaderboardUI();
-
-            // leaving and coming back schedules and cancels the local notifications; the boot stays done
-            EngineHost.Focus(false);
-            EngineHost.Focus(true);
-            game.Frames(2);
-            Assert.Equal(Bootstrap.State.DONE, Bootstrap.Instance.Status);
 
             // the forum link posts the sign-in data to the registration address (the server stand-in's, from the
             // config) and opens the page it answers

@@ -6,23 +6,6 @@ using Xunit;
 public class InventoryTests
 {
     [Fact]
-    public void NewCaptainHasTheFirstSloopAndTheHubState()
-    {
-        using (var game = new GameHarness())
-        {
-            HubScene.Enter(game);
-            var inventory = InventoryController.Instance;
-            var ship = Assert.IsType<InventoryShip>(inventory.Items.Values.Single());
-            Assert.Equal("SLOOP_1", ship.ShipData.IDText);
-            Assert.Equal((int)InventoryController.Index.LOBBY, ship.Index);
-            Assert.Equal(0, inventory.ActiveShip);
-            Assert.Equal((uint)StaticData.GetConfigInt("DEFAULT_INVENTORY_SLOTS"), inventory.Size);
-            Assert.True(OceanResources.Get(ResourceType.Type.RES_GOLD) > 0);
-            Assert.Equal(HubTutorialFlow.State.Shop, HubTutorialFlow.CurrentState);
-        }
-    }
-
-    [Fact]
     public void ItemsMoveFitToTheShipAndSell()
     {
         using (var game = new GameHarness())

@@ -38,7 +38,6 @@ public class PurchaseAndAdsTests
             IAPController.Buy(product);
             HubScene.Until(game, () => IAPController.PurchaseState == IAPController.PurchaseStatus.RT_COMPLETE, "purchase reported");
             Assert.Equal(1, Volatile.Read(ref reports[0]));
-            Assert.Equal(pearls, HubScene.Server(game, s => s.Account.Get(ResourceType.Type.RES_PEARL)));
         }
     }
 

@@ -40,24 +40,36 @@ public class ShipyardTests
     }
 
     [Fact]
-    public void BuyingWithoutEnoughResourcesFailsAndMissingResourcesCostPearls()
+    public void MissingResourcesAreBoughtWithPearlsOnlyWhenThePearlsSuffice()
     {
         using (var game = new GameHarness())
         {
             HubScene.Enter(game);
             Captain(game, 3);
+            var manager = SocialTests.Make<DialogManager>();
+            manager.gameObject.SetActive(true);
+            var assets = SocialTests.Make<DialogAssets>();
+            var missing = SocialTests.Make<BuyMissingResourcesDialog>();
+            missing.m_priceLabelPrefab = SocialTests.Make<PriceLabel>().gameObject;
+            assets.BuyMissingResourcesDialog = missing.gameObject;
+            assets.OutOfPearlsDialog = SocialTests.Make<OutOfPearlsDialog>().gameObject;
+            assets.gameObject.SetActive(true);
             HubScene.SetResource(game, ResourceType.Type.RES_GOLD, 5000);
             HubScene.SetResource(game, ResourceType.Type.RES_PEARL, 0);
-            // What BuyMissingResourcesDialog's OK sends: the server can't take the missing silver in pearls.
-            RealtimeConnection.Send(new BuyShip { item_id = Frigate.ID });
+
+            // as BuyShipDialog.Buy does: the missing silver is priced in pearls, which the player doesn't have
+            OceanResources.Spend(() => RealtimeConnection.Send(new BuyShip { item_id = Frigate.ID }), null, new Price(Frigate.BuyCurrency, Frigate.BuyPrice));
+            int pearls = OceanResources.ConvertToHC(new Price(ResourceType.Type.RES_GOLD, (int)Frigate.BuyPrice - 5000));
+            Assert.True(missing.gameObject.activeSelf);
+            Assert.Equal(pearls, missing.m_cost.Cost.Value);
+            missing.OkClicked();
+            Assert.True(assets.OutOfPearlsDialog.activeSelf);
             game.Frames(30);
             Assert.False(InventoryController.Instance.ContainsItem(Frigate.ID));
-            Assert.Equal(5000, OceanResources.Get(ResourceType.Type.RES_GOLD));
 
-            // With pearls for the missing 1000 silver (at 100 silver a pearl), the ship is bought.
+            // with the pearls, its OK buys the ship
             HubScene.SetResource(game, ResourceType.Type.RES_PEARL, 50);
-            int pearls = OceanResources.ConvertToHC(new Price(ResourceType.Type.RES_GOLD, (int)Frigate.BuyPrice - 5000));
-            RealtimeConnection.Send(new BuyShip { item_id = Frigate.ID });
+            missing.OkClicked();
             HubScene.Until(game, () => InventoryController.Instance.ContainsItem(Frigate.ID), "ship bought with pearls");
             HubScene.Until(game, () => OceanResources.Get(ResourceType.Type.RES_PEARL) == 50 - pearls, "pearls paid");
             Assert.Equal(0, OceanResources.Get(ResourceType.Type.RES_GOLD));
@@ -86,20 +98,25 @@ public class ShipyardTests
             Assert.Equal(FuseDialog.FuseXP(feed), cannon.TotalXP);
             Assert.False(InventoryController.Instance.Items.ContainsKey(feed.TemporaryID));
 
-            // The evolution needs the cannoneer's unique talent (level 3): without it the dialog's request is refused.
+            // The evolution needs the cannoneer's unique talent (level 3): the client offers it once the crew has it.
             HubScene.Give(game, "CANNON_LIGHT", "CANNON_LIGHT");
             var row = StaticData.Evolution.Data.Single(r => r.SourceID == "CANNON_LIGHT");
             var materials = InventoryController.Instance.Items.Values.Where(i => i.BaseData.IDText == "CANNON_LIGHT" && i != cannon).Select(i => i.TemporaryID).ToList();
+            Assert.Equal(ItemSystem.EvolveStatus.MISSING_TALENT, ItemSystem.CanEvolve(cannon.ItemData));
+            HubScene.Server(game, s =>
+            {
+                var c = s.Account.Crew[1];
+                c.level = 3;
+                c.talents.AddRange(new uint[] { 0, 0, 1 });
+                c.respec_talents.AddRange(new uint[] { 0, 0, 1 });
+                s.Reply(s.Account.CrewMessage());
+                return 0;
+            });
+            HubScene.Until(game, () => ItemSystem.CanEvolve(cannon.ItemData) == ItemSystem.EvolveStatus.CAN_EVOLVE, "talent learnt");
             EvolutionResult evolved = null;
             RealtimeConnection.AddListener<EvolutionResult>(msg => evolved = msg);
             var evolve = new Evolution { item_id = cannon.TemporaryID, evolution_id = row.EvolutionID };
             evolve.feed.AddRange(materials);
-            RealtimeConnection.Send(evolve);
-            HubScene.Until(game, () => evolved != null, "evolution refused");
-            Assert.Equal("CANNON_LIGHT", cannon.BaseData.IDText);
-
-            HubScene.Server(game, s => { var c = s.Account.Crew[1]; c.level = 3; c.talents.AddRange(new uint[] { 0, 0, 1 }); c.respec_talents.AddRange(new uint[] { 0, 0, 1 }); return 0; });
-            evolved = null;
             RealtimeConnection.Send(evolve);
             HubScene.Until(game, () => evolved != null && cannon.BaseData.IDText == row.TargetID, "evolved");
             Assert.All(materials, id => Assert.False(InventoryController.Instance.Items.ContainsKey(id)));

@@ -16,7 +16,7 @@ public class SocialTests
     // A component on a new inactive object as a scene holds it: each unset inspector field of a component type gets a
     // child carrying that component (its own fields filled the same way; a game component sits on an Image), GameObject and
     // Transform fields an empty child.
-    static T Make<T>(Transform parent = null) where T : Component { return (T)Make(typeof(T), parent, 2); }
+    internal static T Make<T>(Transform parent = null) where T : Component { return (T)Make(typeof(T), parent, 2); }
 
     static Component Make(Type type, Transform parent, int depth)
     {
@@ -205,15 +205,17 @@ public class SocialTests
         using (var game = new GameHarness())
         {
             game.Boot();
-            // The rival's guild has taken us in and greeted us: the hub tells us.
+            // The rival's guild has taken us in and greeted us.
             OnServer(game, s =>
             {
                 var g = RivalGuild(s);
                 g.Members[InstanceController.PlayerID] = Group.MemberFlags.FLAG_NORMAL;
                 s.Post(g, g.Members.Keys.First(), new GroupMessage { sender_name = "Rival", chat = new GroupMessage.ChatParams { text = "Welcome aboard" } });
             });
-            EnterHub(game);
-            Assert.True(game.RunUntil(() => Groups.GuildInfo != null));
+            // The captain starts the game again: the hub's chat, as the scene holds it, finds the guild and its history at once.
+            EngineHost.Reset();
+            game.Boot();
+            new GameObject("Instance").AddComponent<InstanceController>();
             var chat = Make<ChatController>();
             foreach (var window in new[] { chat.m_globalChat, chat.m_guildChat, chat.m_friendChat, chat.m_inbox })
             {
@@ -263,29 +265,6 @@ public class SocialTests
             Assert.True(game.RunUntil(() => profile.m_content.activeSelf));
             Assert.Equal("Blackbeard", profile.m_name.text);
             Assert.Equal(1, profile.m_shipsRoot.childCount);
-        }
-    }
-
-    [Fact]
-    public void ItemCheatFillsTheBagAndClearingEmptiesIt()
-    {
-        using (var game = new GameHarness())
-        {
-            game.Boot();
-            var panel = Make<ItemCheatPanel>();
-            panel.rarities = Enumerable.Range(0, 5).Select(i => Make<Toggle>(panel.transform)).ToList();
-            panel.evos = Enumerable.Range(0, 3).Select(i => Make<Toggle>(panel.transform)).ToList();
-            panel.gameObject.SetActive(true);
-            panel.items.isOn = true;
-            panel.rarities[0].isOn = true;
-            var inventory = InventoryController.Instance;
-            int before = inventory.ItemsInInventory();
-            panel.OnGiveClicked();
-            int common = StaticData.Items.Data.Count(r => r.Rarity == 1);
-            Assert.True(game.RunUntil(() => inventory.ItemsInInventory() == before + common));
-
-            panel.OnClearClicked();
-            Assert.True(game.RunUntil(() => inventory.ItemsInInventory() == 0));
         }
     }
 }

@@ -134,7 +134,7 @@ public class AchievementEntry : MonoBehaviour
                 m_rewardIcon.gameObject.SetActive(true);
                 m_rewardItems.SetActive(false);
             }
-            else if (bundle.Items != null)
+            else if (bundle.Items.Length > 0)
             {
                 m_rewardText.gameObject.SetActive(true);
                 m_rewardCount.gameObject.SetActive(false);

@@ -204,7 +204,7 @@ public static class ItemSystem
             .OfType<InventoryItem>();
     }
 
-    static void AddBonus(ref Stat stat, bool crew, PerksAttributeOperation.Operation? operation, float value)
+    public static void AddBonus(ref Stat stat, bool crew, PerksAttributeOperation.Operation? operation, float value)
     {
         bool multiply = operation == PerksAttributeOperation.Operation.Multiply;
         if (crew && multiply)

@@ -236,7 +236,7 @@ public class ShoppingCartArea : SingletonBehaviour<ShoppingCartArea>, IDropHandl
             // else shows a warning and stops.
             if(HubTutorialFlow.CurrentState != HubTutorialFlow.State.None)
             {
-                if(Count() != 1 || m_root.GetChild(0).GetComponent<ShopItemIcon>().m_itemIcon.TypeID != 1u)
+                if(Count() != 1 || m_root.GetChild(0).GetComponent<ShopItemIcon>().m_itemIcon.TypeID != HubTutorialFlow.TUTORIAL_ITEM)
                 {
                     ConfirmationDialog confirmation = ConfirmationDialog.Create();
                     confirmation.SetText("TUTORIAL_HUB_SAVE_MONEY");

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using Ocean.Data;
 using Ocean.Proto;
 
@@ -192,7 +191,7 @@ namespace GameServer
             foreach (var file in Directory.GetFiles(dataPath))
             {
                 var data = File.ReadAllBytes(file);
-                var hash = string.Concat(SHA1.HashData(data).Select(b => b.ToString("x2")));
+                var hash = Sha1(data);
                 File.WriteAllBytes(Path.Combine(dir, hash), data);
                 index[Path.GetFileNameWithoutExtension(file)] = hash;
             }

@@ -122,7 +122,7 @@ namespace GameServer
             });
         }
 
-        // The hub's chat and guild views are new: the player's guild and pending invitations again.
+        // The player's guild and pending invitations: as the session starts, and again for the hub's new chat and guild views.
         partial void SendSocialState()
         {
             var mine = Server.GuildOf(Account.ClientID);

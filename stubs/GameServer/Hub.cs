@@ -25,6 +25,7 @@ namespace GameServer
         {
             Reply(SelfMessage());
             SendAccount();
+            SendSocialState();
             LoadMap(StaticData.Maps.Data.First(r => r.Type == MapType.Type.Hub).ID);
         }
 
@@ -180,21 +181,29 @@ namespace GameServer
         readonly string m_maintenance = Environment.GetEnvironmentVariable("OCEAN_MAINTENANCE");
         const int LOCKDOWN_SECONDS = 300;
 
-        // The maintenance notice in frames of the caller's clock, or null when none is set.
+        double MaintenanceSetting(int part)
+        {
+            var parts = m_maintenance.Split(',');
+            return parts.Length > part ? double.Parse(parts[part], System.Globalization.CultureInfo.InvariantCulture) : 0;
+        }
+
+        double SecondsToShutdown { get { return MaintenanceSetting(0) - (DateTime.UtcNow - m_startedAt).TotalSeconds; } }
+
+        // The server is down from the shutdown for the duration: logins then wait (LoginStatus.TryAgainLater).
+        public bool MaintenanceDown { get { return !string.IsNullOrEmpty(m_maintenance) && SecondsToShutdown <= 0 && -SecondsToShutdown < MaintenanceSetting(1); } }
+
+        // The maintenance notice in frames of the caller's clock, or null when none is set or its window is over.
         public Ocean.Proto.ServerMaintenance Maintenance(uint frame)
         {
-            if (string.IsNullOrEmpty(m_maintenance)) return null;
-            var parts = m_maintenance.Split(',');
-            double left = double.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture) - (DateTime.UtcNow - m_startedAt).TotalSeconds;
-            uint shutdown = (uint)Math.Max(0, frame + left * Session.FRAMES_PER_SECOND);
-            var msg = new Ocean.Proto.ServerMaintenance
+            if (string.IsNullOrEmpty(m_maintenance) || -SecondsToShutdown >= MaintenanceSetting(1)) return null;
+            uint shutdown = (uint)Math.Max(0, frame + SecondsToShutdown * Session.FRAMES_PER_SECOND);
+            return new Ocean.Proto.ServerMaintenance
             {
                 message_id = "SERVER_MAINTENANCE_SOON",
                 shutdown_frame_id = shutdown,
                 lockdown_frame_id = (uint)Math.Max(0, (long)shutdown - LOCKDOWN_SECONDS * Session.FRAMES_PER_SECOND),
+                estimated_downtime = (uint)MaintenanceSetting(1),
             };
-            if (parts.Length > 1) msg.estimated_downtime = uint.Parse(parts[1]);
-            return msg;
         }
     }
 }

@@ -66,28 +66,18 @@ namespace GameServer
 
         static uint Frames(float? seconds) { return (uint)Mathf.RoundToInt(seconds.GetValueOrDefault() * FPS); }
 
-        // (base + added) * (1 + multiplied), as ItemSystem computes a stat.
+        // A stat as ItemSystem computes it, the perks counted as item bonuses.
         static float Stat(float value, PerksAttribute.Attribute attr, IEnumerable<KeyValuePair<BasePerkRow, float>> perks)
         {
-            float add = 0f, mult = 0f;
-            foreach (var p in perks.Where(p => p.Key.Attribute == attr))
-            {
-                if (p.Key.AttributeOperation == PerksAttributeOperation.Operation.Multiply) mult += p.Value;
-                else add += p.Value;
-            }
-            return (value + add) * (1f + mult);
+            var stat = new ItemSystem.Stat { BaseValue = value };
+            foreach (var p in perks.Where(p => p.Key.Attribute == attr)) ItemSystem.AddBonus(ref stat, false, p.Key.AttributeOperation, p.Value);
+            return stat.FinalValue;
         }
 
         static KeyValuePair<BasePerkRow, float> Perk(BasePerkRow row, float value) { return new KeyValuePair<BasePerkRow, float>(row, row.AttributeValue ?? value); }
 
-        // An item's main value at its level: ValueBase at level 1 to ValueMax at the last level of its XP curve.
-        static float ItemValue(Item item)
-        {
-            var row = BaseItemRow.GetRow<ItemRow>(item.type);
-            var curve = StaticData.XPCurves.Data.Single(r => r.CurveID == row.CurveID).Values;
-            int level = Mathf.Clamp(curve.Count(v => v <= item.xp), 1, curve.Length);
-            return curve.Length == 1 ? row.ValueMax : Mathf.Lerp(row.ValueBase, row.ValueMax, (float)(level - 1) / (curve.Length - 1));
-        }
+        // An item's main value at its level, as the client's inventory computes it.
+        static float ItemValue(Item item) { return new InventoryItem(item).Value; }
 
         // Stats from the ship row, the fitted items and the crew's perks; skills from the fitted skill items.
         void SetupShip(MatchShip ship)

@@ -134,6 +134,7 @@ namespace GameServer
 
         public LoginResponse Login(LoginRequest request)
         {
+            if (MaintenanceDown) return new LoginResponse { Status = (int)LoginStatus.TryAgainLater, ServerVersion = ServerVersion, Error = "maintenance" };
             var held = (request.AssetsIndex ?? new AssetEntry[0]).ToDictionary(e => e.Name, e => e.Hash);
             if (m_index.Any(e => !held.ContainsKey(e.Name) || held[e.Name] != e.Hash))
             {
