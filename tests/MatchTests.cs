@@ -165,4 +165,39 @@ public class MatchTests
             Assert.True(game.RunUntil(() => InstanceController.MapData.Type == MapType.Type.Hub && SceneManager.GetActiveScene().name == InstanceController.MapData.FileName, 20), "back in the hub");
         }
     }
+
+    // The arena scene's baked nav mesh around the player's boat: sailed into its far edge, the boat stops short of it and
+    // bounces back, as the client computes it (the server stand-in doesn't collide; its corrections come from a few frames back).
+    [Fact]
+    public void ThePlayersBoatSailedIntoTheNavMeshEdgeBouncesOffIt()
+    {
+        using (var game = new GameHarness())
+        {
+            HubScene.Enter(game);
+            RealtimeConnection.Send(new JoinMatchmaking());
+            RealtimeConnection.Send(new ForceStartMatches());
+            Assert.True(game.RunUntil(() => InstanceController.MapData.Type == MapType.Type.Arena && SceneManager.GetActiveScene().name == InstanceController.MapData.FileName
+                && AppController.Instance.SceneLoadProgress() >= 1f, 20), "arena loaded");
+            // Two triangles: a rectangle around the boat's start, its far edge 14 units ahead of the boat (heading +z).
+            var start = HubScene.Server(game, s => s.Match.ShipOf(s).State.Position);
+            float edge = start.z + 14f;
+            NavMesh.Triangulation = new NavMeshTriangulation
+            {
+                vertices = new[] { new Vector3(start.x - 20f, 0f, start.z - 20f), new Vector3(start.x + 20f, 0f, start.z - 20f), new Vector3(start.x + 20f, 0f, edge), new Vector3(start.x - 20f, 0f, edge) },
+                indices = new[] { 0, 1, 2, 0, 2, 3 },
+            };
+            var instance = HubScene.EnterArena();
+            Assert.True(game.RunUntil(() => instance.CurrentPlayerBoat != null && ArenaController.Instance.ArenaState == ArenaState.State.BATTLE, 30), "battle started");
+            var boat = instance.CurrentPlayerBoat;
+            boat.SetThrottle(1f);
+            float nearest = float.MaxValue, fastest = 0f;
+            Assert.True(game.RunUntil(() =>
+            {
+                nearest = Mathf.Min(nearest, edge - boat.Canonical.Position.z - boat.Radius);
+                fastest = Mathf.Max(fastest, boat.Canonical.Velocity.z);
+                return fastest > 1f && boat.Canonical.Velocity.z < 0f;
+            }, 10), "bounced off the edge");
+            Assert.True(nearest > 0f, "reached " + -nearest + " past the edge");
+        }
+    }
 }

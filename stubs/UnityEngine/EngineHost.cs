@@ -70,6 +70,7 @@ namespace UnityEngine
             Resources.ClearCache();
             SceneManagement.SceneManager.ResetState();
             PlayerPrefs.ResetState();
+            NavMesh.Triangulation = NavMesh.Empty();
         }
 
         internal static void ScheduleDestroy(Object obj, float delay) { destroys.Add(new KeyValuePair<Object, float>(obj, Time.timeValue + delay)); }

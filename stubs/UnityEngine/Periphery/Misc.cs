@@ -1,5 +1,6 @@
-// Stand-in for the engine (UnityEngine): Gizmos and Profiler (draw and sample nothing), NavMesh (no baked nav mesh:
-// an empty triangulation), AssetBundle (no bundle content) and ISerializationCallbackReceiver.
+// Stand-in for the engine (UnityEngine): Gizmos and Profiler (draw and sample nothing), NavMesh (the loaded scene's
+// baked triangulation, as the code building the scene sets it; empty without one), AssetBundle (no bundle content) and
+// ISerializationCallbackReceiver.
 namespace UnityEngine
 {
     public static class Gizmos
@@ -20,9 +21,14 @@ namespace UnityEngine
 
     public static class NavMesh
     {
+        // The loaded scene's baked nav mesh: set by the code that builds the scene, emptied with the world.
+        public static NavMeshTriangulation Triangulation = Empty();
+
+        internal static NavMeshTriangulation Empty() { return new NavMeshTriangulation { vertices = new Vector3[0], indices = new int[0] }; }
+
         public static NavMeshTriangulation CalculateTriangulation()
         {
-            return new NavMeshTriangulation { vertices = new Vector3[0], indices = new int[0] };
+            return Triangulation;
         }
     }
 
