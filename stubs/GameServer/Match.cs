@@ -11,20 +11,9 @@ namespace GameServer
     {
         // The match this session plays in, from its LoadMap of the arena until it leaves.
         public Match Match;
-        bool m_inputHooked;
 
         void Handle(JoinMatchmaking msg)
         {
-            // InputUpdate is read with the frame its datagram carries, which the Handle methods don't get.
-            if (!m_inputHooked)
-            {
-                m_inputHooked = true;
-                RTC.OnMessage += (m, frame) =>
-                {
-                    var input = m as InputUpdate;
-                    if (input != null && Match != null && frame.HasValue) Match.Input(this, input, frame.Value.Id);
-                };
-            }
             if (Match == null) Server.JoinQueue(this, Frame);
         }
 

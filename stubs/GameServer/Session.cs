@@ -44,6 +44,12 @@ namespace GameServer
                     catch (TargetInvocationException e) { Console.Error.WriteLine("GameServer: " + msg.GetType().Name + ": " + e.InnerException); }
                 }
             };
+            // InputUpdate is read with the frame its datagram carries, which the Handle methods don't get.
+            RTC.OnMessage += (msg, frame) =>
+            {
+                var input = msg as InputUpdate;
+                if (input != null && Match != null && frame.HasValue) Match.Input(this, input, frame.Value.Id);
+            };
             RTC.Connect(login.SessionID, login.ServerSecret, login.ClientSecret, client, false);
         }
 
