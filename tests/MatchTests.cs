@@ -77,6 +77,11 @@ public class MatchTests
             Assert.All(info.teams, t => Assert.Equal(GameServer.Server.TEAM_SIZE, t.players.Count));
 
             var instance = HubScene.EnterArena();
+            // The HUD's skill icons (their art from the scene's assets) and the combat camera, which the aiming reads.
+            new GameObject("Assets").AddComponent<SceneAssets>().OnAfterDeserialize();
+            new GameObject("Skills").AddComponent<CombatSkills>();
+            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            camera.gameObject.AddComponent<SimpleCamera>();
             var preBattle = Labelled<PreBattleTimer>("PreBattle", null).GetComponent<Text>();
             var clock = Labelled<ArenaClock>("Clock", null).GetComponent<Text>();
             HubScene.Until(game, () => instance.CurrentPlayerBoat != null && instance.Players.Values.All(p => p.ActiveBoat != null)
@@ -103,23 +108,25 @@ public class MatchTests
             Assert.True((boat.Canonical.Position - onServer).magnitude < 0.5f, "client " + boat.Canonical.Position + " server " + onServer);
             Assert.NotEmpty(clock.text);
 
-            // Set-up: the enemies are nearly sunk (one can take a hit), the allied bots hold fire, the player's ship holds out.
+            // Set-up: the enemies are nearly sunk (one can take a hit) and heave to, the allied bots hold fire, the player's ship holds out.
             HubScene.Server(game, s =>
             {
                 var me = s.Match.ShipOf(s);
                 var enemies = s.Match.Ships.Where(e => e.Team != me.Team).ToList();
-                foreach (var e in enemies) e.Hp = 1;
+                foreach (var e in enemies) { e.Hp = 1; e.Bot = false; e.Latest = new Combat.PlayerInput(); }
                 enemies[0].Hp = 60;
                 foreach (var k in s.Match.Ships.Where(a => a.Team == me.Team && a.Bot).SelectMany(a => a.Skills)) k.CooldownEnd = uint.MaxValue;
                 me.Hp = 1000000;
                 return 0;
             });
 
-            // Shots at the enemies, aimed where they will be: a hit damages, a ship at zero health dies.
+            // Shots as the player fires them: the cannon picked on the HUD, the nearest enemy tapped, fired once the aiming's
+            // reticle is on it and in range. A hit damages, a ship at zero health dies.
             var player = instance.Players[InstanceController.PlayerID];
             var enemyBoats = instance.Players.Values.Where(p => p.Team == instance.EnemyTeam).Select(p => p.ActiveBoat).ToList();
-            var skill = instance.GetPlayerSkill(0);
-            var muzzle = new GameObject("Muzzle").transform;
+            CombatSkills.Instance.GetComponentInChildren<Button>().onClick.Invoke();
+            var aiming = AimingSelector.Instance.SelectedAiming;
+            var targeting = boat.GetComponent<Targeting>();
             var kills = new List<InstanceController.Player>();
             InstanceController.PlayerDeathAction onDeath = (reason, killed, killer) => { if (killer == player) kills.Add(killed); };
             InstanceController.OnPlayerDeath += onDeath;
@@ -127,19 +134,11 @@ public class MatchTests
             Assert.True(game.RunUntil(() =>
             {
                 damaged |= enemyBoats.Any(b => b.HP < (int)b.ShipRow.HP);
-                var target = enemyBoats.Where(b => !b.Dead).OrderBy(b => (b.Predicted.Position - boat.Predicted.Position).magnitude).FirstOrDefault();
-                if (target == null || arena.ArenaState != ArenaState.State.BATTLE || skill.TotalCooldown() > 0f) return target == null;
-                muzzle.position = boat.Predicted.Position + Vector3.up * 3f;
-                var aim = target.Predicted.Position;
-                for (int i = 0; i < 2; ++i)
-                {
-                    Vector3 v;
-                    skill.CalculateProjectileFiringVector(muzzle.position, aim, out v);
-                    float flight = (new Vector2(aim.x - muzzle.position.x, aim.z - muzzle.position.z)).magnitude / Mathf.Max(new Vector2(v.x, v.z).magnitude, 1f);
-                    aim = target.Predicted.Position + target.Canonical.Velocity * flight;
-                    aim.y = 0f;
-                }
-                if ((aim - muzzle.position).magnitude < skill.MaxRange) skill.OnActivateLocal(player, boat.transform, muzzle, aim);
+                var target = enemyBoats.Where(b => !b.Dead && b.gameObject.activeSelf).OrderBy(b => (b.Predicted.Position - boat.Predicted.Position).magnitude).FirstOrDefault();
+                if (target == null || arena.ArenaState != ArenaState.State.BATTLE) return enemyBoats.All(b => b.Dead);
+                if (targeting.CurrentTarget != target) target.GetComponent<ClickableShip>().NotifyShipClicked();
+                var reticle = Object.FindObjectOfType<AimingReticle>();
+                if (reticle != null && reticle.DistanceToReach <= 0f && ((Vector2)(reticle.transform.position - camera.WorldToScreenPoint(target.TargetPos()))).magnitude < 10f) aiming.Fire();
                 return false;
             }, 90), "enemies sunk");
             InstanceController.OnPlayerDeath -= onDeath;

@@ -15,12 +15,12 @@ namespace Ocean.Data
             PVP = Arena,
             CapturePoints = Arena,
             KOTH = Arena,
-            TypeLost_Temple = Arena,
             Tutorial = 3,
             TUTORIAL = Tutorial,
             FREE_FOR_ALL = 4,
             IslandPvP = 5,
             PVPBot = 6,
+            TypeLost_Temple = 7,
         }
 
         private global::ProtoBuf.IExtension __pbn__extensionData;
