@@ -28,10 +28,14 @@ public class PrefabTests
             var names = new[] { screen.m_playerTeam, screen.m_enemyTeam }.Select(t => t.GetComponentsInChildren<ArenaInfoPlayerLabel>().Select(l => l.m_name.text));
             Assert.Equal(new[] { own, teams.Single(t => t != own) }.Select(t => t.players.Select(p => PlayerName.LimitLength(p.name, 15))), names);
 
-            // the arena scene's objects: the instance spawns the player's boat from its NewBoat
+            // the arena scene loads under the screen, which shows a loading tip
             HubScene.Until(game, () => SceneManager.GetActiveScene().name == map.FileName && AppController.Instance.SceneLoadProgress() >= 1f, "arena loaded");
+            Assert.Contains(screen.GetComponentInChildren<LoadingTips>().m_text.Text.text, Singleton<Localization>.Instance.GetGroup("TIP").Select(Localized));
+
+            // the arena scene's objects: the instance spawns the player's boat from its NewBoat; ShowMap removes the screen with its tip
             var instance = HubScene.EnterArena();
-            HubScene.Until(game, () => instance.CurrentPlayerBoat != null, "player's boat");
+            HubScene.Until(game, () => instance.CurrentPlayerBoat != null && LoadingScreen.sm_instance == null, "player's boat, screen removed");
+            Assert.Null(Object.FindObjectOfType<LoadingTips>());
             game.Frames(1);
             var boat = instance.CurrentPlayerBoat.gameObject;
             Assert.True(boat.activeSelf);
