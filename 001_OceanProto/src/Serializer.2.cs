@@ -438,6 +438,18 @@ namespace Ocean.Proto
                 case Constants.PLAYER_START_STAT_SKILLS:
                     ProtoBuf.ProtoWriter.WriteInt32(65536, source);
                     break;
+                case Constants.PLAYER_TYPE_NIMBLE:
+                    ProtoBuf.ProtoWriter.WriteInt32(5, source);
+                    break;
+                case Constants.PLAYER_TYPE_MIGHTY:
+                    ProtoBuf.ProtoWriter.WriteInt32(6, source);
+                    break;
+                case Constants.PLAYER_TYPE_TECHNICIAN:
+                    ProtoBuf.ProtoWriter.WriteInt32(9, source);
+                    break;
+                case Constants.PLAYER_START_PBP_SPECIALIST:
+                    ProtoBuf.ProtoWriter.WriteInt32(31, source);
+                    break;
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(source, value);
                     break;
