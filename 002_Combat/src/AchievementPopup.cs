@@ -45,7 +45,7 @@ public class AchievementPopup : MonoBehaviour
 	
 	void Prepare(AchievementRow data)
 	{		
-		m_name.TextID = Singleton<Localization>.Instance.Get(data.Name);
+		m_name.SetTextAndArguments(data.Name, data.Tier);
 		m_desc.SetTextAndArguments(data.Description, data.Requirement);
 		m_icon.sprite = SceneAssets.Get<Sprite>(data.Icon);
 	}
