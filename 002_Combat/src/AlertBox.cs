@@ -23,11 +23,22 @@ public class AlertBox : MonoBehaviour
 	private System.Action m_positiveCallback;
 	private System.Action m_negativeCallback;
 	private System.Action m_neutralCallback;
+	private volatile System.Action m_pendingClick;
 	
 	private void Awake()
 	{
 		// Kept across scene loads so the object still exists when a button callback runs.
 		DontDestroyOnLoad(gameObject);
+	}
+	
+	private void Update()
+	{
+		System.Action pending = m_pendingClick;
+		if (pending != null)
+		{
+			m_pendingClick = null;
+			pending();
+		}
 	}
 	
 	public void ShowAlert(System.Action positiveCB, System.Action negativeCB, System.Action neutralCB)
@@ -56,10 +67,12 @@ public class AlertBox : MonoBehaviour
 		
 		public void onClick(AndroidJavaObject obj, int value){
 			Debug.Log("positive button");
-			if (m_dialog.m_positiveCallback != null)
-				m_dialog.m_positiveCallback();
-			// Destroys only this component, not its GameObject.
-			Destroy(m_dialog);
+			m_dialog.m_pendingClick = () => {
+				if (m_dialog.m_positiveCallback != null)
+					m_dialog.m_positiveCallback();
+				// Destroys only this component, not its GameObject.
+				Destroy(m_dialog);
+			};
 		}
 	}
 	
@@ -71,9 +84,11 @@ public class AlertBox : MonoBehaviour
 		
 		public void onClick(AndroidJavaObject obj, int value){
 			Debug.Log("negative button");
-			if (m_dialog.m_negativeCallback != null)
-				m_dialog.m_negativeCallback();
-			Destroy(m_dialog);
+			m_dialog.m_pendingClick = () => {
+				if (m_dialog.m_negativeCallback != null)
+					m_dialog.m_negativeCallback();
+				Destroy(m_dialog);
+			};
 		}
 	}
 	
@@ -85,9 +100,11 @@ public class AlertBox : MonoBehaviour
 		
 		public void onClick(AndroidJavaObject obj, int value){
 			Debug.Log("neutral button");
-			if (m_dialog.m_neutralCallback != null)
-				m_dialog.m_neutralCallback();
-			Destroy(m_dialog);
+			m_dialog.m_pendingClick = () => {
+				if (m_dialog.m_neutralCallback != null)
+					m_dialog.m_neutralCallback();
+				Destroy(m_dialog);
+			};
 		}
 	}
 	
