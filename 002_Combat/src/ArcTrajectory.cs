@@ -64,12 +64,13 @@ public class ArcTrajectory : AimingVisualization
             m_indices  = new int  [ 6 * ( m_trajectory.Count - 1 ) ];
         }
 
-        // Fewer than two points cannot form a ribbon; the renderer stays disabled after this.
-        if ( m_vertices.Length < 2 )
+        // Fewer than two points cannot form a ribbon; the renderer stays disabled until a valid path returns.
+        if ( m_trajectory.Count < 2 )
         {
             m_renderer.enabled = false;
             return;
         }
+        m_renderer.enabled = true;
 
         // One side vector from the first segment is used for all points, so width stays constant
         // only while the path keeps its horizontal heading.
