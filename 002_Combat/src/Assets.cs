@@ -137,12 +137,15 @@ public class Assets
         while (download.MoveNext())
             yield return null;
 
-        // The index is rebuilt from the full list, including entries whose download failed.
+        // The index is rebuilt from the full list, keeping only entries whose file is present and valid.
         m_index.Clear();
 
         for (int i = 0; i < index.Length; ++i)
         {
-            m_index[index[i].Name] = index[i].Hash;
+            if (IsValidFile(Path(index[i].Hash), index[i].Hash))
+            {
+                m_index[index[i].Name] = index[i].Hash;
+            }
         }
 
         // save overall index
