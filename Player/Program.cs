@@ -1,7 +1,6 @@
 // The program's start: plays the engine host's part for the first scene (Splashes) and runs the frame loop.
 using System;
 using System.Diagnostics;
-using System.Globalization;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,7 +32,6 @@ public static class Program
     // Sets the server and builds the first scene, scene 0.
     public static void Start(string serverURL)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         ServerEnvironment.ServerURL = serverURL;
         EngineHost.BuildScenes.Add("Splashes");
         EngineHost.SceneBuilders["Splashes"] = () => BuildSplashScene();

@@ -77,10 +77,9 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
             var data = new RowDef();
             try
             {
-                // Loop bounds come from the cell count, so a row with more cells than headers
-                // throws ArgumentOutOfRangeException, which the FormatException catch does not
-                // handle.
-                for (int headerIndex = 0; headerIndex < line.Count; ++headerIndex)
+                // Loop bounds come from the cell count, capped at the header count, so cells
+                // beyond the last header are ignored.
+                for (int headerIndex = 0; headerIndex < line.Count && headerIndex < headers.Count; ++headerIndex)
                 {
                     var FieldInfo = typeof(RowDef).GetField(headers[headerIndex]);
                     //Skip if we could not find the field and continue with the rest of the data.
@@ -131,9 +130,9 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                     else if (FieldInfo.FieldType == typeof(float) || (FieldInfo.FieldType == typeof(float?) && line[headerIndex].Length > 0))
                     {
                         float val = 0f;
-                        // Parsing uses the current culture, so a decimal comma setting can change
-                        // how "1.5" is read.
-                        if (!float.TryParse(line[headerIndex], out val))
+                        // Parsing uses the invariant culture, so "1.5" is read the same under any
+                        // culture setting.
+                        if (!float.TryParse(line[headerIndex], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                         {
                             throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
                         }
@@ -143,7 +142,7 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                     else if (FieldInfo.FieldType == typeof(double) || (FieldInfo.FieldType == typeof(double?) && line[headerIndex].Length > 0))
                     {
                         double val = 0f;
-                        if (!double.TryParse(line[headerIndex], out val))
+                        if (!double.TryParse(line[headerIndex], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                         {
                             throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
                         }
@@ -212,7 +211,7 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                             {
                                 var szsz = areaSize[i];
                                 float val;
-                                if (!float.TryParse(szsz, out val))
+                                if (!float.TryParse(szsz, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                                 {
                                     throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, szsz, "float"));
                                 }
@@ -254,13 +253,16 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                         {
                             var blocks = line[headerIndex].Split(';');
                             Vector2 resulting_vector = new Vector2();
-                            // Needs at least two ';' parts. A single value throws IndexOutOfRange,
-                            // which is not caught here.
+                            // Needs at least two ';' parts. Fewer parts is a format error.
+                            if (blocks.Length < 2)
+                            {
+                                throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            }
                             for (int i = 0; i < 2; ++i)
                             {
                                 var szsz = blocks[i];
                                 float val;
-                                if (!float.TryParse(szsz, out val))
+                                if (!float.TryParse(szsz, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                                 {
                                     throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, szsz, "float"));
                                 }

@@ -1,7 +1,6 @@
 // Stand-in for the game's server: one player's account state (hub side), built from the static data.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Ocean.Data;
@@ -196,10 +195,8 @@ namespace GameServer
                 index[Path.GetFileNameWithoutExtension(file)] = hash;
             }
             File.WriteAllText(Path.Combine(dir, "assets_index.json"), Newtonsoft.Json.JsonConvert.SerializeObject(index));
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             try { StaticData.Load(new Assets(dir)); }
-            finally { CultureInfo.CurrentCulture = culture; Directory.Delete(dir, true); }
+            finally { Directory.Delete(dir, true); }
             return true;
         }
     }
