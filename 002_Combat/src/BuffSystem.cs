@@ -31,9 +31,9 @@ public class BuffSystem : SingletonBehaviour<BuffSystem> {
                 // has projectile been created...
                 if (p.Value.playerId >= 0 && p.Value.projectileId >= 0) {
                     foreach (var buff in m_buffs) {
-                        if (buff.Type == Ocean.Data.PerksBuffType.BuffType.RangeBuff) {
-                            // Every range buff is given this projectile id, and the key is added
-                            // once per matching buff.
+                        if (buff.Type == Ocean.Data.PerksBuffType.BuffType.RangeBuff && buff.PlayerID == p.Value.playerId) {
+                            // Every range buff of this player is given this projectile id, and the key
+                            // is added once per matching buff.
                             buff.ProjectileId = p.Value.projectileId;
                             removed.Add(p.Key);
                         }
@@ -53,7 +53,7 @@ public class BuffSystem : SingletonBehaviour<BuffSystem> {
                 // has projectile been created...
                 if (p.Value.playerId >= 0 && p.Value.projectileId >= 0) {
                     foreach (var buff in m_buffs) {
-                        if (buff.Type == Ocean.Data.PerksBuffType.BuffType.RangeBuff) {
+                        if (buff.Type == Ocean.Data.PerksBuffType.BuffType.RangeBuff && buff.PlayerID == p.Value.playerId) {
                             buff.ProjectileId = p.Value.projectileId;
                             removed.Add(p.Key);
                         }
