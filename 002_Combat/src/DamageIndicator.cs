@@ -41,6 +41,8 @@ public class DamageIndicator : MonoBehaviour
 
     IEnumerator FadeAway()
     {
+        m_text.CrossFadeAlpha(1.0f, 0.0f, false);
+
         yield return new WaitForSeconds(1.0f);
 
         m_text.CrossFadeAlpha(0.0f, 1.0f, false);
