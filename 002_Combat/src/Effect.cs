@@ -144,7 +144,7 @@ public class Effect
                                 }
                                 else
                                 {
-                                    degree = angle + ((float)i) * projectile_spread * 0.5f;
+                                    degree = angle + ((float)i) * projectile_spread / (Skill.Dynamic.projectile_count - 1);
                                 }
                             }
                             else
@@ -864,23 +864,23 @@ public class Effect
                 // Condition values are parsed as floats on each check, so a non-numeric value
                 // throws. For example, a value of "1.5" passes once the projectile time is 1.5 or
                 // more.
-                if (projectile == null || float.Parse(val) > projectile.Time)
+                if (projectile == null || float.Parse(val, System.Globalization.CultureInfo.InvariantCulture) > projectile.Time)
                 {
                     return false;
                 }
             }
             else if (condition == EffectsCondition.Condition.WhileDistanceTraveledBelow)
             {
-                // Passes only when the distance traveled is strictly greater than the value.
-                if (projectile == null || float.Parse(val) >= projectile.Distance)
+                // Passes only when the distance traveled is strictly below the value.
+                if (projectile == null || float.Parse(val, System.Globalization.CultureInfo.InvariantCulture) <= projectile.Distance)
                 {
                     return false;
                 }
             }
             else if (condition == EffectsCondition.Condition.AfterDistanceTraveled)
             {
-                // Passes only when the distance traveled is at or below the value.
-                if (projectile == null || float.Parse(val) < projectile.Distance)
+                // Passes only when the distance traveled is at or above the value.
+                if (projectile == null || float.Parse(val, System.Globalization.CultureInfo.InvariantCulture) > projectile.Distance)
                 {
                     return false;
                 }

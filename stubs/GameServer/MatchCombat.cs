@@ -202,7 +202,7 @@ namespace GameServer
             var spread = new List<float>(angles);
             float degrees = skill.Row.AimingSpread.GetValueOrDefault();
             for (int i = spread.Count; i < count && count > 1; ++i)
-                spread.Add(Mathf.Deg2Rad * (skill.Row.ProjectileSpread == "RANDOM" ? ((float)Rng.NextDouble() - 0.5f) * degrees : -degrees * 0.5f + i * degrees * 0.5f));
+                spread.Add(Mathf.Deg2Rad * (skill.Row.ProjectileSpread == "RANDOM" ? ((float)Rng.NextDouble() - 0.5f) * degrees : -degrees * 0.5f + i * degrees / (count - 1)));
             uint sequence = ++m_sequence;
             foreach (var v in Ships.Where(v => v.Session != null && v.Ready))
             {
