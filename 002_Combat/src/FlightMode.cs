@@ -128,9 +128,7 @@ public class FlightMode : CameraController
 	public void OnPointerUp(BaseEventData ev)
 	{
 		PointerEventData eventData = ev as PointerEventData;
-		// A finger released on the other half resets the wrong side, since pointer ids are
-		// recorded but not checked.
-		if (eventData.position.x < Screen.width * 0.5f)
+		if (IsMovePointer(eventData))
 		{
 			m_movePos = Vector2.zero;
 			m_moveIndex = -1;
@@ -142,15 +140,24 @@ public class FlightMode : CameraController
 		}
 	}
 
+	// The pointer id tells the move finger from the rotate finger wherever it is now; the screen
+	// half is used only when the ids do not tell them apart.
+	private bool IsMovePointer(PointerEventData eventData)
+	{
+		return (eventData.pointerId == m_moveIndex) != (eventData.pointerId == m_rotateIndex)
+			? eventData.pointerId == m_moveIndex
+			: eventData.position.x < Screen.width * 0.5f;
+	}
+
 	public void OnDrag(BaseEventData ev)
 	{
 		PointerEventData eventData = ev as PointerEventData;
-		if (eventData.position.x < Screen.width * 0.5f)
+		if (IsMovePointer(eventData))
 		{
 			m_movePos = eventData.position - m_moveStartPos;
 		}
 
-		if (eventData.position.x >= Screen.width * 0.5f)
+		if (!IsMovePointer(eventData))
 		{
 			m_rotatePos = eventData.position - m_rotateStartPos;
 		}
