@@ -49,11 +49,13 @@ public class MeshUtil
             // A vertex close to a cell boundary is also added to the neighbouring cells, so
             // near-duplicates split by the boundary still share a bucket. Each vertex can land in
             // up to four buckets.
-            if (d.x >= 0 && d.x < DUPLICATE_VERTEX_THRESHOLD) xdiff = -1;
-            else if(d.x <= 0 && d.x > -DUPLICATE_VERTEX_THRESHOLD) xdiff = 1;
+            float tx = BUCKETS*DUPLICATE_VERTEX_THRESHOLD*range.x;
+            float ty = BUCKETS*DUPLICATE_VERTEX_THRESHOLD*range.y;
+            if (d.x >= 0 && d.x < tx) xdiff = -1;
+            else if(d.x > 1 - tx) xdiff = 1;
             
-            if (d.y >= 0 && d.y < DUPLICATE_VERTEX_THRESHOLD) ydiff = -1;
-            else if(d.y <= 0 && d.y > -DUPLICATE_VERTEX_THRESHOLD) ydiff = 1;
+            if (d.y >= 0 && d.y < ty) ydiff = -1;
+            else if(d.y > 1 - ty) ydiff = 1;
 
             int bxf = (int)bx;
             int byf = (int)by;
