@@ -184,6 +184,9 @@ public class OffsetAiming : Aiming {
 		// so the camera can follow the hull while aiming.
 		this.m_boatRotationAngle = Vector3.Angle(this.m_oldBoatDirection, this.m_pb.transform.forward) * Mathf.Sign(Vector3.Cross(this.m_oldBoatDirection, this.m_pb.transform.forward).y);
 		this.m_oldBoatDirection = this.m_pb.transform.forward;
+		if (this.m_turret == null) {
+			return;
+		}
 		Vector3 position = this.m_turret.Base.transform.position;
 		Vector3 position2 = this.m_turret.ShootingPos.transform.position;
 		// Turret speed arrives in radians per second; the factor converts it to degrees.
