@@ -291,8 +291,11 @@ public class Projectile : MonoBehaviour
 		// Sorting by segment fraction makes every handler run in the order the hits happen along
 		// the segment.
 		collisions.Sort(Collision.Compare);
+		float? removedAt = null;
 		foreach (Collision collision in collisions)
 		{
+			if (removedAt != null && collision.Time > removedAt.Value)
+				break;
 			// The limit is above 1 so hits slightly past the segment end still count.
 			if (collision.Time < 1.5f)
 			{
@@ -313,6 +316,8 @@ public class Projectile : MonoBehaviour
 
 				if (m_projectile == null)
 				{
+					if (removedAt == null)
+						removedAt = collision.Time;
 					if (SingletonBehaviour<InstanceController>.Instance.DbgProjectileSim)
 					{
 						Debug.DrawLine(collision.Point, collision.Point + collision.Normal * 5.0f, Color.red, 3.0f);
@@ -463,8 +468,8 @@ public class Projectile : MonoBehaviour
             int layerMask = 1 << hit.collider.gameObject.layer;
             if ((layerMask & Projectile.TerrainMask) != 0)
             {
-                // Distance along the segment, not a 0..1 fraction like the other collision times.
-                float time = Vector3.Dot(hit.point - a.Position, delta.normalized);
+                // Fraction along the segment, like the other collision times.
+                float time = Vector3.Dot(hit.point - a.Position, delta) / delta.sqrMagnitude;
                 collisions.Add(new Collision { Time = time, Point = hit.point, Normal = hit.normal, Type = CollisionType.TERRAIN, Projectile = this});
                 collisions.Add(new Collision { Time = time, Point = hit.point, Normal = hit.normal, Type = CollisionType.PLAYER_NOT_SELF, Projectile = this});
             }
@@ -474,7 +479,7 @@ public class Projectile : MonoBehaviour
             {
             	if ((layerMask & Projectile.ShieldMask) != 0)
 	            {
-	                float time = Vector3.Dot(hit.point - a.Position, delta.normalized);
+	                float time = Vector3.Dot(hit.point - a.Position, delta) / delta.sqrMagnitude;
 	                collisions.Add(new Collision { Time = time, Point = hit.point, Normal = hit.normal, Type = CollisionType.SHIELD, Projectile = this});
 	            }            
             }            
