@@ -532,10 +532,10 @@ public partial class RTC
                 ++removed;
 
                 // The index shift keeps the running dispatch loop from skipping a listener when an
-                // earlier entry is removed.
+                // earlier or the current entry is removed.
                 if (list == m_dispIter) {
                     m_dispMax--;
-                    if (i < m_dispIx) {
+                    if (i <= m_dispIx) {
                         m_dispIx--;
                     }
                 }
@@ -552,17 +552,17 @@ public partial class RTC
             for (int i = list.Count-1; i >= 0; i--)
             {
                 var curkv = list[i];
-                // Keys are assumed to be delegates; a static delegate has a null Target, and
-                // calling Equals on it throws.
+                // Keys are assumed to be delegates; a static delegate has a null Target, which
+                // is compared with the static Equals.
                 var delTarget = ((Delegate)curkv.Key).Target;
-                if (delTarget.Equals(target))
+                if (object.Equals(delTarget, target))
                 {
                     list.RemoveAt(i);
                     ++removed;
 
                     if (list == m_dispIter) {
                         m_dispMax--;
-                        if (i < m_dispIx) {
+                        if (i <= m_dispIx) {
                             m_dispIx--;
                         }
                     }
