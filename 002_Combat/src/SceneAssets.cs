@@ -43,9 +43,9 @@ public class SceneAssets : SingletonBehaviour<SceneAssets>, ISerializationCallba
             Instance.Assets.TryGetValue(path, out ret);
         // Also taken when the asset exists but is not T-castable only if the stored value itself
         // is null; a wrong-typed asset still yields null from the cast below.
-        if (ret == null)
+        if (ret == null && Instance != null)
         {
-            // This fallback lookup runs without the Instance null check above.
+            // This fallback lookup runs only when an instance exists.
             Instance.Assets.TryGetValue("items/item_undefined", out ret);
         }
 
