@@ -127,7 +127,7 @@ public class ShopUI : MonoBehaviour {
 		SingletonBehaviour<ShopController>.Instance.Hurry(m_hurryPrice.Cost, delegate {
 			UIUtils.SetInteractable(m_hurryButton, false);
 			UIUtils.SetInteractable(m_freeHurryButton, false);
-		});
+		}, delegate { });
 	}
 
 	IEnumerator EnableHurryButton(float delay) {
