@@ -23,12 +23,12 @@ public class SinScaler : MonoBehaviour
 	{
 		// The random phase is in [0, pi), so several instances pulse out of step.
 		m_randomPhase = m_useRandomPhase ? Random.value * Mathf.PI : 0.0f;
-		m_originalScale = transform.localScale;
-
 		if (m_objectToScale == null)
 		{
 			m_objectToScale = transform;
 		}
+
+		m_originalScale = m_objectToScale.localScale;
 	}
 
 	private void OnDisable()
