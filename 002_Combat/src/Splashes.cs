@@ -70,8 +70,8 @@ public class Splashes : MonoBehaviour
 		// This might take a while, and we want to block the
 		// game from transitioning to the next level just yet.
 		AppController.Instance.AllowActivation = false;
-		// Both flags stay false until GoToTitleSplash and TitleSplashDelay release them.
-		AppController.Instance.AllowLoading = false;
+		// Loading stays blocked unless the title splash is already showing; activation waits for TitleSplashDelay.
+		AppController.Instance.AllowLoading = this.m_splashTitle.activeSelf;
 	}
 
 	private void Update()
@@ -137,7 +137,8 @@ public class Splashes : MonoBehaviour
 	{
 		this.m_splashCytavik.SetActive(false);
 		this.m_splashTitle.SetActive(true);
-		AppController.Instance.AllowLoading = true;
+		if (AppController.Instance != null)
+			AppController.Instance.AllowLoading = true;
 
 		StartCoroutine(TitleSplashDelay());
 	}
