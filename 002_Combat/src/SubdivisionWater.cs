@@ -160,6 +160,9 @@ public class SubdivisionWater : SingletonBehaviour<SubdivisionWater> {
 
         /* Indicate that a new round of calculations should start */
         m_waitTime = int.MaxValue;
+        // A pass that no render waited for leaves its done signal set; it is cleared so the next
+        // render waits for this pass.
+        m_processingDone.Reset();
         m_startProcessing.Set();
     }
 
