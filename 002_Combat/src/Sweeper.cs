@@ -32,17 +32,7 @@ public class Sweeper
 		if (!sweep.HasValue)
 			return null;
 
-        float t;
-	    // For a resting circle touching the line, the parameter is mirrored before the range
-	    // checks below.
-	    if (sweep.Value.Begin == -Single.PositiveInfinity && c0.V.magnitude < 0.0001f)
-	    {
-	        t = 1 - Param(e0, e1, sweep.Value.PointOfContact);
-	    }
-        else
-	    {
-	        t = Param(e0, e1, sweep.Value.PointOfContact);
-	    }
+        float t = Param(e0, e1, sweep.Value.PointOfContact);
 
 	    // Contact lies before e0, so the circle can only hit the endpoint, treated as a
 	    // zero-radius still circle.
@@ -229,8 +219,8 @@ public class Sweeper
 		float Mp = 1f / (m0 + m1);
 
 		// Friction 0 keeps tangent speeds; 1 moves both to the mass-weighted shared value.
-		float vf0t = vel0t + Friction * (vel1t - vel0t) * m0 * Mp;
-		float vf1t = vel1t + Friction * (vel0t - vel1t) * m1 * Mp;
+		float vf0t = vel0t + Friction * (vel1t - vel0t) * m1 * Mp;
+		float vf1t = vel1t + Friction * (vel0t - vel1t) * m0 * Mp;
 
 		// normal velocities
 		float vel0n = c0.V.Dot(normalN);
