@@ -111,7 +111,7 @@ public class Targeting : MonoBehaviour {
 			}
 			// Cleared through the field, not the setter, so no TargetChanged event or camera move
 			// happens when the player dies.
-			if(SingletonBehaviour<InstanceController>.Instance.CurrentPlayerBoat.Dead && m_currentTarget.GetComponent<PlayerIndicatorController>() != null){
+			if(m_currentTarget && SingletonBehaviour<InstanceController>.Instance.CurrentPlayerBoat.Dead && m_currentTarget.GetComponent<PlayerIndicatorController>() != null){
 				m_currentTarget.GetComponent<PlayerIndicatorController>().SetTargeted(false);
 				m_currentTarget = null;
 			}
