@@ -73,9 +73,13 @@ public class TutorialFlow : SingletonBehaviour<TutorialFlow> {
     }
 
     void OnFire() {
-        // Assumes a projectile exists when fire is raised; a kinematic trigger body with
+        // The new shot is the live projectile with no body yet; a kinematic trigger body with
         // continuous detection lets tutorial targets register fast shots.
-        Projectile proj = FindObjectOfType<Projectile>();
+        Projectile proj = null;
+        foreach(Projectile p in FindObjectsOfType<Projectile>()) {
+            if(p.m_projectile != null && p.m_projectile.GetComponent<Rigidbody>() == null) { proj = p; break; }
+        }
+        if(proj == null) return;
         SphereCollider sc = proj.m_projectile.AddComponent<SphereCollider>();
         sc.isTrigger = true;
         sc.radius = 0.1f;
