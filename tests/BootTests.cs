@@ -46,6 +46,23 @@ public class BootTests
     }
 
     [Fact]
+    public void ATapOnTheSplashBeforeBootstrapIsLoadedStillLetsTheHubLoad()
+    {
+        using (var game = new GameHarness())
+        {
+            var hub = StaticData.Maps.Data.First(m => m.Type == Ocean.Data.MapType.Type.Hub).FileName;
+            Program.Start(game.Server.URL);
+            game.Frames(1);
+            // the logo shows while the Bootstrap prefab loads
+            var splashes = UnityEngine.Object.FindObjectOfType<Splashes>();
+            Assert.True(splashes.m_splashCytavik.activeSelf);
+            Assert.Null(Bootstrap.Instance);
+            splashes.OnClick();
+            Assert.True(game.RunUntil(() => SceneManager.GetActiveScene().name == hub && AppController.Instance.SceneLoadProgress() >= 1f, 60));
+        }
+    }
+
+    [Fact]
     public void ClientWithTheAssetsAlreadyCachedLogsInWithoutDownloading()
     {
         var path = Path.Combine(Path.GetTempPath(), "ocean-test-" + System.Guid.NewGuid().ToString("N"));

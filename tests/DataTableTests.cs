@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,30 @@ public class DataTableTests
             "Parsing Row column \"Id\" failed on row 3 because \"x\" can not be parsed as \"Int32\"",
             "Parsing Row column \"Armed\" failed on row 4 because \"1\" can not be parsed as \"Boolean\"",
         }, errors);
+
+        // a cell past the last header is left out; a vector of one value is a format error
+        errors.Clear();
+        rows = Load("Id,Size\n1,1;2,extra\n2,7\n", errors);
+        Assert.Equal(new[] { 1 }, rows.ConvertAll(r => r.Id));
+        Assert.Equal(new[] { "Parsing Row column \"Size\" failed on row 3 because \"7\" can not be parsed as \"Vector2\"" }, errors);
+    }
+
+    [Fact]
+    public void DecimalPointsReadTheSameUnderADecimalCommaCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var rows = Load("Speed,Weights,Size\n1.5,0.5;2,4.5;5\n", new List<string>());
+            Assert.Equal(1.5f, rows[0].Speed);
+            Assert.Equal(new List<float> { 0.5f, 2f }, rows[0].Weights);
+            Assert.Equal(new Vector2(4.5f, 5), rows[0].Size);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

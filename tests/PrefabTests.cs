@@ -50,6 +50,24 @@ public class PrefabTests
     }
 
     [Fact]
+    public void APlayersHealthbarShowsEachChangeAlsoAfterTheLastOneFaded()
+    {
+        using (var game = new GameHarness())
+        {
+            var bar = Object.Instantiate(Resources.Load<GameObject>("prefabs/EnemyPlayerIndicator")).GetComponentInChildren<Healthbar>();
+            var change = bar.m_change.m_text;
+            bar.SetValue(100);
+            bar.SetValue(40);
+            Assert.Equal(("-60", 1f), (change.text, change.canvasRenderer.GetAlpha()));
+            // a second on screen, a second fading, then it goes
+            game.Frames(70);
+            Assert.False(change.gameObject.activeSelf);
+            bar.SetValue(30);
+            Assert.Equal(("-10", 1f), (change.text, change.canvasRenderer.GetAlpha()));
+        }
+    }
+
+    [Fact]
     public void AnUnlockedAchievementShowsItsPopup()
     {
         using (var game = new GameHarness())

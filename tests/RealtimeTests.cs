@@ -108,6 +108,26 @@ public sealed class RealtimeTests : IDisposable
         Assert.NotNull(m_clientFrames[m_clientGot.IndexOf("unreliable")]);
     }
 
+    static void Ignore(SetName msg) { }
+
+    [Fact]
+    public void AListenerLeavingDuringItsDispatchSkipsNoOtherAndAStaticListenerStays()
+    {
+        var got = new List<string>();
+        RTC.OnMessageDelegate<SetName> once = null;
+        once = m => { got.Add("once " + m.name); m_client.RemoveListener(once); };
+        m_client.AddListener(once);
+        m_client.AddListener<SetName>(m => got.Add("next " + m.name));
+        m_client.AddListener<SetName>(Ignore);
+        // takes this test's own listener and leaves the rest, the static one too
+        m_client.RemoveListenersForTarget(this);
+        m_server.Send(new SetName { name = "1" }, Semantic.Critical);
+        m_server.Send(new SetName { name = "2" }, Semantic.Critical);
+        Assert.True(Pump(() => got.Count == 3));
+        Assert.Equal(new[] { "once 1", "next 1", "next 2" }, got);
+        Assert.Empty(m_clientGot);
+    }
+
     [Fact]
     public void MessageLargerThanADatagramArrivesWhole()
     {

@@ -23,6 +23,7 @@ namespace UnityEngine
         Color color = Color.white;
 
         public void SetAlpha(float alpha) { color.a = alpha; }
+        public float GetAlpha() { return color.a; }
         public void SetColor(Color c) { color = c; }
     }
 
