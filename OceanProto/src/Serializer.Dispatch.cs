@@ -4,7 +4,7 @@ using ProtoBuf;
 namespace Ocean.Proto
 {
     // The rest of the precompiled model: the key lookup, the dispatch on the key, and Read/Write for the
-    // messages that go on the wire, in the form of Serializer.2.cs.
+    // messages that go on the wire, in the form of Serializer.ClaimToCrew.cs.
     public sealed partial class Serializer : ProtoBuf.Meta.TypeModel
     {
         private static readonly System.Collections.Generic.Dictionary<System.Type, int> knownTypes;
@@ -533,7 +533,7 @@ namespace Ocean.Proto
         private static void Put(int field, bool value, ProtoWriter dest) { ProtoWriter.WriteFieldHeader(field, WireType.Variant, dest); ProtoWriter.WriteBoolean(value, dest); }
         private static void Put(int field, string value, ProtoWriter dest) { ProtoWriter.WriteFieldHeader(field, WireType.String, dest); ProtoWriter.WriteString(value, dest); }
         private static void Put(int field, byte[] value, ProtoWriter dest) { ProtoWriter.WriteFieldHeader(field, WireType.String, dest); ProtoWriter.WriteBytes(value, dest); }
-        // Group addresses go out as eight bytes (DataFormat.FixedSize), as Serializer.2.cs writes them.
+        // Group addresses go out as eight bytes (DataFormat.FixedSize), as Serializer.ClaimToCrew.cs writes them.
         private static void PutFixed(int field, ulong value, ProtoWriter dest) { ProtoWriter.WriteFieldHeader(field, WireType.Fixed64, dest); ProtoWriter.WriteUInt64(value, dest); }
         private static void PutFixed(int field, uint value, ProtoWriter dest) { ProtoWriter.WriteFieldHeader(field, WireType.Fixed32, dest); ProtoWriter.WriteUInt32(value, dest); }
         // A nested message is a length-delimited sub-item.
