@@ -56,50 +56,50 @@ public class OffsetAiming : Aiming {
 	{
 		// The vertical stick only scales range by a third; at full deflection a skill with 20 to
 		// 80 range shifts by 0.33 * 60 = 19.8.
-		float num = 0.33f;
+		float rangeShiftScale = 0.33f;
 		float x = this.Offset.x;
-		float num2 = this.Offset.y * num;
+		float rangeShiftInput = this.Offset.y * rangeShiftScale;
 		// Dead zone and full-speed thresholds shrink with zoom; at ZoomLevel 2 yaw starts past 0.5
 		// and reaches full speed at 1.125.
-		float num3 = 1f / this.ZoomLevel;
-		float num4 = 2.25f / this.ZoomLevel;
+		float yawDeadZone = 1f / this.ZoomLevel;
+		float yawFullSpeedAt = 2.25f / this.ZoomLevel;
 		if (this.m_selectedSkill != null) {
-			if (Mathf.Abs(x) > num3) {
-				float num7 = Mathf.Min(1f, (Mathf.Abs(x) - num3) / (num4 - num3));
-				float num8 = this.m_trackingSpeedAngle * Time.deltaTime * num7 * Mathf.Sign(x) / this.ZoomLevel;
+			if (Mathf.Abs(x) > yawDeadZone) {
+				float yawSpeedFraction = Mathf.Min(1f, (Mathf.Abs(x) - yawDeadZone) / (yawFullSpeedAt - yawDeadZone));
+				float yawStep = this.m_trackingSpeedAngle * Time.deltaTime * yawSpeedFraction * Mathf.Sign(x) / this.ZoomLevel;
 				// The boat's own turn is added so the camera keeps its world heading while the
 				// hull turns under it.
-				this.m_sailCamera.RotateYaw(num8 + this.m_boatRotationAngle * num7 / this.ZoomLevel);
+				this.m_sailCamera.RotateYaw(yawStep + this.m_boatRotationAngle * yawSpeedFraction / this.ZoomLevel);
 				if (target != null) {
 					// The offset is only kept against a target; free aiming rotates the camera
 					// alone.
-					this.m_manualAimingOffsetAngle += num8 + this.m_boatRotationAngle * num7 / this.ZoomLevel;
+					this.m_manualAimingOffsetAngle += yawStep + this.m_boatRotationAngle * yawSpeedFraction / this.ZoomLevel;
 				}
 				this.m_manualAimingRotating = true;
 			}
 			if (this.m_selectedSkill.Static.Aiming == SkillAiming.Type.X__ALL_AROUND) {
-				Vector3 vector = this.m_aimingPosTarget - this.m_pb.transform.position;
-				vector.y = 0f;
-				float num9 = this.m_selectedSkill.Static.MinRange.Value;
+				Vector3 toTarget = this.m_aimingPosTarget - this.m_pb.transform.position;
+				toTarget.y = 0f;
+				float minRange = this.m_selectedSkill.Static.MinRange.Value;
 				float max_range = this.m_selectedSkill.Dynamic.max_range;
-				float value = max_range - num9;
-				float num10 = num2 * value;
+				float rangeSpan = max_range - minRange;
+				float distanceOffset = rangeShiftInput * rangeSpan;
 				// The current horizontal distance is clamped into the skill's range, so the offset
 				// is measured from the nearest reachable distance.
-				float num11 = Mathf.Clamp(vector.magnitude, num9, max_range);
-				float num12 = vector.magnitude - num11;
-				float num13 = num11 + num10;
+				float clampedDistance = Mathf.Clamp(toTarget.magnitude, minRange, max_range);
+				float outOfRangeExcess = toTarget.magnitude - clampedDistance;
+				float aimedDistance = clampedDistance + distanceOffset;
 				// Keeps clamped distance plus offset inside the range, e.g. clamped 70 plus 19.8
 				// on a max of 80 is cut to an offset of 10.
-				if (num13 > max_range) {
-					num10 = max_range - num11;
+				if (aimedDistance > max_range) {
+					distanceOffset = max_range - clampedDistance;
 				}
-				if (num13 < num9) {
-					num10 = num9 - num11;
+				if (aimedDistance < minRange) {
+					distanceOffset = minRange - clampedDistance;
 				}
 				// Subtracting the out-of-range excess pulls an out-of-range target point back to
 				// the range limit before the stick offset applies.
-				this.m_manualAimingOffsetDistance = num10 - num12;
+				this.m_manualAimingOffsetDistance = distanceOffset - outOfRangeExcess;
 			}
 		}
 	}
@@ -109,7 +109,7 @@ public class OffsetAiming : Aiming {
 			return Vector3.zero;
 		}
 		Vector3 position = this.m_turret.Base.transform.position;
-		Vector3 vector = this.m_aimingPosCurrent - position;
+		Vector3 aimVector = this.m_aimingPosCurrent - position;
 		Vector3 forward = SingletonBehaviour<SimpleCamera>.Instance.transform.forward;
 		forward.y = 0f;
 		Vector3 right = SingletonBehaviour<SimpleCamera>.Instance.transform.right;
@@ -117,39 +117,39 @@ public class OffsetAiming : Aiming {
 		float x = this.Offset.x;
 		// Horizontal reticle swing is capped at the max angle divided by zoom, so zoomed aiming
 		// moves less per stick deflection.
-		float num = Mathf.Clamp(x * this.m_maxManualAimingAngle, -this.m_maxManualAimingAngle / this.ZoomLevel, this.m_maxManualAimingAngle / this.ZoomLevel);
-		float num2 = 0f;
-		float num3 = 0f;
+		float yawAngle = Mathf.Clamp(x * this.m_maxManualAimingAngle, -this.m_maxManualAimingAngle / this.ZoomLevel, this.m_maxManualAimingAngle / this.ZoomLevel);
+		float pitchAngle = 0f;
+		float depthOffset = 0f;
 		if (this.m_selectedSkill != null) {
 			if (this.m_selectedSkill.Static.Aiming == SkillAiming.Type.Y_UP_DOWN || this.m_selectedSkill.Static.Aiming == SkillAiming.Type.WRAPPING_UP_DOWN || this.m_selectedSkill.Static.Aiming == SkillAiming.Type.X_LEFT_RIGHT) {
-				num2 = Mathf.Clamp(this.Offset.y * this.m_maxManualAimingAngle, -this.m_maxManualAimingAngle / this.ZoomLevel, this.m_maxManualAimingAngle / this.ZoomLevel);
+				pitchAngle = Mathf.Clamp(this.Offset.y * this.m_maxManualAimingAngle, -this.m_maxManualAimingAngle / this.ZoomLevel, this.m_maxManualAimingAngle / this.ZoomLevel);
 			}
 		}
-		vector += vector.normalized * num3;
-		Quaternion rotation = Quaternion.AngleAxis(num2, right);
-		Vector3 vector2 = rotation * vector - vector;
-		rotation = Quaternion.AngleAxis(num, Vector3.up);
-		Vector3 vector3 = rotation * vector - vector;
+		aimVector += aimVector.normalized * depthOffset;
+		Quaternion rotation = Quaternion.AngleAxis(pitchAngle, right);
+		Vector3 verticalShift = rotation * aimVector - aimVector;
+		rotation = Quaternion.AngleAxis(yawAngle, Vector3.up);
+		Vector3 sideShift = rotation * aimVector - aimVector;
 		// Turns the two angular swings into world-space side and vertical displacements at the
 		// current aim distance, keeping their signs.
-		return right * vector3.magnitude * Mathf.Sign(num) + forward * num3 + Vector3.up * vector2.magnitude * Mathf.Sign(num2);
+		return right * sideShift.magnitude * Mathf.Sign(yawAngle) + forward * depthOffset + Vector3.up * verticalShift.magnitude * Mathf.Sign(pitchAngle);
 	}
 	internal override Vector3 GetTargetAimingPositionWithOffset()
 	{
-		Vector3 vector = Vector3.zero;
-		Vector3 v = this.m_aimingPosTarget - this.m_pb.transform.position;
+		Vector3 aimPoint = Vector3.zero;
+		Vector3 toTarget = this.m_aimingPosTarget - this.m_pb.transform.position;
 		Quaternion rotation = Quaternion.AngleAxis(this.m_manualAimingOffsetAngle, Vector3.up);
-		vector = rotation * v;
+		aimPoint = rotation * toTarget;
 		// Distance offset is applied along the rotated aim line, so it lengthens or shortens the
 		// shot without changing its heading.
-		vector += vector.normalized * this.m_manualAimingOffsetDistance;
-		vector += this.m_pb.transform.position;
+		aimPoint += aimPoint.normalized * this.m_manualAimingOffsetDistance;
+		aimPoint += this.m_pb.transform.position;
 		if (this.m_selectedSkill != null && this.m_selectedSkill.Static.Aiming == SkillAiming.Type.X__ALL_AROUND) {
 			// All-around skills aim at the water surface at the offset point rather than at the
 			// target's height.
-			vector.y = SingletonBehaviour<SubdivisionWater>.Instance.SampleHeight(vector.x, vector.z);
+			aimPoint.y = SingletonBehaviour<SubdivisionWater>.Instance.SampleHeight(aimPoint.x, aimPoint.z);
 		}
-		return vector;
+		return aimPoint;
 	}
 	public override bool Fire()
 	{
@@ -187,12 +187,12 @@ public class OffsetAiming : Aiming {
 		if (this.m_turret == null) {
 			return;
 		}
-		Vector3 position = this.m_turret.Base.transform.position;
-		Vector3 position2 = this.m_turret.ShootingPos.transform.position;
+		Vector3 turretBasePos = this.m_turret.Base.transform.position;
+		Vector3 shootingPos = this.m_turret.ShootingPos.transform.position;
 		// Turret speed arrives in radians per second; the factor converts it to degrees.
 		this.m_trackingSpeedAngle = this.m_pb.Player.TurretAngularVelocity * 57.29578f;
-		float num = 0f;
-		this.UpdateZoom(position);
+		float aimHeightOffset = 0f;
+		this.UpdateZoom(turretBasePos);
 		Boat boat = this.m_targeting.CurrentTarget;
 		if (Camera.main != null) {
 			Vector3 forward = SingletonBehaviour<SimpleCamera>.Instance.transform.forward;
@@ -203,21 +203,21 @@ public class OffsetAiming : Aiming {
 			if (boat == null || this.m_currentHelperTarget != null) {
 				if (this.m_selectedSkill.Static.AutoAim > 0u) {
 					if (this.ManualAimingActive) {
-						Boat boat2 = this.FindClosestTarget(cameraRay, this.m_targetSearchingAngle);
+						Boat closestTarget = this.FindClosestTarget(cameraRay, this.m_targetSearchingAngle);
 						// A new helper target is taken only while the stick is still, so it does
 						// not snap while the player is turning.
-						if (boat2 != null && this.m_currentHelperTarget == null && !this.m_manualAimingRotating) {
-							this.m_currentHelperTarget = boat2;
+						if (closestTarget != null && this.m_currentHelperTarget == null && !this.m_manualAimingRotating) {
+							this.m_currentHelperTarget = closestTarget;
 							this.m_targeting.CurrentTarget = this.m_currentHelperTarget;
-						} else if (boat2 != null && boat2 != this.m_currentHelperTarget && this.m_manualAimingRotating) {
-							this.m_currentHelperTarget = boat2;
+						} else if (closestTarget != null && closestTarget != this.m_currentHelperTarget && this.m_manualAimingRotating) {
+							this.m_currentHelperTarget = closestTarget;
 							// Camera auto-turn is switched off while swapping targets so the view
 							// does not jump, and the current camera offset becomes the aim offset.
 							this.m_targeting.TurnCameraToTarget = false;
 							this.m_targeting.CurrentTarget = this.m_currentHelperTarget;
 							this.m_targeting.TurnCameraToTarget = true;
 							this.m_manualAimingOffsetAngle = -this.m_sailCamera.m_rotationOffset2;
-						} else if (boat2 == null && this.m_currentHelperTarget != null && this.m_manualAimingRotating) {
+						} else if (closestTarget == null && this.m_currentHelperTarget != null && this.m_manualAimingRotating) {
 							this.m_currentHelperTarget = null;
 							this.m_targeting.CurrentTarget = null;
 							if (this.ZoomEnabled) {
@@ -234,8 +234,8 @@ public class OffsetAiming : Aiming {
 			if (this.m_selectedSkill != null && boat != null) {
 				this.m_aimingPosTarget = boat.MeshRoot.transform.position;
 				// Aim at half the hitbox height; the same lift is added to the water height below.
-				num = boat.HitBox.max.y * 0.5f;
-				this.m_aimingPosTarget.y = this.m_aimingPosTarget.y + num;
+				aimHeightOffset = boat.HitBox.max.y * 0.5f;
+				this.m_aimingPosTarget.y = this.m_aimingPosTarget.y + aimHeightOffset;
 			} else {
 				float d = this.m_selectedSkill.Static.AimingRange.Value;
 				this.m_aimingPosTarget = this.m_pb.transform.position + SingletonBehaviour<SimpleCamera>.Instance.transform.forward * d;
@@ -249,53 +249,53 @@ public class OffsetAiming : Aiming {
 			this.UpdateManualAiming(boat);
 		}
 		Vector3 targetAimingPositionWithOffset = this.GetTargetAimingPositionWithOffset();
-		Vector3 to = targetAimingPositionWithOffset - position;
-		float maxRadiansDelta = 0.017453292f * this.m_trackingSpeedAngle;
-		Vector3 vector = this.m_pb.transform.TransformPoint(this.m_aimingPosLocal) - position;
+		Vector3 to = targetAimingPositionWithOffset - turretBasePos;
+		float maxRadiansDelta = Mathf.Deg2Rad * this.m_trackingSpeedAngle;
+		Vector3 reticleOffset = this.m_pb.transform.TransformPoint(this.m_aimingPosLocal) - turretBasePos;
 		// The reticle turns toward the goal no faster than the turret tracking speed, and its
 		// distance eases in over 0.05 s.
-		vector = Vector3.RotateTowards(vector, to, maxRadiansDelta * Time.deltaTime, 0f);
-		vector = vector.normalized * Mathf.SmoothDamp(vector.magnitude, to.magnitude, ref this.reticleDistanceVel, 0.05f);
-		this.m_aimingPosCurrent = position + vector;
-		float num2 = SingletonBehaviour<SubdivisionWater>.Instance.SampleHeight(this.m_aimingPosCurrent.x, this.m_aimingPosCurrent.z) + num;
-		this.m_aimingPosCurrent.y = Mathf.SmoothDamp(this.m_aimingPosCurrent.y, num2, ref this.heightVel, this.heightSmoothTime);
+		reticleOffset = Vector3.RotateTowards(reticleOffset, to, maxRadiansDelta * Time.deltaTime, 0f);
+		reticleOffset = reticleOffset.normalized * Mathf.SmoothDamp(reticleOffset.magnitude, to.magnitude, ref this.reticleDistanceVel, 0.05f);
+		this.m_aimingPosCurrent = turretBasePos + reticleOffset;
+		float targetHeight = SingletonBehaviour<SubdivisionWater>.Instance.SampleHeight(this.m_aimingPosCurrent.x, this.m_aimingPosCurrent.z) + aimHeightOffset;
+		this.m_aimingPosCurrent.y = Mathf.SmoothDamp(this.m_aimingPosCurrent.y, targetHeight, ref this.heightVel, this.heightSmoothTime);
 		// Stored in boat space so next frame starts from the same point relative to the moving
 		// hull.
 		this.m_aimingPosLocal = this.m_pb.transform.InverseTransformPoint(this.m_aimingPosCurrent);
 		Vector3 currentAimingPositionWithOffset = this.GetCurrentAimingPositionWithOffset();
 		this.m_reticlePosition = Vector3.SmoothDamp(this.m_reticlePosition, currentAimingPositionWithOffset, ref this.m_reticleAnimationVelocity, 0.1f);
-		Vector3 vector2;
-		this.m_selectedSkill.CalculateProjectileFiringVector(position2, currentAimingPositionWithOffset, out vector2);
-		AimingReticle component = this.m_aimingReticle.GetComponent<AimingReticle>();
-		component.DistanceToReach = 0f;
+		Vector3 firingVector;
+		this.m_selectedSkill.CalculateProjectileFiringVector(shootingPos, currentAimingPositionWithOffset, out firingVector);
+		AimingReticle reticle = this.m_aimingReticle.GetComponent<AimingReticle>();
+		reticle.DistanceToReach = 0f;
 		if (boat != null) {
-			Vector3 vector3 = currentAimingPositionWithOffset - this.m_pb.transform.position;
+			Vector3 toAim = currentAimingPositionWithOffset - this.m_pb.transform.position;
 			Vector3 from = boat.transform.position - this.m_pb.transform.position;
-			float num3 = Vector3.Angle(vector3, from);
+			float angleFromTarget = Vector3.Angle(toAim, from);
 			// Range feedback shows only when the aim lies within the max manual angle of the
 			// target, fading out toward that angle.
-			if (num3 < this.m_maxManualAimingAngle) {
-				Vector3 position3 = boat.transform.position;
-				Vector3 position4 = this.m_pb.transform.position;
-				position3.y = 0f;
-				position4.y = 0f;
-				float num4 = (position3 - position4).magnitude;
-				float num5 = 0f;
-				float num6 = 0f;
+			if (angleFromTarget < this.m_maxManualAimingAngle) {
+				Vector3 targetPos = boat.transform.position;
+				Vector3 boatPos = this.m_pb.transform.position;
+				targetPos.y = 0f;
+				boatPos.y = 0f;
+				float targetDistance = (targetPos - boatPos).magnitude;
+				float tooCloseBy = 0f;
+				float tooFarBy = 0f;
 				if (this.m_selectedSkill.Static.MinRange != null) {
-					num5 = this.m_selectedSkill.Static.MinRange.Value - num4;
+					tooCloseBy = this.m_selectedSkill.Static.MinRange.Value - targetDistance;
 				}
 				if (this.m_selectedSkill.Dynamic.max_range > 0f) {
-					num6 = num4 - this.m_selectedSkill.Dynamic.max_range;
+					tooFarBy = targetDistance - this.m_selectedSkill.Dynamic.max_range;
 				}
 				// Positive means the target is that far too close or too far; zero or less means
 				// it is in range.
-				component.DistanceToReach = Mathf.Max(num5, num6);
-				component.DistanceAlpha = 1f - num3 / this.m_maxManualAimingAngle;
+				reticle.DistanceToReach = Mathf.Max(tooCloseBy, tooFarBy);
+				reticle.DistanceAlpha = 1f - angleFromTarget / this.m_maxManualAimingAngle;
 			}
 		}
-		this.VisualizeAiming(position2, vector2);
-		this.UpdateTurretAngles(position, 0f, vector2);
+		this.VisualizeAiming(shootingPos, firingVector);
+		this.UpdateTurretAngles(turretBasePos, 0f, firingVector);
 	}
 	private void UpdateZoom(Vector3 cannonPos)
 	{
@@ -304,13 +304,13 @@ public class OffsetAiming : Aiming {
 		if (this.m_targeting.CurrentTarget != null && this.ManualAimingActive && this.ZoomAllowed && (this.m_selectedSkill.Static.Aiming == SkillAiming.Type.Y_UP_DOWN || this.m_selectedSkill.Static.Aiming == SkillAiming.Type.WRAPPING_UP_DOWN)) {
 			if (this.ZoomEnableTimer <= 0f) {
 				this.ZoomEnabled = true;
-				float num = (this.m_targeting.CurrentTarget.transform.position - cannonPos).magnitude;
-				float num2 = this.m_selectedSkill.Static.AimingRange.Value * 1.5f;
-				if (num2 > 0f) {
+				float targetDistance = (this.m_targeting.CurrentTarget.transform.position - cannonPos).magnitude;
+				float scaledRange = this.m_selectedSkill.Static.AimingRange.Value * 1.5f;
+				if (scaledRange > 0f) {
 					// Zoomed FOV with the scaled range clamped to 10..20 gives 1.0 to 0.5 of the
 					// default FOV, blended in as the target goes from 7 to 14 units away.
-					this.m_fovTarget = this.m_sailCamera.m_defaultCameraFov * (30f - Mathf.Clamp(num2, 10f, 20f)) / 20f;
-					this.m_fovTarget = Mathf.Lerp(this.m_sailCamera.m_defaultCameraFov, this.m_fovTarget, Mathf.Clamp(num / 7f, 1f, 2f) - 1f);
+					this.m_fovTarget = this.m_sailCamera.m_defaultCameraFov * (30f - Mathf.Clamp(scaledRange, 10f, 20f)) / 20f;
+					this.m_fovTarget = Mathf.Lerp(this.m_sailCamera.m_defaultCameraFov, this.m_fovTarget, Mathf.Clamp(targetDistance / 7f, 1f, 2f) - 1f);
 					if (this.m_fovTarget < this.m_sailCamera.m_defaultCameraFov) {
 						this.m_sailCamera.AutoRotatePitch = true;
 					} else {
