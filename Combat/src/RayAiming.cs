@@ -46,7 +46,7 @@ public class RayAiming : Aiming {
 			}
 			// Pitch follows the change in vertical offset since the last frame, not the offset
 			// itself, so oldOffsetY must be updated right after.
-			m_sailCamera.RotatePitch(-(mouseYMovement-oldOffsetY) / Screen.height * (float)Offset.z * 300);
+			m_sailCamera.RotatePitch(-(mouseYMovement-oldOffsetY) / Screen.height * Offset.z * 300);
 			oldOffsetY = mouseYMovement;
 		}
 	}
@@ -125,12 +125,12 @@ public class RayAiming : Aiming {
 
 		Vector3 targetVector = aimPosTargetWithOffset - cannonPos;
 
-		float framesInRadians = Mathf.PI / 180 * m_trackingSpeedAngle;
+		float trackingSpeedRadians = Mathf.PI / 180 * m_trackingSpeedAngle;
 		Vector3 aimingVectorCurrent = m_pb.transform.TransformPoint(m_aimingPosLocal) - cannonPos;
 		float angleBetweenVectors = Vector3.Angle(aimingVectorCurrent, targetVector) * Mathf.PI / 180;
 		// The aim vector turns at most trackingSpeedAngle degrees per second, while its length is
 		// eased separately toward the target distance.
-		aimingVectorCurrent = Vector3.RotateTowards(aimingVectorCurrent, targetVector, framesInRadians * Time.deltaTime, 0);
+		aimingVectorCurrent = Vector3.RotateTowards(aimingVectorCurrent, targetVector, trackingSpeedRadians * Time.deltaTime, 0);
 		aimingVectorCurrent = aimingVectorCurrent.normalized * Mathf.SmoothDamp(aimingVectorCurrent.magnitude, targetVector.magnitude, ref reticleDistanceVel, 0.05f);
 
 		m_aimingPosCurrent = cannonPos + aimingVectorCurrent;
