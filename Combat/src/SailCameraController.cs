@@ -242,8 +242,8 @@ public class SailCameraController : CameraController
     {
         Vector3 diff = target.MeshRoot.transform.position - m_pb.MeshRoot.transform.position;
 
-        Transform meshTransform = m_pb.transform;
-        Vector3 xz = new Vector3(meshTransform.forward.x, 0, meshTransform.forward.z);
+        Transform boatTransform = m_pb.transform;
+        Vector3 xz = new Vector3(boatTransform.forward.x, 0, boatTransform.forward.z);
         Vector3 diffxz = new Vector3(diff.x, 0, diff.z);
         float angle = Vector3.Angle(diffxz, xz) * Mathf.Sign(Vector3.Cross(diffxz, xz).y);
 
@@ -262,8 +262,8 @@ public class SailCameraController : CameraController
         m_rotationOffsetVelocity2 = 0;
         PitchOffset = 0;
 
-        Transform meshTransform = m_pb.transform;
-        Vector3 xz = new Vector3(meshTransform.forward.x, 0, meshTransform.forward.z);
+        Transform boatTransform = m_pb.transform;
+        Vector3 xz = new Vector3(boatTransform.forward.x, 0, boatTransform.forward.z);
         Vector3 diffxz = new Vector3(direction.x, 0, direction.z);
         float angle = Vector3.Angle(diffxz, xz) * Mathf.Sign(Vector3.Cross(diffxz, xz).y);
         
@@ -291,11 +291,11 @@ public class SailCameraController : CameraController
         }
 
         Vector3 xz = new Vector3(boatTransform.forward.x, 0, boatTransform.forward.z);
-        float m_yawAngle = Vector3.Angle(Vector3.forward, xz) * Mathf.Sign(Vector3.Cross(Vector3.forward, xz).y);
+        float yawAngle = Vector3.Angle(Vector3.forward, xz) * Mathf.Sign(Vector3.Cross(Vector3.forward, xz).y);
         // Crossing ±180 gives a difference near ±360. That only feeds offset2, which is used
         // purely as a rotation angle.
-        float deltaYaw = m_yawAngle - m_previousYawAngle;
-        m_previousYawAngle = m_yawAngle;
+        float deltaYaw = yawAngle - m_previousYawAngle;
+        m_previousYawAngle = yawAngle;
 
 
         if (m_targeting == null)
@@ -374,7 +374,7 @@ public class SailCameraController : CameraController
         m_rotationOffset = Mathf.SmoothDampAngle(m_rotationOffset, m_rotationOffsetTarget, ref m_rotationOffsetVelocity, 0.15f);
         m_rotationOffset2 = Mathf.SmoothDampAngle(m_rotationOffset2, m_rotationOffsetTarget2, ref m_rotationOffsetVelocity2, 0.15f);
 
-        Quaternion quat2 = Quaternion.AngleAxis(-m_rotationOffset - m_rotationOffset2, boatUp);
+        Quaternion yawRotation = Quaternion.AngleAxis(-m_rotationOffset - m_rotationOffset2, boatUp);
 
         Vector3 forward = Vector3.forward;
         Vector3 right = Vector3.right;
@@ -396,10 +396,10 @@ public class SailCameraController : CameraController
 
         Vector3 v = new Vector3(-forward.x, -forward.y, -forward.z).normalized;
 
-        Vector3 quat1Dir = Quaternion.AngleAxis(GetPitch() - (angle - tangle), quat2 * right) * (quat2 * v);
+        Vector3 cameraDirection = Quaternion.AngleAxis(GetPitch() - (angle - tangle), yawRotation * right) * (yawRotation * v);
 
 
-        Vector3 camv = quat1Dir * m_distance;
+        Vector3 camv = cameraDirection * m_distance;
 
 
         Vector3 vel = m_pb.Predicted.Velocity.normalized;
@@ -420,10 +420,10 @@ public class SailCameraController : CameraController
     /// </summary>
     void OnDrawGizmos()
     {
-        Transform meshTransform = m_pb.transform;
+        Transform boatTransform = m_pb.transform;
 
         Quaternion quat1 = Quaternion.AngleAxis(-m_rotationOffset, Vector3.up);
-        Vector3 forward = quat1 * meshTransform.forward;
+        Vector3 forward = quat1 * boatTransform.forward;
         Debug.DrawLine(m_pb.MeshRoot.transform.position, m_pb.MeshRoot.transform.position + forward, Color.blue);
 
         quat1 = Quaternion.AngleAxis(-m_rotationOffsetTarget, Vector3.up);
