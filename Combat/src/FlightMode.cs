@@ -85,11 +85,11 @@ public class FlightMode : CameraController
 
 		// Corner zones are 1/15 of the width by 1/10 of the height, e.g. 128x72 on a 1920x720
 		// screen.
-		const int quarterW = 15;
-		const int quarterH = 10;
+		const int cornerWidthDivisor = 15;
+		const int cornerHeightDivisor = 10;
 
-		int sizeW = Screen.width / quarterW;
-		int sizeH = Screen.height / quarterH;
+		int sizeW = Screen.width / cornerWidthDivisor;
+		int sizeH = Screen.height / cornerHeightDivisor;
 
 		// Bottom left
 		if(eventData.position.x < sizeW)
@@ -189,16 +189,16 @@ public class FlightMode : CameraController
 			if (Mathf.Abs(m_rotatePos.y) > m_deadZoneRadius)
 			{
 				// Rotation uses ten times the move rate: 105 pixels gives 20 degrees per second.
-				float dist = (Mathf.Abs(m_rotatePos.y) - m_deadZoneRadius) * m_sensitivity * Mathf.Sign(m_rotatePos.y) * 10.0f * Time.deltaTime;
-				Quaternion q = Quaternion.AngleAxis(-dist, SingletonBehaviour<SimpleCamera>.Instance.transform.right);
+				float angle = (Mathf.Abs(m_rotatePos.y) - m_deadZoneRadius) * m_sensitivity * Mathf.Sign(m_rotatePos.y) * 10.0f * Time.deltaTime;
+				Quaternion q = Quaternion.AngleAxis(-angle, SingletonBehaviour<SimpleCamera>.Instance.transform.right);
 				lookDir = q * lookDir;
 				rotated = true;
 			}
 			if (Mathf.Abs(m_rotatePos.x) > m_deadZoneRadius)
 			{
-				float dist = (Mathf.Abs(m_rotatePos.x) - m_deadZoneRadius) * m_sensitivity * Mathf.Sign(m_rotatePos.x) * 10.0f * Time.deltaTime;
+				float angle = (Mathf.Abs(m_rotatePos.x) - m_deadZoneRadius) * m_sensitivity * Mathf.Sign(m_rotatePos.x) * 10.0f * Time.deltaTime;
 				// Yaw turns around world up, so the horizon stays level.
-				Quaternion q = Quaternion.AngleAxis(dist, Vector3.up);
+				Quaternion q = Quaternion.AngleAxis(angle, Vector3.up);
 				lookDir = q * lookDir;
 				rotated = true;
 			}
