@@ -311,15 +311,14 @@ public abstract class Aiming : MonoBehaviour
         {
             angularVelocity             = maxAngularStep;
         }
-        float vel                       = angularVelocity;
 
         Vector3 firingDirWithoutY       = new Vector3(firingVelocity.x, 0, firingVelocity.z);
         angleSign                       = Mathf.Sign(firingVelocity.y);
         float angle                     = Vector3.Angle(firingVelocity, firingDirWithoutY) * angleSign;
 
         // Pitch is kept to 0..87 degrees, so downward shots give pitch 0.
-        if (angle < 0) {
-            angle   = 0; 
+        if (angle < MIN_TURRET_PITCH) {
+            angle   = MIN_TURRET_PITCH; 
         }
         if (angle > MAX_TURRET_PITCH)
         {
@@ -333,7 +332,7 @@ public abstract class Aiming : MonoBehaviour
         // velocity.
         m_currentTurretPitch            = Mathf.SmoothDamp(m_currentTurretPitch, angle, ref pitchVelocity, 0.5f);
         m_pb.SetTurretOrientation(m_currentTurretAngle, m_currentTurretPitch);
-        m_pb.SetTurretVelocity(vel, pitchVelocity);
+        m_pb.SetTurretVelocity(angularVelocity, pitchVelocity);
     }
 
     /// <summary>
