@@ -25,25 +25,25 @@ public class Turret : MonoBehaviour {
     {
         if (Base == null || m_boat == null) return;
         // Q&D copy of Movement Algorithm Design.doc
-        Vector3 pos = Base.transform.localEulerAngles;
+        Vector3 angles = Base.transform.localEulerAngles;
         // The orientation is in radians and world yaw; removing the parent yaw turns it into a
         // local angle.
-        pos.y = m_boat.Predicted.TurretOrientation * Mathf.Rad2Deg - Base.transform.parent.eulerAngles.y;
-        Base.transform.localEulerAngles = pos;
+        angles.y = m_boat.Predicted.TurretOrientation * Mathf.Rad2Deg - Base.transform.parent.eulerAngles.y;
+        Base.transform.localEulerAngles = angles;
 
-        pos = Barrel.transform.localEulerAngles;
-        pos.x = -m_boat.Predicted.TurretPitch * Mathf.Rad2Deg - Barrel.transform.parent.eulerAngles.x;
+        angles = Barrel.transform.localEulerAngles;
+        angles.x = -m_boat.Predicted.TurretPitch * Mathf.Rad2Deg - Barrel.transform.parent.eulerAngles.x;
         // Wrapped to 0-360 so the clamps below can test ranges, e.g. -10 becomes 350.
-        pos.x = Mathf.Repeat(pos.x, 360);
+        angles.x = Mathf.Repeat(angles.x, 360);
 
 		// Pitch is held within 87 degrees either way; angles near 180 snap to the nearer limit.
-		if (pos.x > 87 && pos.x < 180) {
-			pos.x = 87;
+		if (angles.x > 87 && angles.x < 180) {
+			angles.x = 87;
 		}
-		if (pos.x >= 180 && pos.x < 273) {
-			pos.x = 273;
+		if (angles.x >= 180 && angles.x < 273) {
+			angles.x = 273;
 		}
 
-        Barrel.transform.localEulerAngles = pos;
+        Barrel.transform.localEulerAngles = angles;
     }
 }
