@@ -198,15 +198,15 @@ public class Targeting : MonoBehaviour {
 		int current = 0, i = 0;
 
 		// Find current target
-		foreach (TargetCandidate obj in candidates) {
+		foreach (TargetCandidate candidate in candidates) {
 			if(referenceBoat != null) {
-				if(referenceBoat == obj.target)
+				if(referenceBoat == candidate.target)
 					current = i;
 			}
 			else {
 				// Without a reference, current ends on the last negative-angle candidate, the one
 				// nearest ahead on that side.
-				if(obj.angle < 0)
+				if(candidate.angle < 0)
 					current = i;
 			}
 			++i;
