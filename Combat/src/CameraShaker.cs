@@ -35,14 +35,14 @@ public class ShakeEffect
 
         float t = (Time.timeSinceLevelLoad) * m_frequency + seed;
 
-        Vector3 pos2;
+        Vector3 offset;
         // Perlin values are centred by subtracting 0.5. Sampling along different lines
         // decorrelates the axes, and seed shifts the pattern.
-        pos2.x = (Mathf.PerlinNoise(t, 0) - 0.5f) * m_shakePhase * m_amplitude * lerp;
-        pos2.y = (Mathf.PerlinNoise(0, t) - 0.5f) * m_shakePhase * m_amplitude * lerp;
-        pos2.z = (Mathf.PerlinNoise(t, t) - 0.5f) * m_shakePhase * m_amplitude * lerp;
+        offset.x = (Mathf.PerlinNoise(t, 0) - 0.5f) * m_shakePhase * m_amplitude * lerp;
+        offset.y = (Mathf.PerlinNoise(0, t) - 0.5f) * m_shakePhase * m_amplitude * lerp;
+        offset.z = (Mathf.PerlinNoise(t, t) - 0.5f) * m_shakePhase * m_amplitude * lerp;
 
-        return pos2;
+        return offset;
     }
 
     public bool IsDone()

@@ -26,7 +26,7 @@ public class CanvasPositioner : MonoBehaviour
     void Update()
     {
         // Writes the target's screen pixel position directly into the object's position.
-        Vector2 viewportPoint = m_camera.WorldToScreenPoint(transform.position);
-        m_object.position = viewportPoint;
+        Vector2 screenPoint = m_camera.WorldToScreenPoint(transform.position);
+        m_object.position = screenPoint;
     }
 }
