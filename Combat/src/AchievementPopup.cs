@@ -25,7 +25,7 @@ public class AchievementPopup : MonoBehaviour
 		if (data.Status == AchievementRow.AchievementStatus.ENABLED )
 		{
 			GameObject prefab = Resources.Load<GameObject>("prefabs/AchievementPopup");
-			GameObject go = (GameObject)Instantiate(prefab);
+			GameObject go = Instantiate(prefab);
 			go.SetActive(false);
 			// Kept across scene loads so queued popups survive a level change.
 			DontDestroyOnLoad(go);

@@ -49,7 +49,7 @@ public class AchievementsDialogTab : DialogTab<AchievementsDialogTab>
 		// create new elements as needed
 		for (int i = count; i < ids.Length; i++)
 		{
-			GameObject go = (GameObject)Instantiate(m_achievementPrefab);
+			GameObject go = Instantiate(m_achievementPrefab);
 			go.transform.SetParent(m_root, false);
 			AchievementEntry e = go.GetComponent<AchievementEntry>();
 			e.Prepare(ids[i], i);

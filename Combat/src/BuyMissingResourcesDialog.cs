@@ -35,7 +35,7 @@ public class BuyMissingResourcesDialog : Dialog
 
 		for (int i = 0; i < missing.Length; i++)
 		{
-			GameObject go = (GameObject)GameObject.Instantiate(m_priceLabelPrefab);
+			GameObject go = GameObject.Instantiate(m_priceLabelPrefab);
 			go.GetComponent<PriceLabel>().Prepare(missing[i].Value, missing[i].Type, overrideColor: true, largeIcon: true);
 			go.GetComponent<PriceLabel>().FontSize = 77;
 			go.transform.SetParent(m_priceGroup, false);

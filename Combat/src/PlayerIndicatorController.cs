@@ -39,12 +39,12 @@ public class PlayerIndicatorController : MonoBehaviour {
 
 	GameObject Load() {
 		if (InstanceController.MapData.Type == Ocean.Data.MapType.Type.Hub) {
-			return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(m_hubIndicatorPrefab)) as GameObject;
+			return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(m_hubIndicatorPrefab));
 		}
 		else {
 			return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(
 				m_boat.Player.Team == SingletonBehaviour<InstanceController>.Instance.PlayerTeam ?
-				m_friendlyIndicatorPrefab : m_enemyIndicatorPrefab)) as GameObject;
+				m_friendlyIndicatorPrefab : m_enemyIndicatorPrefab));
 		}
 	}
 

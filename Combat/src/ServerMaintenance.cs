@@ -21,7 +21,7 @@ public class ServerMaintenance : MonoBehaviour
 		m_msg = msg;
 		// Loads the popup prefab by resource path and parents it under the object tagged
 		// TopmostCanvas.
-		GameObject window = Instantiate(Resources.Load<GameObject>("prefabs/ServerMaintenance")) as GameObject;
+		GameObject window = Instantiate(Resources.Load<GameObject>("prefabs/ServerMaintenance"));
 		var behavior = window.GetComponent<ServerMaintenance>();
 		// Filled in once immediately so the first frame shows text before the coroutine's
 		// one-second ticks.

@@ -137,7 +137,7 @@ public class ViewGuildDialog : Dialog
 		for (int i = 0; i < guild.members.Count; i++)
 		{
 			var member = guild.members[i];
-			var memberGo = (GameObject)Instantiate(m_playerPrefab);
+			var memberGo = Instantiate(m_playerPrefab);
 			memberGo.transform.SetParent(m_players, false);
 			var memberEntry = memberGo.GetComponent<GuildMemberEntry>();
 			memberEntry.Prepare(i, member);
@@ -150,7 +150,7 @@ public class ViewGuildDialog : Dialog
 		for (int i = 0; i < guild.invites.Count; i++)
 		{
 			var member = guild.invites[i];
-			var memberGo = (GameObject)Instantiate(m_playerPrefab);
+			var memberGo = Instantiate(m_playerPrefab);
 			memberGo.transform.SetParent(m_players, false);
 			var memberEntry = memberGo.GetComponent<GuildMemberEntry>();
 
@@ -166,7 +166,7 @@ public class ViewGuildDialog : Dialog
 		for (int i = 0; i < guild.join_requests.Count; i++)
 		{
 			var member = guild.join_requests[i];
-			var memberGo = (GameObject)Instantiate(m_playerPrefab);
+			var memberGo = Instantiate(m_playerPrefab);
 			memberGo.transform.SetParent(m_players, false);
 			var memberEntry = memberGo.GetComponent<GuildMemberEntry>();
 
