@@ -187,7 +187,7 @@ public abstract class Boat : MonoBehaviour
 
 		if (showExplosionEffect)
 		{
-			var effect = (GameObject)Instantiate(ResourcesCache.Load<GameObject>(ShipRow.DeathEffect), transform.position, Quaternion.identity);
+			var effect = Instantiate(ResourcesCache.Load<GameObject>(ShipRow.DeathEffect), transform.position, Quaternion.identity);
 			effect.AddComponent<EffectBehaviour>();
 		}
 

@@ -105,12 +105,12 @@ public class Bootstrap : SingletonPersistentBehaviour<Bootstrap> {
     // Instances are static and reused with ??, so a reboot that runs Awake again does not
     // instantiate the prefabs twice.
     if (AwakeBase()) {
-      m_socialControllerInstance = m_socialControllerInstance ?? (GameObject)Instantiate(SocialControllerPrefab);
+      m_socialControllerInstance = m_socialControllerInstance ?? Instantiate(SocialControllerPrefab);
       
-      m_HockeyAppInstance = m_HockeyAppInstance ?? (GameObject)GameObject.Instantiate (HockeyAppAndroidPrefab);
+      m_HockeyAppInstance = m_HockeyAppInstance ?? GameObject.Instantiate (HockeyAppAndroidPrefab);
       m_HockeyAppInstance.name = HockeyAppAndroidPrefab.name;
     
-      m_FlurryManagerInstance = m_FlurryManagerInstance ?? (GameObject)Instantiate(FlurryManagerPrefab);
+      m_FlurryManagerInstance = m_FlurryManagerInstance ?? Instantiate(FlurryManagerPrefab);
       
       Boot();
     }

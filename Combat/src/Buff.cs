@@ -118,7 +118,7 @@ public class Buff {
                 Debug.LogWarning("Effect visualization effects/"+effectName +" not found in assets!");
                 return null;
             }
-            visual = Object.Instantiate(prefab, effectTarget.MeshRoot.transform.position, Quaternion.FromToRotation(Vector3.up, effectTarget.transform.up)) as GameObject;
+            visual = Object.Instantiate(prefab, effectTarget.MeshRoot.transform.position, Quaternion.FromToRotation(Vector3.up, effectTarget.transform.up));
             visual.AddComponent<EffectBehaviour>();
             // Parented to the mesh root so the visual follows the boat's tilt.
             visual.transform.SetParent(effectTarget.MeshRoot.transform);

@@ -141,7 +141,7 @@ public class FittingShip : MonoBehaviour, IDropHandler
         m_ship.DestroyImmediateChildren();
         // Falls back to a fixed prefab when the ship's prefab path does not load, so a model is
         // always shown.
-        var spawn = ( GameObject )Instantiate( Resources.Load<GameObject>( ship.Prefab ) ??
+        var spawn = Instantiate( Resources.Load<GameObject>( ship.Prefab ) ??
                 Resources.Load<GameObject>( "ships/Stinky_1" ) );
         spawn.transform.SetParent( m_ship, false );
         LoadFirstWeapon();

@@ -20,7 +20,7 @@ public class RandomizeEffect : MonoBehaviour
 			}
 			else
 			{
-				GameObject effect = Instantiate(f, transform.position, transform.rotation) as GameObject;
+				GameObject effect = Instantiate(f, transform.position, transform.rotation);
                 effect.transform.SetParent(transform.parent, true);
 				effect.AddComponent<EffectBehaviour>();
 			}

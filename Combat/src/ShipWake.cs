@@ -76,7 +76,7 @@ public class ShipWake : MonoBehaviour
 		m_mesh = new Mesh();
 
 		// Instantiate the wake gameobject 
-		m_obj = (GameObject) UnityEngine.Object.Instantiate(Prefab, Vector3.zero, Quaternion.identity);
+		m_obj = UnityEngine.Object.Instantiate(Prefab, Vector3.zero, Quaternion.identity);
 
 		m_vertices = new Vector3[VERTICES];
 		m_uvs = new Vector2[VERTICES];
