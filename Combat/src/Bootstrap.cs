@@ -292,7 +292,7 @@ public class Bootstrap : SingletonPersistentBehaviour<Bootstrap> {
     LoginResponse login = null;
     // Random 1 to 2 second start; each retry adds another 1 to 2 seconds, capped at 30, e.g. 1.5,
     // 3.2, 4.4 … 30.
-    float retryTimer = (float)UnityEngine.Random.Range (1f, 2f);
+    float retryTimer = UnityEngine.Random.Range (1f, 2f);
 
     do {
       // The index is rebuilt every pass because an AssetsMissing download changes it before the
