@@ -71,11 +71,11 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 		}
 		// Every child except the highlight is a perk icon from an earlier Prepare or drop, so all
 		// of them are cleared.
-		for (int num = base.transform.childCount - 1; num >= 0; num--)
+		for (int i = base.transform.childCount - 1; i >= 0; i--)
 		{
-			if (base.transform.GetChild(num).gameObject != m_highlight)
+			if (base.transform.GetChild(i).gameObject != m_highlight)
 			{
-				Object.Destroy(base.transform.GetChild(num).gameObject);
+				Object.Destroy(base.transform.GetChild(i).gameObject);
 			}
 		}
 		// Slots with an index past the item's perk list stay empty.
@@ -83,11 +83,11 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 		{
 			PerkIcon perkIcon = PerkIcon.Create(m_item.Perks[Index]);
 			perkIcon.EnableDragging(isDraggable: false, 0f, 1f);
-			RectTransform component = perkIcon.GetComponent<RectTransform>();
-			component.anchorMin = Vector2.zero;
-			component.anchorMax = Vector2.one;
-			component.sizeDelta = Vector2.zero;
-			component.anchoredPosition = Vector2.zero;
+			RectTransform rect = perkIcon.GetComponent<RectTransform>();
+			rect.anchorMin = Vector2.zero;
+			rect.anchorMax = Vector2.one;
+			rect.sizeDelta = Vector2.zero;
+			rect.anchoredPosition = Vector2.zero;
 			perkIcon.OpenInfoFromClick(m_item, (uint)Index);
 			perkIcon.transform.SetParent(base.transform, worldPositionStays: false);
 		}
@@ -102,14 +102,14 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 		}
 		// A slot counts as free when its only child is the highlight, or it has no children at all
 		// when there is no highlight.
-		bool flag = m_highlight == null && base.transform.childCount == 0;
-		if (!flag)
+		bool slotIsFree = m_highlight == null && base.transform.childCount == 0;
+		if (!slotIsFree)
 		{
-			bool num = m_highlight != null;
+			bool hasHighlight = m_highlight != null;
 			int childCount = base.transform.childCount;
-			flag = (num ? true : false) && childCount == 1;
+			slotIsFree = hasHighlight && childCount == 1;
 		}
-		if (flag)
+		if (slotIsFree)
 		{
 			m_dragged.Add(draggable);
 			// Several drags may overlap; the highlight turns on with the first and turns off only
@@ -131,33 +131,33 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 
 	public void OnDrop(PointerEventData data)
 	{
-		BaseItemIcon baseItemIcon = Draggable.GetDragged<BaseItemIcon>(data);
-		if (!(baseItemIcon != null) || !baseItemIcon.Item.CanBeFittedTo(m_slotCategory))
+		BaseItemIcon dragged = Draggable.GetDragged<BaseItemIcon>(data);
+		if (!(dragged != null) || !dragged.Item.CanBeFittedTo(m_slotCategory))
 		{
 			return;
 		}
-		bool flag = m_highlight == null && base.transform.childCount == 0;
-		if (!flag)
+		bool slotIsFree = m_highlight == null && base.transform.childCount == 0;
+		if (!slotIsFree)
 		{
-			bool num = m_highlight != null;
+			bool hasHighlight = m_highlight != null;
 			int childCount = base.transform.childCount;
-			flag = (num ? true : false) && childCount == 1;
+			slotIsFree = hasHighlight && childCount == 1;
 		}
-		if (flag)
+		if (slotIsFree)
 		{
 			// The source icon stays faded after the drag, because a copy now stands in the slot.
 			Draggable.GetDragged<Draggable>(data).KeepAlphaAfterDrag = true;
-			BaseItemIcon baseItemIcon2 = baseItemIcon.Item.CreateIcon();
-			baseItemIcon2.EnableDragging(isDraggable: true, 0f, 1f);
+			BaseItemIcon slotCopy = dragged.Item.CreateIcon();
+			slotCopy.EnableDragging(isDraggable: true, 0f, 1f);
 			// The copy refers back to the original icon, so dragging it out again can be linked to
 			// the source.
-			baseItemIcon2.GetComponent<Draggable>().Ancestor = baseItemIcon.gameObject;
-			RectTransform component = baseItemIcon2.GetComponent<RectTransform>();
-			component.anchorMin = Vector2.zero;
-			component.anchorMax = Vector2.one;
-			component.sizeDelta = Vector2.zero;
-			component.anchoredPosition = Vector2.zero;
-			baseItemIcon2.transform.SetParent(base.transform, worldPositionStays: false);
+			slotCopy.GetComponent<Draggable>().Ancestor = dragged.gameObject;
+			RectTransform rect = slotCopy.GetComponent<RectTransform>();
+			rect.anchorMin = Vector2.zero;
+			rect.anchorMax = Vector2.one;
+			rect.sizeDelta = Vector2.zero;
+			rect.anchoredPosition = Vector2.zero;
+			slotCopy.transform.SetParent(base.transform, worldPositionStays: false);
 			AutoRefreshDisabled = true;
 			// The sound plays only when Fabric and the audio settings exist and an event name is
 			// set.
@@ -170,10 +170,10 @@ public class PerkSlot : MonoBehaviour, IDropHandler
 
 	public void SetClickable(bool clickable)
 	{
-		UnityEngine.UI.Button component = GetComponent<UnityEngine.UI.Button>();
-		if (component != null)
+		UnityEngine.UI.Button button = GetComponent<UnityEngine.UI.Button>();
+		if (button != null)
 		{
-			component.enabled = clickable;
+			button.enabled = clickable;
 		}
 	}
 }
