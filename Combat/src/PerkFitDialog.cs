@@ -111,18 +111,18 @@ public class PerkFitDialog : Dialog
 	}
 
 	void Update() {
-		bool enabled = false;
+		bool hasNewPerk = false;
 		for(int i = 0; i < m_perks.childCount; ++i) {
 			var icon = m_perks.GetChild(i).GetComponentInChildren<PerkIcon>();
 			// Slots below the item's perk count are already filled, so only a perk in a later slot
 			// counts as new.
 			if (icon != null && i >= m_item.Perks.Count) {
-				enabled = true;
+				hasNewPerk = true;
 				break;
 			}
 		}
 
-		UIUtils.SetInteractable(m_fitPerksButton, enabled);
+		UIUtils.SetInteractable(m_fitPerksButton, hasNewPerk);
 	}
 
 	/// <summary>

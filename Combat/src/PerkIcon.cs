@@ -38,14 +38,14 @@ public class PerkIcon : BaseItemIcon
 	/// </summary>
 	public static PerkIcon Create(PerkItemRow data)
 	{
-		GameObject original = Resources.Load<GameObject>("prefabs/PerkIcon");
-		GameObject obj = Object.Instantiate(original);
-		PerkIcon component = obj.GetComponent<PerkIcon>();
-		component.PerkData = data;
-		component.m_background.sprite = LoadBackground(data);
-		component.m_icon.sprite = LoadIcon(data);
-		component.TypeID = data.ID;
-		return component;
+		GameObject prefab = Resources.Load<GameObject>("prefabs/PerkIcon");
+		GameObject iconObject = Object.Instantiate(prefab);
+		PerkIcon icon = iconObject.GetComponent<PerkIcon>();
+		icon.PerkData = data;
+		icon.m_background.sprite = LoadBackground(data);
+		icon.m_icon.sprite = LoadIcon(data);
+		icon.TypeID = data.ID;
+		return icon;
 	}
 
 	/// <summary>
@@ -64,12 +64,12 @@ public class PerkIcon : BaseItemIcon
 	/// Used for a perk fitted into an item slot; the dialog opens in sell mode and knows the host
 	/// item and slot for salvage.
 	/// </summary>
-	public void OpenInfoFromClick(InventoryItem attactedTo, uint index)
+	public void OpenInfoFromClick(InventoryItem attachedTo, uint index)
 	{
 		SetClickAction(delegate
 		{
 			PerkInfoDialog perkInfoDialog = PerkInfoDialog.Create(this, ItemInfoDialog.Mode.Sell);
-			perkInfoDialog.AttachedTo = attactedTo;
+			perkInfoDialog.AttachedTo = attachedTo;
 			perkInfoDialog.SlotIndex = index;
 			perkInfoDialog.Show();
 		});
