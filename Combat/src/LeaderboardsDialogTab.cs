@@ -42,23 +42,23 @@ public class LeaderboardsDialogTab : DialogTab<LeaderboardsDialogTab>
 			return;
 		}
 		var list = SingletonBehaviour<LeaderboardsController>.Instance.Leaderboards[type];
-		var num = Mathf.Min(list.Count, m_root.childCount);
-		for (var i = 0; i < num; i++)
+		var reusedCount = Mathf.Min(list.Count, m_root.childCount);
+		for (var i = 0; i < reusedCount; i++)
 		{
 			m_root.GetChild(i).GetComponent<ILeaderboardEntryBase>().Prepare(list[i], i);
 		}
-		for (var j = num; j < list.Count; j++)
+		for (var j = reusedCount; j < list.Count; j++)
 		{
-			var gameObject = Object.Instantiate(m_leaderboardEntryPrefab);
-			gameObject.transform.SetParent(m_root, false);
-			gameObject.GetComponent<ILeaderboardEntryBase>().Prepare(list[j], j);
-			gameObject.SetActive(value: true);
+			var entry = Object.Instantiate(m_leaderboardEntryPrefab);
+			entry.transform.SetParent(m_root, false);
+			entry.GetComponent<ILeaderboardEntryBase>().Prepare(list[j], j);
+			entry.SetActive(value: true);
 		}
 		// Walks backwards from the last child and removes the entries beyond the list length, e.g.
 		// 12 children and 10 rows destroys children 11 and 10.
-		for (var num2 = m_root.childCount - 1; num2 >= list.Count; num2--)
+		for (var childIndex = m_root.childCount - 1; childIndex >= list.Count; childIndex--)
 		{
-			Object.Destroy(m_root.GetChild(num2).gameObject);
+			Object.Destroy(m_root.GetChild(childIndex).gameObject);
 		}
 	}
 }

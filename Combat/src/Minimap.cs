@@ -79,26 +79,26 @@ public class Minimap : MonoBehaviour {
 	}
 
 	RectTransform CreateMapIcon(Boat boat) {
-		GameObject gameObject = null;
+		GameObject icon = null;
 		if (boat.Player.ID == InstanceController.PlayerID) {
-			gameObject = Instantiate(m_playerPrefab);
-			gameObject.transform.SetParent(this.transform, false);
+			icon = Instantiate(m_playerPrefab);
+			icon.transform.SetParent(this.transform, false);
 			// The player's icon is drawn above the others, while friendly and enemy icons go
 			// underneath.
-			gameObject.transform.SetAsLastSibling();
+			icon.transform.SetAsLastSibling();
 
 		} else if (boat.Player.Team == SingletonBehaviour<InstanceController>.Instance.PlayerTeam) {
-			gameObject = Instantiate(m_friendlyPrefab);
-			gameObject.transform.SetParent(this.transform, false);
-			gameObject.transform.SetAsFirstSibling();
+			icon = Instantiate(m_friendlyPrefab);
+			icon.transform.SetParent(this.transform, false);
+			icon.transform.SetAsFirstSibling();
 
 		} else {
-			gameObject = Instantiate(m_enemyPrefab);
-			gameObject.transform.SetParent(this.transform, false);
-			gameObject.transform.SetAsFirstSibling();
+			icon = Instantiate(m_enemyPrefab);
+			icon.transform.SetParent(this.transform, false);
+			icon.transform.SetAsFirstSibling();
 		}
 
-		return gameObject.GetComponent<RectTransform>();
+		return icon.GetComponent<RectTransform>();
 	}
 
 	void Update() {
