@@ -27,9 +27,9 @@ public class BoxIcon : BaseItemIcon
     public static BoxIcon Create(ItemBoxRow data)
     {
         GameObject prefab = Resources.Load<GameObject>("prefabs/BoxIcon");
-        GameObject gameObject = Instantiate<GameObject>(prefab);
+        GameObject instance = Instantiate<GameObject>(prefab);
 
-        BoxIcon icon = gameObject.GetComponent<BoxIcon>();
+        BoxIcon icon = instance.GetComponent<BoxIcon>();
         icon.Prepare(data);
 
         return icon;

@@ -58,13 +58,13 @@ public class BoxOpeningDialog : Dialog
         RealtimeConnection.AddListener<Ocean.Proto.OpenResult>(OnOpenResult);
     }
 
-    IEnumerator CreateEffect(BoxIcon go)
+    IEnumerator CreateEffect(BoxIcon icon)
     {
         // Waits until the end of the frame before loading the glow, so the icon has been prepared
         // first.
         yield return new WaitForEndOfFrame();
-        m_glow = go.LoadGlowEffect(512);
-        m_glow.transform.SetParent(go.transform, false);        
+        m_glow = icon.LoadGlowEffect(512);
+        m_glow.transform.SetParent(icon.transform, false);        
     }
 
     public override void Popped()
