@@ -92,9 +92,9 @@ public class PlayerInfoDialog : Dialog
 		m_shipsRoot.DestroyChildren();
 		for (int i = 0; i < msg.favourite_ships.Count; i++)
 		{
-			GameObject obj = Object.Instantiate(m_shipIconPrefab);
-			obj.GetComponent<ShipIcon>().Prepare(msg.favourite_ships[i]);
-			obj.transform.SetParent(m_shipsRoot, worldPositionStays: false);
+			GameObject shipIcon = Object.Instantiate(m_shipIconPrefab);
+			shipIcon.GetComponent<ShipIcon>().Prepare(msg.favourite_ships[i]);
+			shipIcon.transform.SetParent(m_shipsRoot, worldPositionStays: false);
 		}
 		m_itemsRoot.DestroyChildren();
 		for (int j = 0; j < msg.favourite_items.Count; j++)
@@ -111,9 +111,9 @@ public class PlayerInfoDialog : Dialog
 		m_achievementsRoot.DestroyChildren();
 		for (int k = 0; k < msg.achievements.Count; k++)
 		{
-			GameObject obj2 = Object.Instantiate(m_achievementIconPrefab);
-			obj2.GetComponent<AchievementIcon>().Prepare(msg.achievements[k].id, msg.achievements[k].count);
-			obj2.transform.SetParent(m_achievementsRoot, worldPositionStays: false);
+			GameObject achievementIcon = Object.Instantiate(m_achievementIconPrefab);
+			achievementIcon.GetComponent<AchievementIcon>().Prepare(msg.achievements[k].id, msg.achievements[k].count);
+			achievementIcon.transform.SetParent(m_achievementsRoot, worldPositionStays: false);
 		}
 		// The invite button is shown only when the local player may invite the user in the reply.
 		m_guildInvite.SetActive(SingletonPersistentBehaviour<GroupController>.Instance.CanInviteToGuild(msg.user_id));
@@ -143,11 +143,11 @@ public class PlayerInfoDialog : Dialog
 	/// </summary>
 	private string GetInfamyName(uint infamy)
 	{
-		for (int num = StaticData.InfamyLevels.Data.Count - 1; num >= 0; num--)
+		for (int i = StaticData.InfamyLevels.Data.Count - 1; i >= 0; i--)
 		{
-			if (StaticData.InfamyLevels.Data[num].Infamy <= infamy)
+			if (StaticData.InfamyLevels.Data[i].Infamy <= infamy)
 			{
-				return StaticData.InfamyLevels.Data[num].TextID;
+				return StaticData.InfamyLevels.Data[i].TextID;
 			}
 		}
 		// An infamy below every threshold falls back to the first level; an empty level list
