@@ -31,8 +31,7 @@ public class ShipButton : BaseItemIcon
 
 	public static ShipButton Create(InventoryShip ship, ShipsArea area = null)
 	{
-		ShipButton shipButton = Create(ship.ShipData, ship, area);
-		return shipButton;
+		return Create(ship.ShipData, ship, area);
 	}
 
 	public static ShipButton Create(uint id)
@@ -43,10 +42,10 @@ public class ShipButton : BaseItemIcon
 	public static ShipButton Create(ShipRow data, InventoryShip item = null, ShipsArea area = null)
 	{
 		GameObject original = Resources.Load<GameObject>("prefabs/ShipButton");
-		GameObject obj = Object.Instantiate(original);
-		ShipButton component = obj.GetComponent<ShipButton>();
-		component.Prepare(data, item, area);
-		return component;
+		GameObject buttonObject = Object.Instantiate(original);
+		ShipButton shipButton = buttonObject.GetComponent<ShipButton>();
+		shipButton.Prepare(data, item, area);
+		return shipButton;
 	}
 
 	private void Awake()
@@ -99,7 +98,7 @@ public class ShipButton : BaseItemIcon
 		ShipRow shipRow = ((Item != null) ? data.UpgradeToResolved : data);
 		// Ships not owned appear as black silhouettes.
 		m_image.color = ((Item != null) ? Color.white : Color.black);
-		if (shipRow != null && (long)Captain.Level >= shipRow.CaptainRequirement)
+		if (shipRow != null && Captain.Level >= shipRow.CaptainRequirement)
 		{
 			m_stateIcon.gameObject.SetActive(value: true);
 			m_stateIcon.sprite = m_spriteUpgrade;
