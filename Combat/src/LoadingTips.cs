@@ -19,7 +19,7 @@ public class LoadingTips : SingletonBehaviour<LoadingTips>
 
     void OnEnable()
     {
-        StartCoroutine(ShopTips());
+        StartCoroutine(ShowTips());
     }
 
     public void Remove()
@@ -31,7 +31,7 @@ public class LoadingTips : SingletonBehaviour<LoadingTips>
     /// Loops forever, reshuffling after each full pass and showing each tip for 10 seconds. If the
     /// group is empty, the loop never yields and freezes the frame.
     /// </summary>
-    IEnumerator ShopTips()
+    IEnumerator ShowTips()
     {
         var tips = Localization.Instance.GetGroup("TIP");
 
