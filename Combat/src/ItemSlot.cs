@@ -307,10 +307,10 @@ public class ItemSlot : MonoBehaviour, IDropHandler
 		{
 			// Category -1 means the item left the ship, so the remove sound plays; otherwise the
 			// add sound plays.
-			var removeSound = (int)item.Slot.m_slotCategory == -1 ? SingletonPersistentBehaviour<AudioSettings>.Instance.RemoveItemFromShipEvent : SingletonPersistentBehaviour<AudioSettings>.Instance.AddItemToShipEvent;
-			if(Fabric.EventManager.Instance != null && SingletonPersistentBehaviour<AudioSettings>.Instance != null && !string.IsNullOrEmpty(removeSound))
+			var fitSound = (int)item.Slot.m_slotCategory == -1 ? SingletonPersistentBehaviour<AudioSettings>.Instance.RemoveItemFromShipEvent : SingletonPersistentBehaviour<AudioSettings>.Instance.AddItemToShipEvent;
+			if(Fabric.EventManager.Instance != null && SingletonPersistentBehaviour<AudioSettings>.Instance != null && !string.IsNullOrEmpty(fitSound))
 			{
-				Fabric.EventManager.Instance.PostEvent(removeSound);
+				Fabric.EventManager.Instance.PostEvent(fitSound);
 			}
 		}
 
