@@ -31,8 +31,8 @@ public class InventoryPerk : InventoryItemBase
 
     public override bool CanBeFittedTo(ItemSlotCategory.Ctg slot)
     {
-        // Perks fit only slots with bit 16 set.
-        return ((16 & (int)slot) != 0);
+        // Perks fit only slots with the Perk flag set.
+        return ((slot & ItemSlotCategory.Ctg.Perk) != 0);
     }
 
     public override BaseItemIcon CreateIcon()
