@@ -50,10 +50,10 @@ public class MatchMakingView : MonoBehaviour {
 	}
 	
 	public void GoToMatchmaking(GameObject shipyard) {
-		// Counts MAIN-slot items fitted to the active ship, excluding index -2; with none, the
+		// Counts MAIN-slot items fitted to the active ship, excluding index LOBBY; with none, the
 		// player is sent to the shipyard instead of the queue.
 		int n = SingletonBehaviour<InventoryController>.Instance.Items
-			.Where(r => r.Value.Context == SingletonBehaviour<InventoryController>.Instance.ActiveShip && r.Value.Index != -2)
+			.Where(r => r.Value.Context == SingletonBehaviour<InventoryController>.Instance.ActiveShip && r.Value.Index != (int)InventoryController.Index.LOBBY)
 			.Where(e => ((ItemRow)e.Value.BaseData).SlotCategory == ItemSlotCategory.Ctg.MAIN)
 			.Count();
 		

@@ -30,9 +30,9 @@ public class ShipyardButtonNotification : MonoBehaviour
 	/// <summary>
 	/// Inventory events pass one item; only an item with Index -2 triggers a refresh.
 	/// </summary>
-	private void Refresh(InventoryItemBase dummy)
+	private void Refresh(InventoryItemBase item)
 	{
-		if (dummy.Index == -2)
+		if (item.Index == (int)InventoryController.Index.LOBBY)
 			Refresh();
 	}
 
@@ -42,7 +42,7 @@ public class ShipyardButtonNotification : MonoBehaviour
 		if (HubTutorialFlow.CurrentState == HubTutorialFlow.State.None)
 		{
             var ships = SingletonBehaviour<InventoryController>.Instance.Items
-                .Where(i => i.Value.Index == -2)
+                .Where(i => i.Value.Index == (int)InventoryController.Index.LOBBY)
                 .OrderBy(i => i.Value.Context)
                 .Select(i => i.Value);
 
