@@ -10,7 +10,7 @@ public class ShopBackButton : BackButton
 	{
 		if (HubTutorialFlow.CurrentState == HubTutorialFlow.State.Shop)
 		{
-			if (!SingletonBehaviour<InventoryController>.Instance.ContainsItemInInventory(1u))
+			if (!SingletonBehaviour<InventoryController>.Instance.ContainsItemInInventory(HubTutorialFlow.TUTORIAL_ITEM))
 			{
 				ConfirmationDialog dialog = ConfirmationDialog.Create();
 				dialog.SetText("TUTORIAL_HUB_BUY_CANNON");

@@ -147,7 +147,7 @@ public class ShopController : SingletonBehaviour<ShopController>
 	static public void BuyItem(ShopItemIcon item)
 	{
 		// During the hub tutorial only type 1 or free items can be bought.
-		if(HubTutorialFlow.CurrentState != HubTutorialFlow.State.INACTIVE && item.m_itemIcon.TypeID != 1u &&
+		if(HubTutorialFlow.CurrentState != HubTutorialFlow.State.INACTIVE && item.m_itemIcon.TypeID != HubTutorialFlow.TUTORIAL_ITEM &&
 			item.Price.Value > 0)
 		{
 			ConfirmationDialog saveMoneyDialog = ConfirmationDialog.Create();
@@ -185,7 +185,7 @@ public class ShopController : SingletonBehaviour<ShopController>
 	{
 		// During the hub tutorial, items of type 1 cannot be sold.
 		if(HubTutorialFlow.CurrentState != HubTutorialFlow.State.INACTIVE &&
-			item.TypeID == 1u)
+			item.TypeID == HubTutorialFlow.TUTORIAL_ITEM)
 		{
 			ConfirmationDialog saveCannonDialog = ConfirmationDialog.Create();
 			saveCannonDialog.SetText("TUTORIAL_HUB_SAVE_CANNON");
