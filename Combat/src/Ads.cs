@@ -154,18 +154,18 @@ public class Ads : SingletonPersistentBehaviour<Ads>
 	/// The watched callback fires only on RewardCompleted and the hidden callback only on
 	/// NotWatchable; either may never fire.
 	/// </summary>
-	internal void WatchVideoReward(AdWatched awcb, AdHidden ahcb = null)
+	internal void WatchVideoReward(AdWatched onWatched, AdHidden onHidden = null)
 	{
-		m_adWatchedCallback = awcb;
-		m_adHiddenCallback = ahcb;
+		m_adWatchedCallback = onWatched;
+		m_adHiddenCallback = onHidden;
 
 		m_adService.Show(BATTLE_REWARD_PLACEMENT);
 	}
 
-	internal void WatchShopSkip(AdWatched awcb, AdHidden ahcb = null)
+	internal void WatchShopSkip(AdWatched onWatched, AdHidden onHidden = null)
 	{
-		m_adWatchedCallback = awcb;
-		m_adHiddenCallback = ahcb;
+		m_adWatchedCallback = onWatched;
+		m_adHiddenCallback = onHidden;
 
 		m_adService.Show(SHOP_HURRY_PLACEMENT);
 	}
