@@ -212,12 +212,12 @@ public class Bootstrap : SingletonPersistentBehaviour<Bootstrap> {
     Rcs.ServiceSession session = m_rcsManager.GetServiceSession();
     Rcs.Player currentPlayer = session.GetCurrentPlayer();
     
-    Rcs.NetworkCredentials gcC = Rcs.GameCenterNetworkCredentialsBuilder.Create(m_gcIdentityParams.playerID, m_gcIdentityParams.appBundleID, m_gcIdentityParams.salt, 
-                                                                                m_gcIdentityParams.publicKeyURL, m_gcIdentityParams.signature, m_gcIdentityParams.timestamp);
+    Rcs.NetworkCredentials gcCredentials = Rcs.GameCenterNetworkCredentialsBuilder.Create(m_gcIdentityParams.playerID, m_gcIdentityParams.appBundleID, m_gcIdentityParams.salt, 
+                                                                                          m_gcIdentityParams.publicKeyURL, m_gcIdentityParams.signature, m_gcIdentityParams.timestamp);
     
     // The stored ID is written on success, and also when the user declines the sync, so neither
     // case is asked about again.
-    currentPlayer.AddNetwork(gcC, () => {
+    currentPlayer.AddNetwork(gcCredentials, () => {
       Debug.Log("Bootstrap: Gamecenter network added");
       PlayerPrefs.SetString("GamecenterID", m_gcIdentityParams.playerID);
       PlayerPrefs.Save();
@@ -239,7 +239,7 @@ public class Bootstrap : SingletonPersistentBehaviour<Bootstrap> {
           session.Dispose();
           session = m_rcsManager.GetServiceSession();
           
-          session.Login(gcC, delegate() {
+          session.Login(gcCredentials, delegate() {
             Debug.Log("Bootstrap: session.Login succesful, rebooting");
             
             PlayerPrefs.SetString("GamecenterID", m_gcIdentityParams.playerID);
@@ -249,8 +249,8 @@ public class Bootstrap : SingletonPersistentBehaviour<Bootstrap> {
             SocialController.Instance.m_replacedHatchData = m_hatchData;
             AppController.Instance.Reboot();
           },
-          delegate(Rcs.Session.ErrorCode err2) {
-            Debug.Log(("Bootstrap: session.Login failed: " + err2.ToString()));
+          delegate(Rcs.Session.ErrorCode loginError) {
+            Debug.Log(("Bootstrap: session.Login failed: " + loginError.ToString()));
           });
         },
         () => {

@@ -64,10 +64,10 @@ public class BuyShipDialog : Dialog
 		m_buyPriceLabel.Prepare((int)dataNew.BuyPrice, dataNew.BuyCurrency);
 		
 		// While the ship tree UI is open, the captain level check is skipped.
-		bool captain = Captain.Level >= dataNew.CaptainRequirement || ShiptreeUI.ShiptreeUIOpen;
+		bool meetsCaptainRequirement = Captain.Level >= dataNew.CaptainRequirement || ShiptreeUI.ShiptreeUIOpen;
 		
-		m_buyGroup.SetInteractable(captain);
-		m_captainReq.gameObject.SetActive(!captain);
+		m_buyGroup.SetInteractable(meetsCaptainRequirement);
+		m_captainReq.gameObject.SetActive(!meetsCaptainRequirement);
 		m_captainReq.SetArguments(dataNew.CaptainRequirement);
 
 		m_ship = ship;
