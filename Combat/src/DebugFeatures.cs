@@ -96,11 +96,9 @@ public class DebugFeatures : SingletonPersistentBehaviour<DebugFeatures>
 
         if (!m_debugConsolePressed)
         {
-            var code = 92;
-
             // The key check applies only off mobile; on devices only the five-touch gesture opens
             // the console.
-            if (Input.touchCount == 5 || (Input.GetKeyDown((KeyCode)code) && !Application.isMobilePlatform))
+            if (Input.touchCount == 5 || (Input.GetKeyDown(KeyCode.Backslash) && !Application.isMobilePlatform))
             {
                 m_debugConsolePressed = true;
                 m_debugConsole.SetActive(!m_debugConsole.activeSelf);
