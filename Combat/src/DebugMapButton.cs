@@ -20,7 +20,6 @@ public class DebugMapButton : MonoBehaviour
 
     public void OnClick()
     {
-        Ocean.Proto.MapTravel t = new Ocean.Proto.MapTravel { map_id = Map.ID };
-        RealtimeConnection.Send(t);
+        RealtimeConnection.Send(new Ocean.Proto.MapTravel { map_id = Map.ID });
     }
 }

@@ -79,8 +79,7 @@ public class EvolutionDialog : Dialog
 		m_rarity.Text.color = ItemInfoDialog.GetRarityColor(row.Rarity);
 		m_type.TextID = row.Category;
 
-		int level = item.Level;
-		m_level.SetArguments(level, item.MaxLevel);
+		m_level.SetArguments(item.Level, item.MaxLevel);
 
 		float dpsValue = ItemSystem.ComputeStatEx(PerksAttribute.Attribute.damage, item).Value.FinalValue;
 		if (row.TruncateToInteger)

@@ -30,8 +30,7 @@ public class GuildOptionsDialog : Dialog
 
     public static GuildOptionsDialog Create()
     {
-        GuildOptionsDialog dialog = GetInstance<GuildOptionsDialog>( SingletonBehaviour<DialogAssets>.Instance.GuildOptionsDialog );
-        return dialog;
+        return GetInstance<GuildOptionsDialog>( SingletonBehaviour<DialogAssets>.Instance.GuildOptionsDialog );
     }
 
     void OnEnable()
