@@ -240,11 +240,11 @@ public class CrewController : MonoBehaviour
         OnCrewLevelChanged.Invoke();
     }
 
-    void OnCrewTraining(Ocean.Proto.CrewTraining crew)
+    void OnCrewTraining(Ocean.Proto.CrewTraining msg)
     {
-        Ocean.Proto.CrewMember c = Crew[crew.crew_member_id];
+        Ocean.Proto.CrewMember c = Crew[msg.crew_member_id];
         c.training_finishes_atSpecified = true;
-        c.training_finishes_at = crew.finishes_at;
+        c.training_finishes_at = msg.finishes_at;
         sm_currentlyTraining = c;
         NotifyAll();
 
@@ -254,11 +254,11 @@ public class CrewController : MonoBehaviour
         }
     }
 
-    void OnTalentsRespeccing(Ocean.Proto.TalentsRespeccing crew)
+    void OnTalentsRespeccing(Ocean.Proto.TalentsRespeccing msg)
     {
-        Ocean.Proto.CrewMember c = Crew[crew.crew_member_id];
+        Ocean.Proto.CrewMember c = Crew[msg.crew_member_id];
         c.respec_finishes_atSpecified = true;
-        c.respec_finishes_at = crew.finishes_at;
+        c.respec_finishes_at = msg.finishes_at;
         sm_currentlyRespecing = c;
         NotifyAll();
 
@@ -578,9 +578,9 @@ public class CrewController : MonoBehaviour
             // member's level-1 requirement.
             if (item.Value.level == 0)
             {
-                string id = StaticData.Crew.Data.Single(cr => cr.ID == item.Key).IDText;
-                var first_talent = StaticData.CrewLevels.Data.Single(r => r.IDText == id && r.Level == 1);
-                if (Captain.Level >= first_talent.CaptainRequirement)
+                string idText = StaticData.Crew.Data.Single(cr => cr.ID == item.Key).IDText;
+                var first_level = StaticData.CrewLevels.Data.Single(r => r.IDText == idText && r.Level == 1);
+                if (Captain.Level >= first_level.CaptainRequirement)
                 {
                     return true;
                 }
