@@ -181,12 +181,12 @@ public class GroupController : SingletonPersistentBehaviour<GroupController>
 			var kicked = msg.kick.kicked;
 			// Looked up before removal so the kicked event can still carry the member's details;
 			// no kick event fires if the user wasn't listed.
-			var leaver = groupInfo.members.Where(m => m.id == kicked).FirstOrDefault();
+			var kickedMember = groupInfo.members.Where(m => m.id == kicked).FirstOrDefault();
 			groupInfo.members.RemoveAll(m => m.id == kicked);
 
-			if (OnMemberKicked != null && leaver != null)
+			if (OnMemberKicked != null && kickedMember != null)
 			{
-				OnMemberKicked(gidType, groupInfo, leaver);
+				OnMemberKicked(gidType, groupInfo, kickedMember);
 			}
 			OnGroupChanged?.Invoke(gidType, groupInfo);
 		}
@@ -209,11 +209,11 @@ public class GroupController : SingletonPersistentBehaviour<GroupController>
 			}
 			// The same leave message also withdraws a pending join request, so one message can
 			// fire both a left and a cancelled event.
-			var rejectedMember = groupInfo.join_requests.Where(m => m.id == leaver).FirstOrDefault();
-			if (rejectedMember != null)
+			var cancelledRequest = groupInfo.join_requests.Where(m => m.id == leaver).FirstOrDefault();
+			if (cancelledRequest != null)
 			{
 				groupInfo.join_requests.RemoveAll(m => m.id == leaver);
-				OnMemberJoinCancelled?.Invoke(gidType, groupInfo, rejectedMember);
+				OnMemberJoinCancelled?.Invoke(gidType, groupInfo, cancelledRequest);
 				OnGroupChanged?.Invoke(gidType, groupInfo);
 			}
 		}
@@ -433,8 +433,8 @@ public class GroupController : SingletonPersistentBehaviour<GroupController>
 		var JOIN_MASK = Group.GroupFlags.FLAG_CLOSED_GROUP | Group.GroupFlags.FLAG_REQUIRES_APPROVAL;
 		// True when neither the closed flag nor the approval flag is set; in that case any member
 		// may invite, otherwise officer rank is needed.
-		var joinDisabled = (Guild.properties.flags & JOIN_MASK) == Group.GroupFlags.NONE;
-		var officerAccess = joinDisabled || GroupController.Instance.IsUserOfficerOrHigher(InstanceController.PlayerID);
+		var joinOpen = (Guild.properties.flags & JOIN_MASK) == Group.GroupFlags.NONE;
+		var officerAccess = joinOpen || GroupController.Instance.IsUserOfficerOrHigher(InstanceController.PlayerID);
 
 		var isMember = IsGuildMember(id);
 		var isInvitee = IsGuildInvitee(id);
