@@ -37,12 +37,12 @@ namespace Combat
 		{
 			if (log) LogInputs(current, deltaTime, waterSurfaceNormal, input, map, ship, consts, frame);
 
-			float deltaYaw = ship.Agility * input.Turning;
+			float yawRate = ship.Agility * input.Turning;
 			
-			float deltaOrientation = deltaYaw * deltaTime;
+			float deltaOrientation = yawRate * deltaTime;
 			current.Orientation = Maths.WrapAngle(current.Orientation + deltaOrientation);
 			
-			current.AngularVelocity = deltaYaw;
+			current.AngularVelocity = yawRate;
 			
 			// use the orientation to calculate xz moving direction
 			Vector3 movementDir = current.MovementVector;
@@ -50,8 +50,8 @@ namespace Combat
 			// forward and sideways parts.
 			Vector3 transverseDir = new Vector3(-movementDir.z, 0f, movementDir.x);
 			
-			float orthogonalV = Vector3.Dot(current.Velocity, movementDir);
-			float parallelV = orthogonalV;
+			float parallelV = Vector3.Dot(current.Velocity, movementDir);
+			float newParallelV = parallelV;
 			float transverseV = Vector3.Dot(current.Velocity, transverseDir);
 			float newTransverseV = transverseV;
 			
@@ -71,16 +71,16 @@ namespace Combat
 				
 				// Drag grows with speed, so throttle 1 on level water settles where drag equals
 				// thrust, that is at ship.Speed.
-				float accel = -ship.AccelerationForce * (orthogonalV / ship.Speed);
+				float drag = -ship.AccelerationForce * (parallelV / ship.Speed);
 				
 				// Calculate acceleration to *new speed*
-				float acc = input.Throttle * ship.AccelerationForce;
+				float thrust = input.Throttle * ship.AccelerationForce;
 				
 				// project wave current onto the movement vector
 				float waveAcc = Mathf.Clamp01(Vector2.Dot(-map.WaveVelocity, new Vector2(movementDir.x, movementDir.z))) 
 					* map.WaveVelocity.magnitude * ship.WaterVelocityFactor;
 				
-				parallelV = orthogonalV + (acc + accel + slope + waveAcc) * deltaTime;
+				newParallelV = parallelV + (thrust + drag + slope + waveAcc) * deltaTime;
 
 			}
 			//deceleration
@@ -90,19 +90,19 @@ namespace Combat
 				float deceleration = ship.DecelerationForce;
 				// Above top speed, for example after a downhill run, slowing uses drag
 				// proportional to speed instead of the fixed deceleration.
-				if (orthogonalV >= ship.Speed)
+				if (parallelV >= ship.Speed)
 				{
-					deceleration = ship.AccelerationForce * (orthogonalV / ship.Speed);
+					deceleration = ship.AccelerationForce * (parallelV / ship.Speed);
 				}
 				// Slow speed by deceleration
-				if (orthogonalV > 0)
+				if (parallelV > 0)
 				{
 					// Deceleration stops at zero and never reverses the direction of travel.
-					parallelV = Mathf.Max(orthogonalV - deltaTime * deceleration, 0);
+					newParallelV = Mathf.Max(parallelV - deltaTime * deceleration, 0);
 				}
-				else if (orthogonalV < 0)
+				else if (parallelV < 0)
 				{
-					parallelV = Mathf.Min(orthogonalV + deltaTime * deceleration, 0);
+					newParallelV = Mathf.Min(parallelV + deltaTime * deceleration, 0);
 				}
 			}
 			
@@ -126,9 +126,9 @@ namespace Combat
 
 			// Velocity is only rebuilt when a component changed, leaving any vertical part
 			// untouched otherwise.
-			if (orthogonalV != parallelV || transverseV != newTransverseV)
+			if (parallelV != newParallelV || transverseV != newTransverseV)
 			{
-				current.Velocity = movementDir * parallelV + transverseDir * newTransverseV;
+				current.Velocity = movementDir * newParallelV + transverseDir * newTransverseV;
 			}
 			
 			current.Position = current.Position + (current.Velocity) * deltaTime;
