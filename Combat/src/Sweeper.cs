@@ -216,22 +216,22 @@ public class Sweeper
 		float m0 = c0.M;
 		float m1 = c1.M;
 		// Zero total mass divides by zero.
-		float Mp = 1f / (m0 + m1);
+		float invTotalMass = 1f / (m0 + m1);
 
 		// Friction 0 keeps tangent speeds; 1 moves both to the mass-weighted shared value.
-		float vf0t = vel0t + Friction * (vel1t - vel0t) * m1 * Mp;
-		float vf1t = vel1t + Friction * (vel0t - vel1t) * m0 * Mp;
+		float vf0t = vel0t + Friction * (vel1t - vel0t) * m1 * invTotalMass;
+		float vf1t = vel1t + Friction * (vel0t - vel1t) * m0 * invTotalMass;
 
 		// normal velocities
 		float vel0n = c0.V.Dot(normalN);
 		float vel1n = c1.V.Dot(normalN);
 
-		float m = m0 * vel0n + m1 * vel1n;
+		float normalMomentum = m0 * vel0n + m1 * vel1n;
 		
 		// Standard 1-D elastic collision along the normal: with equal masses and restitution 1,
 		// vel0n 2 and vel1n 0 give 0 and 2.
-		float vf0n = (m + m1 * CoefficientOfRestitution * (vel1n - vel0n)) * Mp;
-		float vf1n = (m + m0 * CoefficientOfRestitution * (vel0n - vel1n)) * Mp;
+		float vf0n = (normalMomentum + m1 * CoefficientOfRestitution * (vel1n - vel0n)) * invTotalMass;
+		float vf1n = (normalMomentum + m0 * CoefficientOfRestitution * (vel0n - vel1n)) * invTotalMass;
 
 		PlaneVector finalVelocity0t = vf0t * tangN;
 		PlaneVector finalVelocity0n = vf0n * normalN;
