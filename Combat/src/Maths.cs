@@ -104,12 +104,12 @@ public static class Maths
     {
         // Repeat maps the difference into [0, TAU), and subtracting TAU picks the shorter way
         // round. The result is not wrapped: a = 3 with b = -3 heads past π towards about 3.283.
-        float num = Mathf.Repeat(b - a, TAU);
-        if (num > Mathf.PI)
+        float delta = Mathf.Repeat(b - a, TAU);
+        if (delta > Mathf.PI)
         {
-            num -= TAU;
+            delta -= TAU;
         }
-        return a + num * Mathf.Clamp01(t);
+        return a + delta * Mathf.Clamp01(t);
     }
 
     /// <summary>
@@ -253,11 +253,11 @@ public static class Maths
     /// Rotates p about the origin by angle radians, counter-clockwise for positive angles.
     /// </summary>
     public static Vector2 RotatePoint2D(Vector2 p, float angle) {
-        float ca = Mathf.Sin(angle);
-        float sa = Mathf.Cos(angle);
+        float sin = Mathf.Sin(angle);
+        float cos = Mathf.Cos(angle);
 
-        float x_ = p.x * sa - p.y * ca;
-        float y_ = p.x * ca + p.y * sa;
+        float x_ = p.x * cos - p.y * sin;
+        float y_ = p.x * sin + p.y * cos;
         return new Vector2(x_,y_);
     }
 

@@ -44,9 +44,9 @@ public struct PlaneVector
         {
             PlaneVector result = new PlaneVector(x, y);
             // A zero vector divides by zero here and yields NaN components.
-            float num = 1f / magnitude;
-            result.x *= num;
-            result.y *= num;
+            float invMagnitude = 1f / magnitude;
+            result.x *= invMagnitude;
+            result.y *= invMagnitude;
             return result;
         }
     }
@@ -70,9 +70,9 @@ public struct PlaneVector
     public override bool Equals(object obj)
     {
         if (obj == null || !(obj is PlaneVector)) { return false; }
-        PlaneVector vec2 = (PlaneVector)obj;
+        PlaneVector other = (PlaneVector)obj;
         // Exact float comparison; values differing by rounding are unequal.
-        return x == vec2.x && y == vec2.y;
+        return x == other.x && y == other.y;
     }
 
     public override int GetHashCode()
