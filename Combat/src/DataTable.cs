@@ -81,9 +81,9 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                 // beyond the last header are ignored.
                 for (int headerIndex = 0; headerIndex < line.Count && headerIndex < headers.Count; ++headerIndex)
                 {
-                    var FieldInfo = typeof(RowDef).GetField(headers[headerIndex]);
+                    var fieldInfo = typeof(RowDef).GetField(headers[headerIndex]);
                     //Skip if we could not find the field and continue with the rest of the data.
-                    if (FieldInfo == null)
+                    if (fieldInfo == null)
                     {
                         // Columns with no matching field are ignored, so extra columns in the
                         // sheet are allowed.
@@ -91,180 +91,180 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                     }
 
                     // special case for things that can be either int or null (for example, maxCount can be null for infinite amount)
-                    if (FieldInfo.FieldType == typeof(int) || (FieldInfo.FieldType == typeof(int?) && line[headerIndex].Length > 0))
+                    if (fieldInfo.FieldType == typeof(int) || (fieldInfo.FieldType == typeof(int?) && line[headerIndex].Length > 0))
                     {
                         int val = 0;
                         if (!int.TryParse(line[headerIndex], out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(uint) || (FieldInfo.FieldType == typeof(uint?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(uint) || (fieldInfo.FieldType == typeof(uint?) && line[headerIndex].Length > 0))
                     {
                         uint val = 0;
                         if (!uint.TryParse(line[headerIndex], out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(long) || (FieldInfo.FieldType == typeof(long?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(long) || (fieldInfo.FieldType == typeof(long?) && line[headerIndex].Length > 0))
                     {
                         long val = 0;
                         if (!long.TryParse(line[headerIndex], out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(ulong) || (FieldInfo.FieldType == typeof(ulong?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(ulong) || (fieldInfo.FieldType == typeof(ulong?) && line[headerIndex].Length > 0))
                     {
                         ulong val = 0;
                         if (!ulong.TryParse(line[headerIndex], out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(float) || (FieldInfo.FieldType == typeof(float?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(float) || (fieldInfo.FieldType == typeof(float?) && line[headerIndex].Length > 0))
                     {
                         float val = 0f;
                         // Parsing uses the invariant culture, so "1.5" is read the same under any
                         // culture setting.
                         if (!float.TryParse(line[headerIndex], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
 
-                    else if (FieldInfo.FieldType == typeof(double) || (FieldInfo.FieldType == typeof(double?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(double) || (fieldInfo.FieldType == typeof(double?) && line[headerIndex].Length > 0))
                     {
                         double val = 0f;
                         if (!double.TryParse(line[headerIndex], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(string) && line[headerIndex].Length > 0)
+                    else if (fieldInfo.FieldType == typeof(string) && line[headerIndex].Length > 0)
                     {
-                        FieldInfo.SetValue(data, line[headerIndex]);
+                        fieldInfo.SetValue(data, line[headerIndex]);
                     }
-                    else if (FieldInfo.FieldType.IsEnum) // for making it easier search all enums
+                    else if (fieldInfo.FieldType.IsEnum) // for making it easier search all enums
                     {
                         // Enum names are case-sensitive, and a numeric string is checked as a
                         // defined value.
-                        if (Enum.IsDefined(FieldInfo.FieldType, line[headerIndex]))
+                        if (Enum.IsDefined(fieldInfo.FieldType, line[headerIndex]))
                         {
-                            var val = Enum.Parse(FieldInfo.FieldType, line[headerIndex]);
-                            FieldInfo.SetValue(data, val);
+                            var val = Enum.Parse(fieldInfo.FieldType, line[headerIndex]);
+                            fieldInfo.SetValue(data, val);
                         }
                         else
                         {
-                            var defaultValue = Fallback.GetFallbackValue(FieldInfo.FieldType);
+                            var defaultValue = Fallback.GetFallbackValue(fieldInfo.FieldType);
                             if (defaultValue != null)
                             {
-                                FieldInfo.SetValue(data, defaultValue);
+                                fieldInfo.SetValue(data, defaultValue);
                             }
                             else
                             {
-                                throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name)
+                                throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name)
                                     + " and not Fallback was defined");
                             }
                         }
                     }
-                    else if (Nullable.GetUnderlyingType(FieldInfo.FieldType) != null && Nullable.GetUnderlyingType(FieldInfo.FieldType).IsEnum) // for making it easier search all enums)
+                    else if (Nullable.GetUnderlyingType(fieldInfo.FieldType) != null && Nullable.GetUnderlyingType(fieldInfo.FieldType).IsEnum) // for making it easier search all enums)
                     {
-                        Type enumType = Nullable.GetUnderlyingType(FieldInfo.FieldType);
+                        Type enumType = Nullable.GetUnderlyingType(fieldInfo.FieldType);
                         // Unknown or empty text for a nullable enum leaves it null, with no
                         // fallback and no error.
                         if (Enum.IsDefined(enumType, line[headerIndex]))
                         {
                             var val = Enum.Parse(enumType, line[headerIndex]);
-                            FieldInfo.SetValue(data, val);
+                            fieldInfo.SetValue(data, val);
                         }
                     }
-                    else if (FieldInfo.FieldType == typeof(string[]))
+                    else if (fieldInfo.FieldType == typeof(string[]))
                     {
                         // Both ';' and newline split lists, so a quoted multi-line cell becomes
                         // one entry per line.
-                        var span = new char[] { ';', '\n' };
+                        var separators = new char[] { ';', '\n' };
                         if (line[headerIndex].Length > 0)
                         {
-                            var splitStr = line[headerIndex].Split(span);
-                            FieldInfo.SetValue(data, splitStr);
+                            var splitStr = line[headerIndex].Split(separators);
+                            fieldInfo.SetValue(data, splitStr);
                         }
                         else
                         {
-                            FieldInfo.SetValue(data, new string[0]);
+                            fieldInfo.SetValue(data, new string[0]);
                         }
                     }
-                    else if (FieldInfo.FieldType == typeof(List<float>))
+                    else if (fieldInfo.FieldType == typeof(List<float>))
                     {
                         if (line[headerIndex].Length > 0)
                         {
-                            var areaSize = line[headerIndex].Split(';');
-                            List<float> blocks = new List<float>(areaSize.Length);
-                            for (int i = 0; i < areaSize.Length; ++i)
+                            var parts = line[headerIndex].Split(';');
+                            List<float> values = new List<float>(parts.Length);
+                            for (int i = 0; i < parts.Length; ++i)
                             {
-                                var szsz = areaSize[i];
+                                var part = parts[i];
                                 float val;
-                                if (!float.TryParse(szsz, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
+                                if (!float.TryParse(part, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                                 {
-                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, szsz, "float"));
+                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, part, "float"));
                                 }
-                                blocks.Add(val);
+                                values.Add(val);
                             }
-                            FieldInfo.SetValue(data, blocks);
+                            fieldInfo.SetValue(data, values);
                         }
                         else
                         {
-                            FieldInfo.SetValue(data, new List<float>());
+                            fieldInfo.SetValue(data, new List<float>());
                         }
                     }
-                    else if (FieldInfo.FieldType == typeof(int[]))
+                    else if (fieldInfo.FieldType == typeof(int[]))
                     {
                         if (line[headerIndex].Length > 0)
                         {
-                            var span = line[headerIndex].Split(';');
-                            int[] range = new int[span.Length];
-                            for (int i = 0; i < span.Length; ++i)
+                            var parts = line[headerIndex].Split(';');
+                            int[] values = new int[parts.Length];
+                            for (int i = 0; i < parts.Length; ++i)
                             {
-                                var szsz = span[i];
+                                var part = parts[i];
                                 int val;
-                                if (!int.TryParse(szsz, out val))
+                                if (!int.TryParse(part, out val))
                                 {
-                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, szsz, "int"));
+                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, part, "int"));
                                 }
-                                range[i] = val;
+                                values[i] = val;
                             }
-                            FieldInfo.SetValue(data, range);
+                            fieldInfo.SetValue(data, values);
                         }
                         else
                         {
-                            FieldInfo.SetValue(data, new int[0]);
+                            fieldInfo.SetValue(data, new int[0]);
                         }
                     }
-                    else if (FieldInfo.FieldType == typeof(Vector2))
+                    else if (fieldInfo.FieldType == typeof(Vector2))
                     {
                         if (line[headerIndex].Length > 0)
                         {
-                            var blocks = line[headerIndex].Split(';');
+                            var parts = line[headerIndex].Split(';');
                             Vector2 resulting_vector = new Vector2();
                             // Needs at least two ';' parts. Fewer parts is a format error.
-                            if (blocks.Length < 2)
+                            if (parts.Length < 2)
                             {
-                                throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                                throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                             }
                             for (int i = 0; i < 2; ++i)
                             {
-                                var szsz = blocks[i];
+                                var part = parts[i];
                                 float val;
-                                if (!float.TryParse(szsz, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
+                                if (!float.TryParse(part, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
                                 {
-                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, szsz, "float"));
+                                    throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, part, "float"));
                                 }
                                 if (i == 0)
                                     resulting_vector.x = val;
@@ -272,35 +272,35 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                                     resulting_vector.y = val;
 
                             }
-                            FieldInfo.SetValue(data, resulting_vector);
+                            fieldInfo.SetValue(data, resulting_vector);
                         }
                         else
                         {
-                            FieldInfo.SetValue(data, Vector2.zero);
+                            fieldInfo.SetValue(data, Vector2.zero);
                         }
                     }
-                    else if (FieldInfo.FieldType == typeof(bool) || (FieldInfo.FieldType == typeof(bool?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(bool) || (fieldInfo.FieldType == typeof(bool?) && line[headerIndex].Length > 0))
                     {
                         // Only -1/0 and TRUE/FALSE are accepted, with -1 meaning true; "1" is
                         // rejected.
                         if (line[headerIndex] != "-1" && line[headerIndex] != "0" && line[headerIndex] != "TRUE" && line[headerIndex] != "FALSE")
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
                         bool val = ((line[headerIndex] == "-1" || line[headerIndex] == "TRUE") ? true : false);
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
-                    else if (FieldInfo.FieldType == typeof(Color) || (FieldInfo.FieldType == typeof(Color?) && line[headerIndex].Length > 0))
+                    else if (fieldInfo.FieldType == typeof(Color) || (fieldInfo.FieldType == typeof(Color?) && line[headerIndex].Length > 0))
                     {
                         Color val = new Color();
                         uint tmpcol = 0;
                         // Color is read as hex text, then converted by FromU32.
                         if (!uint.TryParse(line[headerIndex], NumberStyles.HexNumber, CultureInfo.CurrentCulture, out tmpcol))
                         {
-                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], FieldInfo.FieldType.Name));
+                            throw new System.FormatException(FormatError(headers[headerIndex], lineIndex + 1, line[headerIndex], fieldInfo.FieldType.Name));
                         }
                         val = val.FromU32(tmpcol);
-                        FieldInfo.SetValue(data, val);
+                        fieldInfo.SetValue(data, val);
                     }
                 }
                 // A row is added only when every cell parsed. On a FormatException the whole row
