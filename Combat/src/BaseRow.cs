@@ -128,8 +128,6 @@ public class ItemRow : BaseItemRow
     {
         for (int row = 0; row < table.Data.Count; ++row)
         {
-            var itemRow = table.Data[row];
-            itemRow.ID = itemRow.ID;
             TypeMap[table.Data[row].ID] = ItemCategory.Item;
             TypeMapStr[table.Data[row].IDText] = ItemCategory.Item;
 

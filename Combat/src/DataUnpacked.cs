@@ -18,13 +18,13 @@ public class ItemBoxRow : BaseItemRow
         {
             // Offsetting in place means PostProcess must run exactly once per loaded table; a
             // second pass would shift IDs again and register them twice.
-            table.Data[i].ID += (uint)500000;
+            table.Data[i].ID += 500000;
             BaseItemRow.TypeMap[table.Data[i].ID] = BaseItemRow.ItemCategory.Box;
             // Both numeric and text keys are registered; a later row with a duplicate ID or IDText
             // overwrites the earlier entry silently.
             BaseItemRow.TypeMapStr[table.Data[i].IDText] = BaseItemRow.ItemCategory.Box;
-            BaseItemRow.RowMap[table.Data[i].ID] = (BaseItemRow)table.Data[i];
-            BaseItemRow.RowMapStr[table.Data[i].IDText] = (BaseItemRow)table.Data[i];
+            BaseItemRow.RowMap[table.Data[i].ID] = table.Data[i];
+            BaseItemRow.RowMapStr[table.Data[i].IDText] = table.Data[i];
         }
     }
 }
@@ -208,7 +208,7 @@ public class ItemPerksRow : BasePerkRow {
 		{
 			// Item perk IDs are moved into their own range after loading, so the lookup key is the
 			// shifted ID, not the table value.
-			table.Data[i].ID += (uint)400000;
+			table.Data[i].ID += 400000;
 			RowMap[table.Data[i].ID] = table.Data[i];
 		}
 	}
@@ -239,7 +239,7 @@ public class CrewPerksRow : BasePerkRow {
 		{
 		    // The ID is shifted, but the map is keyed by IDText, so lookups are unaffected by the
 		    // offset.
-		    table.Data[i].ID += (uint)200000;
+		    table.Data[i].ID += 200000;
 			RowMap[table.Data[i].IDText] = table.Data[i];
 		}
 	}
@@ -261,7 +261,7 @@ public class EffectPerksRow : BasePerkRow {
 		{
 			// As with crew perks, the shifted ID is kept on the row while lookups go through
 			// IDText.
-			table.Data[i].ID += (uint)300000;
+			table.Data[i].ID += 300000;
 			RowMap[table.Data[i].IDText] = table.Data[i];
 		}
 	}
@@ -308,8 +308,6 @@ public class TalentRow : BaseRow
     {
         for (int i = 0; i < table.Data.Count; ++i)
         {
-            var item = table.Data[i];
-            item.ID = item.ID;
             // Keyed by TalentID; a duplicate TalentID replaces the earlier row.
             RowMap[table.Data[i].TalentID] = table.Data[i];
         }
