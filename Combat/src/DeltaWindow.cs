@@ -92,9 +92,9 @@ public class DeltaWindow<T> where T : IEquatable<T>
 			return res;
 
 		// first m_offset values repeat the latest value
-		var fistValue = m_storage[0];
+		var latestValue = m_storage[0];
 		for (int i = 0; i < m_offset; ++i)
-			res[i] = fistValue;
+			res[i] = latestValue;
 
 		for (int i = 0; i < m_storedCount; ++i)
 			res[m_offset + i] = m_storage[i];
