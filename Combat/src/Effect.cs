@@ -77,7 +77,7 @@ public class Effect
                 Debug.LogWarning("Effect visualization effects/" + ID + " not found in assets!");
                 return;
             }
-            GameObject fx = UnityEngine.Object.Instantiate(visualEffectAsset, position, Quaternion.FromToRotation(Vector3.up, normal)) as GameObject;
+            GameObject fx = UnityEngine.Object.Instantiate(visualEffectAsset, position, Quaternion.FromToRotation(Vector3.up, normal));
             // Every spawned visual gets an EffectBehaviour, whatever prefab it came from.
             fx.AddComponent<EffectBehaviour>();
             var shipFollower = fx.GetComponent<ShipFollower>();
@@ -130,11 +130,11 @@ public class Effect
                         // True when the activation carries no angles yet. In that case angles are
                         // generated locally and written back into ia, so the same spread can be
                         // sent or replayed; otherwise the received angles are used as given.
-                        bool has_angles = ia.angles.Count == 0; 
+                        bool generate_angles = ia.angles.Count == 0; 
                         for (int i = 0; i < Skill.Dynamic.projectile_count; i++) 
                         {
                             float degree;
-                            if(has_angles)
+                            if(generate_angles)
                             {
                                 if(spread_random)
                                 {
@@ -144,7 +144,7 @@ public class Effect
                                 }
                                 else
                                 {
-                                    degree = angle + ((float)i) * projectile_spread / (Skill.Dynamic.projectile_count - 1);
+                                    degree = angle + i * projectile_spread / (Skill.Dynamic.projectile_count - 1);
                                 }
                             }
                             else
@@ -158,7 +158,7 @@ public class Effect
                             // horizontal direction changes and the speed stays the same.
                             Vector3 v = Quaternion.AngleAxis(degree, Vector3.up) * v0;
                             CreateProjectile(position, player, frame, projrow, v, Static.Duration);
-                            if(has_angles)
+                            if(generate_angles)
                             {
                                 // Stored in radians, the unit used when the list is read back in
                                 // the branch above.
@@ -219,7 +219,7 @@ public class Effect
         GameObject projectileAsset = ResourcesCache.Load<GameObject>(projrow.Visual);
         if(projectileAsset != null)
         {
-            GameObject projectile = (GameObject)UnityEngine.Object.Instantiate(projectileAsset, position, Quaternion.identity);
+            GameObject projectile = UnityEngine.Object.Instantiate(projectileAsset, position, Quaternion.identity);
             // The prefab must carry a Projectile component. Its radius comes from the projectile
             // row, and lifetime may be null.
             projectile.GetComponent<Projectile>().Initialize(Skill, projrow, v, player, frame, lifetime, projrow.Radius);
@@ -931,7 +931,7 @@ public class Effect
     private void CreateProjectile(Projectile projectile, Projectile.Collision collision, ProjectileRow projrow)
     {
         GameObject projectileAsset = ResourcesCache.Load<GameObject>(projrow.Visual);
-        GameObject proj = (GameObject)UnityEngine.Object.Instantiate(projectileAsset, collision.Point, Quaternion.identity);
+        GameObject proj = UnityEngine.Object.Instantiate(projectileAsset, collision.Point, Quaternion.identity);
         proj.GetComponent<Projectile>().Initialize(Skill, projrow, Vector3.zero, projectile.m_player, SingletonPersistentBehaviour<RealtimeConnection>.Instance.Frame, Static.Duration, projrow.Radius);
     }
 
