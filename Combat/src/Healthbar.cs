@@ -118,16 +118,16 @@ public class Healthbar : MonoBehaviour {
 		int max   = Mathf.RoundToInt(m_maxAnim);
 
 		// A maximum of zero shows a full bar instead of dividing by zero.
-		float wide = m_maxValue != 0 ? (float) m_value / (float) m_maxValue : 1.0f;
+		float fillRatio = m_maxValue != 0 ? (float) m_value / (float) m_maxValue : 1.0f;
 		Vector2 wideSize = m_currentMask.sizeDelta;
-		wideSize.x = Mathf.Lerp(m_emptyWidth, m_fullWidth, wide);
+		wideSize.x = Mathf.Lerp(m_emptyWidth, m_fullWidth, fillRatio);
 		m_currentMask.sizeDelta = wideSize;
 
-		float anim = m_maxAnim != 0 ? (float) value / m_maxAnim : 1.0f;
+		float animFillRatio = m_maxAnim != 0 ? (float) value / m_maxAnim : 1.0f;
 		Vector2 animSize = m_animationMask.sizeDelta;
 		// The trailing segment covers only the gap between the eased width and the current width,
 		// and is offset so it begins where the current bar ends.
-		animSize.x = Mathf.Lerp(m_emptyWidth, m_fullWidth, anim) - wideSize.x;
+		animSize.x = Mathf.Lerp(m_emptyWidth, m_fullWidth, animFillRatio) - wideSize.x;
 		m_animationMask.sizeDelta = animSize;
 		m_animationMask.anchoredPosition = new Vector2(wideSize.x, m_animationMask.anchoredPosition.y);
 		m_animationBar.anchoredPosition  = new Vector2(-wideSize.x, m_animationBar.anchoredPosition.y);
