@@ -330,11 +330,11 @@ public partial class RTC
         }
         catch (System.Net.Sockets.SocketException e)
         {
-            const int WSAECONNRESET2 = 10058; /* Shutdown() called */
+            const int WSAESHUTDOWN = 10058; /* Shutdown() called */
 
             // A socket that was shut down is rebuilt and the read ends; any other socket error is
             // passed on to Update.
-            if ((int)e.SocketErrorCode == WSAECONNRESET2 && ResetSocket())
+            if ((int)e.SocketErrorCode == WSAESHUTDOWN && ResetSocket())
             {
                 return false;
             }
@@ -736,20 +736,20 @@ public partial class RTC
             return;
         }
 
-        var packet = largePacket.nested_data.Length;
+        var segmentLength = largePacket.nested_data.Length;
         // For a header, Remaining holds the whole payload: this segment plus what is still to
         // come.
-        var state = hasOpcode ? new LargePacketState() { Opcode = (ushort)largePacket.nested_opcode, Remaining = largePacket.remaining + (uint)packet } : m_largePacketState.Value;
+        var state = hasOpcode ? new LargePacketState() { Opcode = (ushort)largePacket.nested_opcode, Remaining = largePacket.remaining + (uint)segmentLength } : m_largePacketState.Value;
         // Reassembly is limited to 64 KiB; going over drops the whole packet in progress.
-        if ((long)state.Rx + packet > m_largePacketData.Length)
+        if ((long)state.Rx + segmentLength > m_largePacketData.Length)
         {
             System.Diagnostics.Trace.TraceError("Got large packet segment exceeding the reassembly buffer");
             m_largePacketState = null;
             return;
         }
-        Array.Copy(largePacket.nested_data, 0, m_largePacketData, state.Rx, packet);
-        state.Rx += (uint)packet;
-        state.Remaining -= (uint)packet;
+        Array.Copy(largePacket.nested_data, 0, m_largePacketData, state.Rx, segmentLength);
+        state.Rx += (uint)segmentLength;
+        state.Remaining -= (uint)segmentLength;
         // A mismatch is only logged; the count kept here is used from then on.
         if (state.Remaining != largePacket.remaining)
             System.Diagnostics.Trace.TraceError("Got large packet segment with inconsistent remaining bytes");
@@ -792,9 +792,9 @@ public partial class RTC
         {
             if (opcode == (ushort)Ocean.Proto.PhysUpdate.Opcode.OPCODE)
             {
-                var sts = (Ocean.Proto.PhysUpdate)msg;
-                if (sts.timestampSpecified)
-                    frame = MakeFrame(sts.timestamp);
+                var physUpdate = (Ocean.Proto.PhysUpdate)msg;
+                if (physUpdate.timestampSpecified)
+                    frame = MakeFrame(physUpdate.timestamp);
                 else
                     frame = MakeFrame(fullSequence);
             }
