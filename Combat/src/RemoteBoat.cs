@@ -56,20 +56,20 @@ public class RemoteBoat : Boat
 			var collide = shipCollider.CollideNavMesh(this, canon, ref tmp, out res);
 			if(collide == ShipCollider.CollisionResult.COLLISION) {
 				// Negative infinity is read as contact from the start of the step, which gives
-				// frame 0.
+				// contactFraction 0.
 				if (float.IsNegativeInfinity(res.Begin))
 					res.Begin = -dt;
 
 				// Maps res.Begin in [-dt, 0] to a fraction of the step: -dt gives 0 and 0 gives 1.
-				var frame = res.Begin / dt + 1;
-				var velMag = (frame * canon.Velocity).magnitude;
+				var contactFraction = res.Begin / dt + 1;
+				var velMag = (contactFraction * canon.Velocity).magnitude;
 				// Slow contacts are left alone so boats resting against the mesh aren't corrected
 				// each update.
 				if(velMag > PENETRATION_THRESHOLD) {
 					predicted = tmp;
-					var newPos = Vector3.Lerp(canon.Position, oldPos, frame);
-					var strength = 1 - frame;
-					// The push is weaker for later contacts: frame 0.75 gives 0.3*sqrt(0.25) =
+					var newPos = Vector3.Lerp(canon.Position, oldPos, contactFraction);
+					var strength = 1 - contactFraction;
+					// The push is weaker for later contacts: contactFraction 0.75 gives 0.3*sqrt(0.25) =
 					// 0.15.
 					strength = 0.3f * Mathf.Sqrt(strength);
 					Vector3 inc = strength * dt * predicted.Velocity;
