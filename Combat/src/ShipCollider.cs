@@ -76,13 +76,13 @@ public class ShipCollider
 		Coord b1 = GetBucket(max);
 		
 		m_newSelected.Clear();
-		for (int l=b0.X; l<=b1.X; l++) {
-			for (int m=b0.Y; m<=b1.Y; m++) {
+		for (int x=b0.X; x<=b1.X; x++) {
+			for (int y=b0.Y; y<=b1.Y; y++) {
 				// GetBucket only clamps below zero, so cells past the grid end are skipped here.
-				if (l < 0 || m < 0 || l >= m_navMeshData.Buckets.GetLength(0) || m >= m_navMeshData.Buckets.GetLength(1)) {
+				if (x < 0 || y < 0 || x >= m_navMeshData.Buckets.GetLength(0) || y >= m_navMeshData.Buckets.GetLength(1)) {
 					continue;
 				}
-				m_newSelected.Add(new Coord(l, m));
+				m_newSelected.Add(new Coord(x, y));
 			}
 		}
 		// The two lists are reused each call instead of allocating.
@@ -145,9 +145,7 @@ public class ShipCollider
 		}
 		
 		if (earliest != null) {
-			Sweeper.SweepResult ear = earliest.Value;
-
-			PlaneVector normal = ear.ImpactVector.normalized;
+			PlaneVector normal = earliest.Value.ImpactVector.normalized;
 			PlaneVector tangent = new PlaneVector(-normal.y, normal.x);
 
 			float vn = PlaneVector.Dot(PlaneUtil.ToPlane(from.Velocity), normal);
