@@ -338,9 +338,9 @@ public class SubdivisionWater : SingletonBehaviour<SubdivisionWater> {
 
         // Time and position share each axis's scale, so the pattern moves speed units per second
         // across the world.
-        float secondaryAngle = time * waveSpeed.y * scale.y + (z * scale.y);
-        float a = time * waveSpeed.x * scale.x + (x * scale.x);
-        return m_noise.Generate(a, secondaryAngle);
+        float noiseY = time * waveSpeed.y * scale.y + (z * scale.y);
+        float noiseX = time * waveSpeed.x * scale.x + (x * scale.x);
+        return m_noise.Generate(noiseX, noiseY);
     }
 
     public float SampleHeight(float x, float z) {
@@ -366,7 +366,7 @@ public class SubdivisionWater : SingletonBehaviour<SubdivisionWater> {
     public Vector3 Normal(float x, float z, Frame frame) {
         // Frame ids are turned into time at 30 per second, wrapping every 2592000 frames, which is
         // 86400 seconds.
-        float time = (((float)(frame.Id % 2592000u)) * 0.033333335f);
+        float time = ((frame.Id % 2592000u) * Frame.FRAME_LENGTH);
 
         var p0 = new Vector3(x, SampleHeight(x, z, time), z);
         var p1 = new Vector3(x + m_stepX, SampleHeight(x + m_stepX, z, time), z);

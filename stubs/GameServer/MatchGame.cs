@@ -266,7 +266,7 @@ namespace GameServer
         {
             var input = Fighting && !s.Dead ? s.InputFor(frame) : new PlayerInput();
             var map = new MapStats { WaveVelocity = new Vector2(Session.WaveVelocity.x, Session.WaveVelocity.y) };
-            PhysUtil.IntegrateBoatMovement(ref state, 1 * (1.0f / 30.0f), WaterNormal(state.Position.x, state.Position.z, frame), input, map, s.Stats, Consts, false, default(Frame));
+            PhysUtil.IntegrateBoatMovement(ref state, 1f / FPS, WaterNormal(state.Position.x, state.Position.z, frame), input, map, s.Stats, Consts, false, default(Frame));
             float impulse;
             if (s.Impulses.TryGetValue(frame, out impulse)) state.Velocity += state.MovementVector * impulse * s.Row.Speed;
             var pull = RopePull(s, frame);
@@ -412,12 +412,12 @@ namespace GameServer
         {
             var speed = Session.WaveVelocity;
             var scale = Session.WaveScale;
-            float secondaryAngle = time * speed.y * scale.y + (z * scale.y);
-            float a = time * speed.x * scale.x + (x * scale.x);
-            return Noise.Generate(a, secondaryAngle) * (1.0f * Session.WaveAmplitudeMul + Session.WaveAmplitudeAdd);
+            float noiseY = time * speed.y * scale.y + (z * scale.y);
+            float noiseX = time * speed.x * scale.x + (x * scale.x);
+            return Noise.Generate(noiseX, noiseY) * (1.0f * Session.WaveAmplitudeMul + Session.WaveAmplitudeAdd);
         }
 
-        static float FrameTime(uint frame) { return ((float)(frame % 2592000u)) * 0.033333335f; }
+        static float FrameTime(uint frame) { return ((float)(frame % 2592000u)) * (1f / FPS); }
 
         static Vector3 WaterNormal(float x, float z, uint frame)
         {
