@@ -118,7 +118,7 @@ public class SmokePillar : MonoBehaviour {
 		for(int i=0; i<numPoints; i++) {
 			// Alpha falls linearly along the trail, 1 at the newest point and 0 at
 			// m_maxHeight/m_granularity points.
-			float distPerc = 1 - (i / ((float)m_maxHeight / (float)m_granularity)); //percentage of distance along trail (1 start, 0 end)
+			float distPerc = 1 - (i / (m_maxHeight / m_granularity)); //percentage of distance along trail (1 start, 0 end)
 			float timeToEnd = m_maxHeight / m_speed;
 			// Right after creation the whole column is faded in over maxHeight/speed seconds, e.g.
 			// 10/2 = 5 s; after that fadePerc is 0.
@@ -151,17 +151,17 @@ public class SmokePillar : MonoBehaviour {
 		Vector3 myPos = transform.position;
 		
 		for(int i=0; i<numPoints; i++) {
-			//direction of current point relative to camera
+			//world position of the current point
 			float xOff = m_points[i].time / m_granularity;
-			Vector3 dir = m_points[i].position;
+			Vector3 pointPos = m_points[i].position;
 			// Sideways axis perpendicular to the view direction and to up, so the ribbon faces the
 			// camera while staying upright.
-			Vector3 right = Vector3.Cross(camPos - dir, Vector3.up).normalized;
+			Vector3 right = Vector3.Cross(camPos - pointPos, Vector3.up).normalized;
 			
 			// Each side wiggles with its own noise row (-0.5 and 0.5) so the width varies instead
 			// of the column just swaying.
-			m_positions[i * 2] = transform.InverseTransformPoint(dir + (-right) * ((m_width * 0.5f) + m_wiggleStrength * m_noise.Generate(-0.5f + m_time * m_wiggleSpeed, (xOff + m_time) * m_wiggleSpeed)));
-			m_positions[i * 2 + 1] = transform.InverseTransformPoint(dir + (right) * ((m_width * 0.5f) + m_wiggleStrength * m_noise.Generate(0.5f + m_time * m_wiggleSpeed, (xOff + m_time) * m_wiggleSpeed)));
+			m_positions[i * 2] = transform.InverseTransformPoint(pointPos + (-right) * ((m_width * 0.5f) + m_wiggleStrength * m_noise.Generate(-0.5f + m_time * m_wiggleSpeed, (xOff + m_time) * m_wiggleSpeed)));
+			m_positions[i * 2 + 1] = transform.InverseTransformPoint(pointPos + (right) * ((m_width * 0.5f) + m_wiggleStrength * m_noise.Generate(0.5f + m_time * m_wiggleSpeed, (xOff + m_time) * m_wiggleSpeed)));
 		}
 		
 		//update the mesh
