@@ -204,8 +204,7 @@ public class Projectile : MonoBehaviour
 	{
 		// Position is recomputed from the initial launch state each time, so stepping errors do
 		// not build up.
-		Vector3 position = m_skill.CalculateProjectilePosition((t1 - m_initialFrame.Time), m_initialPosition, m_initialVelocity);
-		return position;
+		return m_skill.CalculateProjectilePosition((t1 - m_initialFrame.Time), m_initialPosition, m_initialVelocity);
 	}
 
 	void Update()
@@ -420,13 +419,13 @@ public class Projectile : MonoBehaviour
 	bool intersectSphere(Bounds bounds, Vector3 centre, float radius)
 	{
 		float d = 0.0f;
-		Vector3 a1 = bounds.min;
-		Vector3 a2 = bounds.max;
+		Vector3 min = bounds.min;
+		Vector3 max = bounds.max;
 		for (int i = 0; i < 3; i++)
 		{
 			float v = centre[i];
-			if (v < a1[i]) { d += (a1[i] - v) * (a1[i] - v); }
-			if (v > a2[i]) { d += (v - a2[i]) * (v - a2[i]); }
+			if (v < min[i]) { d += (min[i] - v) * (min[i] - v); }
+			if (v > max[i]) { d += (v - max[i]) * (v - max[i]); }
 		}
 		return d <= radius * radius;
 		
@@ -571,8 +570,7 @@ public class Projectile : MonoBehaviour
 						{
 							type = CollisionType.TERRAIN;
 						}
-						bool value = (1 << hit.collider.gameObject.layer & shipMask) != 0 && !(hit.collider.GetComponentInParent<Boat>().Player.Team == SingletonBehaviour<InstanceController>.Instance.PlayerTeam);
-						return value;
+						return (1 << hit.collider.gameObject.layer & shipMask) != 0 && !(hit.collider.GetComponentInParent<Boat>().Player.Team == SingletonBehaviour<InstanceController>.Instance.PlayerTeam);
 					}
 				}
 			}
