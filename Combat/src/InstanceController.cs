@@ -917,11 +917,9 @@ public class InstanceController : SingletonBehaviour<InstanceController>
 		uint buffId = msg.id;
 		var source = msg.source_playerSpecified ? m_players[msg.source_player] : null;
 		var target = m_players[msg.target_player];
-		var sourceBoat = (target != null) ? target.ActiveBoat : null;
-		// sourceBoat is read from the target player and targetBoat from the source player, and
-		// they are passed in that order to NewBuff.
-		var targetBoat = (source != null)? source.ActiveBoat : null;
-		SingletonBehaviour<BuffSystem>.Instance.NewBuff(buffId, skill, effectId, startTime, endTime, sourceBoat, targetBoat);
+		var targetBoat = (target != null) ? target.ActiveBoat : null;
+		var sourceBoat = (source != null)? source.ActiveBoat : null;
+		SingletonBehaviour<BuffSystem>.Instance.NewBuff(buffId, skill, effectId, startTime, endTime, targetBoat, sourceBoat);
 	}
 
 	void OnBuffDurationChanged(BuffDurationChanged msg)
@@ -931,8 +929,7 @@ public class InstanceController : SingletonBehaviour<InstanceController>
 
 	void OnBuffEnded(BuffEnded msg)
 	{
-		var buffId = msg.id;
-		SingletonBehaviour<BuffSystem>.Instance.BuffRemoved(buffId);
+		SingletonBehaviour<BuffSystem>.Instance.BuffRemoved(msg.id);
 	}
 
 	void OnVisibilityGained(VisibilityGained msg)
