@@ -26,14 +26,14 @@ public class CaptureArea : MonoBehaviour {
 
     void OnDrawGizmos() {
         // 33 segments where 32 would close the circle; the last one overlaps the first.
-        int step = 32 + 1;
-        for (int i = 0; i < step; ++i) {
-            float rad = (float)i / 32 * 2.0f * Mathf.PI;
-            float rad2 = (float)(i+1) / 32 * 2.0f * Mathf.PI;
+        int segmentCount = 32 + 1;
+        for (int i = 0; i < segmentCount; ++i) {
+            float angle = (float)i / 32 * 2.0f * Mathf.PI;
+            float nextAngle = (float)(i+1) / 32 * 2.0f * Mathf.PI;
 
             // Duration 0 draws only for this frame and depthTest false keeps the ring visible
             // through geometry.
-            Debug.DrawLine(transform.position + Maths.QuatAngleAxis(rad, Vector3.up) * Vector3.forward * m_radius, transform.position + Maths.QuatAngleAxis(rad2, Vector3.up) * Vector3.forward * m_radius, Color.yellow, 0.0f, false);
+            Debug.DrawLine(transform.position + Maths.QuatAngleAxis(angle, Vector3.up) * Vector3.forward * m_radius, transform.position + Maths.QuatAngleAxis(nextAngle, Vector3.up) * Vector3.forward * m_radius, Color.yellow, 0.0f, false);
         }
     }
 } // CaptureArea

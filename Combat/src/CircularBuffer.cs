@@ -92,9 +92,9 @@ public class CircularBuffer<T> : IEnumerable, IEnumerable<T>
         // of items and false after it, and returns the first index where it is false, or Count if
         // none is.
         if(b == e) return b;
-        var C = e - b;
-        if(C == 1) return greaterthan(this[b]) ? e : b;
-        var mid = b+C/2;
+        var length = e - b;
+        if(length == 1) return greaterthan(this[b]) ? e : b;
+        var mid = b+length/2;
         if(!greaterthan(this[mid]))
         {
             return LowerBound(greaterthan, b, mid);

@@ -17,16 +17,16 @@ public static class DebugDraw
 		Debug.DrawLine(to, to + Vector3.Lerp(delta, -tan, 0.5f), color, duration, depthTest);
 	}
 
-	public static void DrawCircle(Vector3 x, float radius, Color color, float duration, bool depthTest, int segments = 10)
+	public static void DrawCircle(Vector3 center, float radius, Color color, float duration, bool depthTest, int segments = 10)
 	{
 		for (int i = 0; i < segments; ++i)
 		{
 			// Angles step from 0 to 2π, with sin on X and cos on Z, so the circle lies flat in XZ
 			// and starts at +Z. Zero or fewer segments draw nothing.
-			var p1 = i * 2 * Mathf.PI / segments;
-			var p2 = (i + 1) * 2 * Mathf.PI / segments;
-			var start = x + new Vector3(Mathf.Sin(p1), 0, Mathf.Cos(p1)) * radius;
-			var end = x + new Vector3(Mathf.Sin(p2), 0, Mathf.Cos(p2)) * radius;
+			var angle1 = i * 2 * Mathf.PI / segments;
+			var angle2 = (i + 1) * 2 * Mathf.PI / segments;
+			var start = center + new Vector3(Mathf.Sin(angle1), 0, Mathf.Cos(angle1)) * radius;
+			var end = center + new Vector3(Mathf.Sin(angle2), 0, Mathf.Cos(angle2)) * radius;
 			Debug.DrawLine(start, end, color, duration, depthTest);
 		}
 	}
