@@ -18,8 +18,7 @@ public class PlayerName
             return Social.localUser.userName;
         }
 
-        string deviceModel = SystemInfo.deviceModel;
-        return deviceModel;
+        return SystemInfo.deviceModel;
     }
 
     /// <summary>

@@ -42,8 +42,8 @@ public class PriceLabel : MonoBehaviour {
 	}
 	
 	public void Prepare(Ocean.Proto.Resource res, bool gain = false, bool overrideColor = false, bool showZeroAsFree = false, bool largeIcon = false) {
-		// Casts the amount to int and the type to ResourceType.Type.
-		Prepare((int)res.amount, (ResourceType.Type)res.type, gain, overrideColor, showZeroAsFree, largeIcon);
+		// Casts the amount to int.
+		Prepare((int)res.amount, res.type, gain, overrideColor, showZeroAsFree, largeIcon);
 	}
 	
 	void Refresh(ResourceType.Type type) {

@@ -13,8 +13,7 @@ public class ShipFollower : MonoBehaviour
     {
         if (Boat != null)
         {
-            Vector3 targetPosition = Boat.MeshRoot.transform.position;
-            transform.position = targetPosition;
+            transform.position = Boat.MeshRoot.transform.position;
         }
     }
 }
