@@ -172,20 +172,20 @@ namespace GameServer
         {
             for (int i = 0; i < bot.Skills.Count; ++i)
             {
-                var k = bot.Skills[i];
-                if (distance > k.Sim.MaxRange || distance < k.Row.MinRange.GetValueOrDefault() || Frame < k.CooldownEnd || Frame < bot.GlobalCooldownEnd) continue;
+                var skill = bot.Skills[i];
+                if (distance > skill.Sim.MaxRange || distance < skill.Row.MinRange.GetValueOrDefault() || Frame < skill.CooldownEnd || Frame < bot.GlobalCooldownEnd) continue;
                 var from = bot.State.Position + Vector3.up * 2f;
-                var aim = target.State.Position + target.State.Velocity * (distance / Mathf.Max(k.Sim.ProjectileSpeed, 1f))
+                var aim = target.State.Position + target.State.Velocity * (distance / Mathf.Max(skill.Sim.ProjectileSpeed, 1f))
                     + new Vector3((float)Rng.NextDouble() * 12f - 6f, 0f, (float)Rng.NextDouble() * 12f - 6f);
                 aim.y = 0f;
                 Vector3 velocity;
-                if (!k.Sim.CalculateProjectileFiringVector(from, aim, out velocity)) continue;
+                if (!skill.Sim.CalculateProjectileFiringVector(from, aim, out velocity)) continue;
                 if (bot.Selected != i)
                 {
                     bot.Selected = (uint)i;
-                    All(new ActiveWeaponChanged { player = bot.PlayerId, weapon_item_id = k.Data.item_type_id });
+                    All(new ActiveWeaponChanged { player = bot.PlayerId, weapon_item_id = skill.Data.item_type_id });
                 }
-                Fire(bot, i, Frame, from, velocity, k.Sim.m_gravity, new List<float>(), null);
+                Fire(bot, i, Frame, from, velocity, skill.Sim.m_gravity, new List<float>(), null);
                 return;
             }
         }
@@ -479,15 +479,15 @@ namespace GameServer
                     { ResourceType.Type.RES_SUGAR, 20 + 50 * s.Kills + (won ? 100 : 0) },
                     { ResourceType.Type.RES_VICTORY_TOKEN, won ? 1 + (s.Dead ? 0 : 1) + (s.Kills > 0 ? 1 : 0) : 0 },
                 };
-                var list = new List<ArenaResult.Resource>();
+                var gained = new List<ArenaResult.Resource>();
                 foreach (var pair in amounts)
                 {
                     int before = s.Account.Get(pair.Key);
                     s.Session.Grant(pair.Key, pair.Value);
-                    list.Add(new ArenaResult.Resource { id = (uint)pair.Key, diff = s.Account.Get(pair.Key) - before });
+                    gained.Add(new ArenaResult.Resource { id = (uint)pair.Key, diff = s.Account.Get(pair.Key) - before });
                 }
-                rewards[s] = list;
-                tokens[s] = list.Last().diff;
+                rewards[s] = gained;
+                tokens[s] = gained.Last().diff;
                 s.Session.AddInfamy(won ? 20 + 5 * s.Kills : tie ? 0 : -10);
                 s.Account.Battles++;
                 if (won) s.Account.Wins++;
@@ -495,7 +495,7 @@ namespace GameServer
                 s.Session.AddAchievementProgress("VETERAN", 1);
                 if (s.Kills > 0) s.Session.AddAchievementProgress("SINKER", (ulong)s.Kills);
                 infamy[s][1] = s.Account.Infamy;
-                s.Account.AdBonus = list.Take(2).Select(r => new ArenaResult.Resource { id = r.id, diff = r.diff / 2 }).ToList();
+                s.Account.AdBonus = gained.Take(2).Select(r => new ArenaResult.Resource { id = r.id, diff = r.diff / 2 }).ToList();
                 var items = s.Skills.Where(k => k.Item != null).Select(k => k.Item).ToList();
                 foreach (var item in items) Account.SetXP(item, item.xp + 10 + (uint)s.DamageDone / 10);
                 s.Session.Send(s.Account.ResourcesMessage());
