@@ -155,7 +155,7 @@ public class DataTable<RowDef> : IEnumerable<RowDef> where RowDef : BaseRow, new
                     else if (fieldInfo.FieldType.IsEnum) // for making it easier search all enums
                     {
                         // Enum names are case-sensitive, and a numeric string is checked as a
-                        // defined value.
+                        // name, so it never matches a member.
                         if (Enum.IsDefined(fieldInfo.FieldType, line[headerIndex]))
                         {
                             var val = Enum.Parse(fieldInfo.FieldType, line[headerIndex]);

@@ -8,7 +8,7 @@ public class Sweeper
     public float Friction;
     public float CoefficientOfRestitution = 1;
 
-    // param returns a t value between 0..1 that represents the 
+    // param returns a t value, 0 at x0 and 1 at x1, that represents the
     // argument x's projection onto u, which is a vector formed
     // from points x0 and x1.
     static float Param(PlaneVector x0, PlaneVector x1, PlaneVector x)
