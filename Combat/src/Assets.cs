@@ -137,12 +137,13 @@ public class Assets
         while (download.MoveNext())
             yield return null;
 
-        // The index is rebuilt from the full list, keeping only entries whose file is present and valid.
+        // The index is rebuilt from the full list; an entry that needed a download stays only once its
+        // file is present and valid.
         m_index.Clear();
 
         for (int i = 0; i < index.Length; ++i)
         {
-            if (IsValidFile(Path(index[i].Hash), index[i].Hash))
+            if (!needed.Contains(index[i]) || IsValidFile(Path(index[i].Hash), index[i].Hash))
             {
                 m_index[index[i].Name] = index[i].Hash;
             }
