@@ -156,8 +156,7 @@ public class FlightMode : CameraController
 		{
 			m_movePos = eventData.position - m_moveStartPos;
 		}
-
-		if (!IsMovePointer(eventData))
+		else
 		{
 			m_rotatePos = eventData.position - m_rotateStartPos;
 		}
