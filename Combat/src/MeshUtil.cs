@@ -37,7 +37,7 @@ public class MeshUtil
 
         for(int i=0;i<vertices.Length;i++)
         {
-            PlaneVector p = PlaneUtil.ToPlane(vertices[i]) - (PlaneVector)min;
+            PlaneVector p = PlaneUtil.ToPlane(vertices[i]) - min;
             // Scales the offset from min to cell coordinates in [0, BUCKETS].
             float bx = BUCKETS*p.x*range.x;
             float by = BUCKETS*p.y*range.y;
