@@ -141,7 +141,7 @@ public class HubChatWindow : DialogTab<HubChatWindow>, IDropHandler, IPointerEnt
 			// sees a plain notice.
 			if (invite.invitee == InstanceController.PlayerID)
 			{
-			    var go = (GameObject)Instantiate(m_inviteTemplate);
+			    var go = Instantiate(m_inviteTemplate);
 			    var gim = go.GetComponent<GuildInvitationMessage>();
 			    gim.SetGuild(invite.group_properties.name);
 			    // The index is taken before parenting, so the first entry gets 1 and each later
@@ -201,9 +201,9 @@ public class HubChatWindow : DialogTab<HubChatWindow>, IDropHandler, IPointerEnt
 		// Senders present in the local instance's player list get the local template, others the
 		// remote one.
 		if (SingletonBehaviour<InstanceController>.Instance.Players.ContainsKey(chatmsg.sender_id))
-			go = GameObject.Instantiate(m_localMessageTemplate) as GameObject;
+			go = GameObject.Instantiate(m_localMessageTemplate);
 		else
-			go = GameObject.Instantiate(m_messageTemplate) as GameObject;
+			go = GameObject.Instantiate(m_messageTemplate);
 
         var gcm = go.GetComponent<HubChatMessage>();
         gcm.SetSender(chatmsg.sender);
@@ -216,7 +216,7 @@ public class HubChatWindow : DialogTab<HubChatWindow>, IDropHandler, IPointerEnt
 
     private void CreateSystemMessage(string text_id, string name)
     {
-        var go = (GameObject)Instantiate(m_systemMessageTemplate);
+        var go = Instantiate(m_systemMessageTemplate);
         var gsm = go.GetComponent<SystemChatMessage>();
         gsm.SetMessage(text_id, name);
         gsm.SetIndex(m_messageRoot.transform.childCount + 1);
@@ -227,7 +227,7 @@ public class HubChatWindow : DialogTab<HubChatWindow>, IDropHandler, IPointerEnt
 
     private void CreateOwnOfferMessage(ShopItemIcon item)
     {
-        var go = GameObject.Instantiate(m_offerTemplate) as GameObject;
+        var go = GameObject.Instantiate(m_offerTemplate);
         m_pendingOffer = go.GetComponent<HubChatShopOffer>();
         m_pendingOffer.Item = item;
         m_pendingOffer.transform.SetParent(m_messageRoot.transform, false);

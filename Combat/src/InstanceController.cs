@@ -286,7 +286,7 @@ public class InstanceController : SingletonBehaviour<InstanceController>
 		switch (msg.object_type) {
 		// Only buoys are spawned; other object types are ignored.
 		case 2: // buoy
-			var go = Instantiate(Resources.Load<GameObject>("prefabs/Buoy"), msg.initial_position.ToUnity(), Quaternion.identity) as GameObject;
+			var go = Instantiate(Resources.Load<GameObject>("prefabs/Buoy"), msg.initial_position.ToUnity(), Quaternion.identity);
 			m_objects[msg.object_id] = go;
 			go.GetComponent<Predictor>().RecvFrame = RealtimeConnection.Instance.MakeFrame(msg.initial_frame_id);
 			break;
@@ -438,7 +438,7 @@ public class InstanceController : SingletonBehaviour<InstanceController>
 				Resources.Load<GameObject>("prefabs/RemoteBoat");
 
 		// The local player's boat uses a different prefab that the code later casts to PlayerBoat.
-		var boatClone = Instantiate(boatPrefab, msg.position.ToUnity(), Maths.QuatAngleAxis(msg.direction, Vector3.up)) as GameObject;
+		var boatClone = Instantiate(boatPrefab, msg.position.ToUnity(), Maths.QuatAngleAxis(msg.direction, Vector3.up));
 		if (MapData.Type != MapType.Type.TUTORIAL)
 		{
 			if (msg.client_id == PlayerID)

@@ -30,7 +30,7 @@ public class InventoryArea : SingletonBehaviour<InventoryArea>, IDropHandler
 		// missing slots are added; a smaller size never removes slots.
 		for (int i = m_grid.childCount - 1; i < size; ++i)
 		{
-			GameObject go = UnityEngine.Object.Instantiate(m_slotPrefab) as GameObject;
+			GameObject go = UnityEngine.Object.Instantiate(m_slotPrefab);
 			var slot = go.GetComponent<ItemSlot>();
 			go.transform.SetParent(m_grid, false);
             // New slots start with -1 and their position index.

@@ -137,7 +137,7 @@ public class ItemIcon : BaseItemIcon
 	public static ItemIcon Create(ItemRow data)
 	{
 		var prefab = Resources.Load<GameObject>("prefabs/ItemIcon");
-		var go = Instantiate(prefab) as GameObject;
+		var go = Instantiate(prefab);
 
 		var icon = go.GetComponent<ItemIcon>();
 		icon.Prepare(data);

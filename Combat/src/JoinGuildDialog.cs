@@ -49,7 +49,7 @@ public class JoinGuildDialog : Dialog {
 		m_recommended.SetActive(string.IsNullOrEmpty(m_search.text));
 		m_root.DestroyChildren();
 		for (int i = 0; i < results.guilds.Count; i++) {
-			GameObject go = Instantiate(m_guildPrefab) as GameObject;
+			GameObject go = Instantiate(m_guildPrefab);
 			go.transform.SetParent(m_root, false);
 			go.GetComponent<GuildEntry>().Prepare(results.guilds[i], i);
 		}

@@ -34,7 +34,7 @@ public class MatchMakingView : MonoBehaviour {
 		// the screen awake.
 		m_sleepTimeout = Screen.sleepTimeout;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
-		m_loadingTip = Instantiate(m_loadingTipPrefab) as GameObject;
+		m_loadingTip = Instantiate(m_loadingTipPrefab);
 
 		DisableAllPOIs();
 	}

@@ -91,7 +91,7 @@ public class PerkFitDialog : Dialog
 		// perks.
 		for (int i = 0; i < m_item.ItemData.PerkSlots; i++)
 		{
-			var go = Instantiate(m_perkSlotPrefab) as GameObject;
+			var go = Instantiate(m_perkSlotPrefab);
 			var slot = go.GetComponent<PerkSlot>();
 			slot.m_item = m_item;
 			slot.Index = i;
