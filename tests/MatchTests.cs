@@ -100,8 +100,18 @@ public class MatchTests
             var heading = boat.Canonical.MovementVector;
             boat.SetThrottle(1f);
             game.RunUntil(() => false, 2);
+            // The boat's state as it answers the server's sync (SyncPhys): its velocity while it sails, none once it has stopped.
+            PhysUpdate answer = null;
+            HubScene.Server(game, s => { s.RTC.OnMessage += (m, f) => { if (m is PhysUpdate) answer = (PhysUpdate)m; }; return 0; });
+            boat.SendPhysicsUpdate(true);
+            Assert.True(game.RunUntil(() => answer != null, 5) && answer.velocity.ToUnity().magnitude > 1f, "velocity sent");
             boat.SetThrottle(0f);
             game.RunUntil(() => false, 2.5f);
+            answer = null;
+            boat.SendPhysicsUpdate(true);
+            Assert.True(game.RunUntil(() => answer != null, 5), "stopped state sent");
+            Assert.Equal(Vector3.zero, boat.Canonical.Velocity);
+            Assert.Null(answer.velocity);
             var onServer = HubScene.Server(game, s => s.Match.ShipOf(s).State.Position);
             var moved = onServer - start;
             Assert.True(Vector3.Dot(moved, heading) > 10f, "sailed " + moved);
@@ -188,6 +198,19 @@ public class MatchTests
             var instance = HubScene.EnterArena();
             Assert.True(game.RunUntil(() => instance.CurrentPlayerBoat != null && ArenaController.Instance.ArenaState == ArenaState.State.BATTLE, 30), "battle started");
             var boat = instance.CurrentPlayerBoat;
+            // A rope with no pull, from another ship to the still boat, leaves it where it is.
+            HubScene.Server(game, s =>
+            {
+                var me = s.Match.ShipOf(s);
+                var other = s.Match.Ships.First(o => o != me);
+                s.Send(new NewRope { rope_id = 9999, source_id = other.ObjectId, target_id = me.ObjectId, start_time = s.Match.Frame, end_time = s.Match.Frame + 30,
+                    @params = new NewRope.Params { source_mass = other.Row.HP, target_mass = me.Row.HP } });
+                return 0;
+            });
+            var still = boat.Canonical.Position;
+            bool kept = true;
+            game.RunUntil(() => { kept &= (boat.Canonical.Position - still).magnitude < 0.1f; return false; }, 1.5f);
+            Assert.True(kept, "the rope moved the boat");
             boat.SetThrottle(1f);
             float nearest = float.MaxValue, fastest = 0f;
             Assert.True(game.RunUntil(() =>

@@ -405,11 +405,11 @@ public class PlayerBoat : Boat
 	/// <summary>
 	/// Blends velocity toward the rope velocity, more strongly the larger the difference is. For
 	/// example, with resistance 0.5 and the difference equal to the target's magnitude, the factor
-	/// is 0.5. A zero target gives 0/0 = NaN and Clamp01 then gives 0, which keeps from.
+	/// is 0.5. A zero target counts as the largest difference, so the factor is 1 - resistance.
 	/// </summary>
 	private static Vector3 InterpolateRopeVelocity(Vector3 from, Vector3 to, float resistance) {
 		var vec = to - from;
-		var factor = (1.0f - resistance) * Mathf.Clamp01(vec.magnitude / to.magnitude);
+		var factor = (1.0f - resistance) * Mathf.Clamp01(to.magnitude > 0 ? vec.magnitude / to.magnitude : 1f);
 		return factor * to + (1.0f - factor) * from;
 	}
 
@@ -551,9 +551,9 @@ public class PlayerBoat : Boat
 		m_lastSendFrame = RealtimeConnection.Instance.Frame;
 		m_lastSent = m_current;
 
-		// The message is reused, so every optional flag is cleared before the non-zero values set
-		// it again. The velocity field has no such flag and keeps its previous value when the
-		// velocity is zero.
+		// The message is reused, so every optional field is cleared before the non-zero values set
+		// it again; an absent velocity reads as zero.
+		m_msg.velocity = null;
 		m_msg.angular_velocitySpecified = false;
 		m_msg.input_latencySpecified = false;
 		m_msg.throttleSpecified = false;

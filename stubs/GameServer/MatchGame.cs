@@ -273,7 +273,7 @@ namespace GameServer
             if (pull.HasValue)
             {
                 var delta = pull.Value - state.Velocity;
-                float factor = 0.5f * Mathf.Clamp01(delta.magnitude / pull.Value.magnitude);
+                float factor = 0.5f * Mathf.Clamp01(pull.Value.magnitude > 0 ? delta.magnitude / pull.Value.magnitude : 1f);
                 state.Velocity = factor * pull.Value + (1f - factor) * state.Velocity;
             }
         }
