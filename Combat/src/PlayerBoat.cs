@@ -407,7 +407,7 @@ public class PlayerBoat : Boat
 	/// example, with resistance 0.5 and the difference equal to the target's magnitude, the factor
 	/// is 0.5. A zero target counts as the largest difference, so the factor is 1 - resistance.
 	/// </summary>
-	private static Vector3 InterpolateRopeVelocity(Vector3 from, Vector3 to, float resistance) {
+	public static Vector3 InterpolateRopeVelocity(Vector3 from, Vector3 to, float resistance) {
 		var vec = to - from;
 		var factor = (1.0f - resistance) * Mathf.Clamp01(to.magnitude > 0 ? vec.magnitude / to.magnitude : 1f);
 		return factor * to + (1.0f - factor) * from;

@@ -270,12 +270,7 @@ namespace GameServer
             float impulse;
             if (s.Impulses.TryGetValue(frame, out impulse)) state.Velocity += state.MovementVector * impulse * s.Row.Speed;
             var pull = RopePull(s, frame);
-            if (pull.HasValue)
-            {
-                var delta = pull.Value - state.Velocity;
-                float factor = 0.5f * Mathf.Clamp01(pull.Value.magnitude > 0 ? delta.magnitude / pull.Value.magnitude : 1f);
-                state.Velocity = factor * pull.Value + (1f - factor) * state.Velocity;
-            }
+            if (pull.HasValue) state.Velocity = PlayerBoat.InterpolateRopeVelocity(state.Velocity, pull.Value, 0.5f);
         }
 
         // A player's input window (newest first, InputUpdate's delta form) for the frames before the datagram's
